@@ -1,0 +1,632 @@
+using System;
+
+public partial class mainSteering : UnityEngine.MonoBehaviour
+{
+    internal sealed partial class hs : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    {
+        internal sealed partial class ht : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        {
+            /// <summary>
+            /// State 0 falls through the switch and dispatches on the collided object's tag first,
+            /// then on its name. State 1 means finished. Any tag or name not listed simply ends the
+            /// coroutine.
+            /// </summary>
+            public override bool MoveNext()
+            {
+                switch (this._state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        // States 2–4 finish the points pickup. Stop lets live particles die out
+                        // over one second, then Clear removes any left before the label fades out.
+                        this.ahs.particle_1.particleSystem.Stop();
+                        this.ahs.particle_2.particleSystem.Stop();
+                        return base.Yield(3, new UnityEngine.WaitForSeconds((float) 1));
+                    case 3:
+                        this.ahs.particle_1.particleSystem.Clear();
+                        this.ahs.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
+                        return base.Yield(4, new UnityEngine.WaitForSeconds(0.25f));
+                    case 4:
+                    case 7:
+                        return this.Finish();
+                    // States 5–7 finish the harvest pickup. The shadow label and both sponsor
+                    // elements are faded as well as the main label, because this branch may have
+                    // shown all four.
+                    case 5:
+                        this.ahs.particle_1.particleSystem.Stop();
+                        this.ahs.particle_2.particleSystem.Stop();
+                        return base.Yield(6, new UnityEngine.WaitForSeconds((float) 1));
+                    case 6:
+                        this.ahs.particle_1.particleSystem.Clear();
+                        this.ahs.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
+                        TweenAlpha.Begin(this.ahs.bonus_points_label_shadow, 0.25f, (float) 0);
+                        TweenAlpha.Begin(this.ahs.nvidia_sponsoredLogo, 0.25f, (float) 0);
+                        TweenAlpha.Begin(this.ahs.nvidia_sponsoredBy, 0.25f, (float) 0);
+                        return base.Yield(7, new UnityEngine.WaitForSeconds(0.25f));
+                    case 8:
+                        this.ahs.StartCoroutine("SlowMotion");
+                        this.ahs.bonuses_gained += 1;
+                        this.ahs.slowmosGained += 1;
+                        return this.Finish();
+                    case 9:
+                        this.ahs.StartCoroutine("Immune");
+                        this.ahs.bonuses_gained += 1;
+                        return this.Finish();
+                    case 11:
+                        this.ahs.particle_1.particleSystem.Stop();
+                        this.ahs.particle_2.particleSystem.Stop();
+                        return base.Yield(12, new UnityEngine.WaitForSeconds((float) 1));
+                    case 12:
+                        this.ahs.particle_1.particleSystem.Clear();
+                        this.ahs.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
+                        // The tutorial pickup waits a full second after the fade, not 0.25 s,
+                        // before starting the next tutorial step.
+                        return base.Yield(13, new UnityEngine.WaitForSeconds(1f));
+                    case 13:
+                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialSixth());
+                        return this.Finish();
+                }
+
+                // Each pickup takes the current distance off distWithoutBonuses, so that counter
+                // is measured against the distance at which the last bonus was collected.
+                this.ahs.distWithoutBonuses -= this.ahs.distance;
+                this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().enabled = false;
+                if (this.ahr.gameObject.tag == "points")
+                {
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().color = new UnityEngine.Color((float) 1, (float) 0, (float) 0);
+                    // The reward is 500 plus 100 per points level, so level 3 gives "+800points!".
+                    // The score added a few lines down uses the same formula, and the two must be
+                    // changed together to stay in agreement.
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + this.ahs.points_level * 100) + "points!";
+                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
+                    this.ahs.bonuses_gained += 1;
+                    this.ahs.bonusesGained += 1;
+                    ThinksquirrelSoftware.Utilities.CameraShake.Shake();
+                    this.ahs.glitch();
+                    this.ahs.score += 500 + this.ahs.points_level * 100;
+                    this.ahs.particle_1.particleSystem.Play();
+                    this.ahs.particle_2.particleSystem.Play();
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
+                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
+                    return base.Yield(2, new UnityEngine.WaitForSeconds(0.1f));
+                }
+                else if (this.ahr.gameObject.tag == "harvest")
+                {
+                    this.ahs.nvidia_cubesCaughtCount += 1;
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().color = UnityEngine.Color.black;
+                    // ahq is reset before either branch, so it never carries an amount over from
+                    // an earlier pickup.
+                    this.ahq = default(int);
+                    // Random.Range on ints excludes the upper bound, so this draws 0..99. The
+                    // multiples of 7 in that range are 0, 7, ..., 98, which is 15 values, so about
+                    // 15% of harvest pickups grant a credit instead of cash.
+                    if (UnityEngine.Random.Range(0, 100) % 7 == 0)
+                    {
+                        this.ahq = 1;
+                        this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+1 credit!";
+                        this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().text = "+1 credit!";
+                        this.ahs.StartCoroutine(global::DataspinManager.AddCoins(1, "HARV", "false"));
+                        // The credit is written straight to the encrypted prefs under "c",
+                        // alongside the Dataspin report, so the local balance changes even if that
+                        // request never completes.
+                        CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") + 1);
+                        this.ahs.nvidia_sponsoredCr += 1;
+                    }
+                    else
+                    {
+                        // The integer overload gives 1000..4999 inclusive. The same value is
+                        // shown, reported, stored under "cash" and added to the sponsored total,
+                        // so it is drawn once and kept in ahq.
+                        this.ahq = UnityEngine.Random.Range(1000, 5000);
+                        this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+V$ " + this.ahq;
+                        this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().text = "+V$ " + this.ahq;
+                        this.ahs.StartCoroutine(global::DataspinManager.AddCoins(this.ahq, "GAME", "false"));
+                        CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + this.ahq);
+                        this.ahs.nvidia_sponsoredVS += this.ahq;
+                    }
+                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
+                    this.ahs.bonuses_gained += 1;
+                    this.ahs.bonusesGained += 1;
+                    ThinksquirrelSoftware.Utilities.CameraShake.Shake();
+                    this.ahs.glitch();
+                    this.ahs.particle_1.particleSystem.Play();
+                    this.ahs.particle_2.particleSystem.Play();
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().enabled = true;
+                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
+                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label_shadow, 0.2f, 0.2f, this.ahs.bonus_points_label_shadow.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label_shadow.transform.localScale));
+                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
+                    TweenAlpha.Begin(this.ahs.bonus_points_label_shadow, 0.25f, (float) 1);
+                    if (this.ahs.nvidia_event)
+                        {
+                            TweenAlpha.Begin(this.ahs.nvidia_sponsoredLogo, 0.25f, (float) 1);
+                            TweenAlpha.Begin(this.ahs.nvidia_sponsoredBy, 0.25f, (float) 1);
+                        }
+                    return base.Yield(5, new UnityEngine.WaitForSeconds(0.1f));
+                }
+                else if (this.ahr.gameObject.tag == "slowmo")
+                {
+                    this.ahs.CreateSound(this.ahs.slowmoSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
+                    this.ahs.audio_camera.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
+                    this.ahs.audio_camera_2.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
+                    // The string overload of StopCoroutine only stops coroutines started by name.
+                    // SlowMotion is therefore restarted by name in state 8 after a one-frame
+                    // yield, so a second slowmo pickup restarts the effect instead of stacking a
+                    // second copy.
+                    this.ahs.StopCoroutine("SlowMotion");
+                    return base.YieldDefault(8);
+                }
+                else if (this.ahr.gameObject.tag == "immune")
+                {
+                    // Same pattern as slow motion: stop Immune by name, wait one frame, then
+                    // restart it in state 9, so a new pickup renews immunity instead of running
+                    // two timers.
+                    this.ahs.StopCoroutine("Immune");
+                    return base.YieldDefault(9);
+                }
+                else if (this.ahr.gameObject.tag == "checkpoint")
+                {
+                    // Restarting EndEvent by name means a checkpoint reached while one is still
+                    // running starts it over instead of running two at once.
+                    this.ahs.StopCoroutine("EndEvent");
+                    this.ahs.StartCoroutine("EndEvent");
+                }
+                else if (this.ahr.gameObject.name == "lewo")
+                {
+                    // The tutorial advances through allowance values. The left marker only
+                    // continues at step 1.
+                    if (this.ahs.allowance == 1)
+                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialThird());
+                }
+                else if (this.ahr.gameObject.name == "prawo")
+                {
+                    // Hitting the right marker always fails the second tutorial step and sends the
+                    // tutorial back to allowance 0.
+                    this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialSecondFailed());
+                    this.ahs.allowance = 0;
+                }
+                else if (this.ahr.gameObject.name == "dobrze")
+                {
+                    // The good marker only counts at step 2 and moves to 3, so this marker cannot
+                    // fire twice.
+                    if (this.ahs.allowance == 2)
+                    {
+                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialFourth());
+                        this.ahs.allowance = 3;
+                    }
+                }
+                else if (this.ahr.gameObject.name == "zle")
+                {
+                    // The bad marker is ignored once step 3 is reached; before that it resets the
+                    // tutorial to 0.
+                    if (this.ahs.allowance != 3)
+                    {
+                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialThirdFailed());
+                        this.ahs.allowance = 0;
+                    }
+                }
+                else if (this.ahr.gameObject.name == "pointsFailed")
+                {
+                    if (this.ahs.allowance == 5)
+                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialPointsFailed());
+                }
+                else if (this.ahr.gameObject.name == "pointsTutorial(Clone)")
+                {
+                    // Catching the tutorial points cube moves the tutorial to step 6. The
+                    // pointsFailed marker only reacts at step 5, so it does nothing after this
+                    // pickup.
+                    this.ahs.allowance = 6;
+                    UnityEngine.Debug.Log("pointstutorial!");
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + this.ahs.points_level * 100) + "points!";
+                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
+                    this.ahs.bonuses_gained += 1;
+                    this.ahs.bonusesGained += 1;
+                    ThinksquirrelSoftware.Utilities.CameraShake.Shake();
+                    this.ahs.score += 500 + this.ahs.points_level * 100;
+                    // Unlike the normal points pickup, the tutorial burst takes its particle
+                    // colour from light_colour before playing.
+                    this.ahs.particle_1.particleSystem.startColor = this.ahs.light_colour;
+                    this.ahs.particle_1.particleSystem.Play();
+                    this.ahs.particle_2.particleSystem.startColor = this.ahs.light_colour;
+                    this.ahs.particle_2.particleSystem.Play();
+                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
+                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
+                    return base.Yield(11, new UnityEngine.WaitForSeconds(0.1f));
+                }
+
+                return this.Finish();
+            }
+
+            /// <summary>
+            /// Parks the enumerator in state 1, so any further MoveNext returns false.
+            /// </summary>
+            private bool Finish()
+            {
+                base.YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Coroutine that resets all per-run state and starts a new run behind a short camera fade.
+    /// </summary>
+    [Serializable]
+    internal sealed class hu : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    {
+        internal mainSteering steering;
+
+        public hu(mainSteering self_)
+        {
+            this.steering = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
+        {
+            return new hu.hv(this.steering);
+        }
+
+        [Serializable]
+        internal sealed class hv : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        {
+            internal int jointRotation;
+
+            internal UnityEngine.Vector3 jointAngles;
+
+            internal mainSteering steering;
+
+            public hv(mainSteering self_)
+            {
+                this.steering = self_;
+            }
+
+            /// <summary>
+            /// State 0 does the bookkeeping reset and then yields one frame. States 2–5 fade to
+            /// black, move the vehicle, fade back in, then start music and hide the briefing.
+            /// </summary>
+            public override bool MoveNext()
+            {
+                switch (this._state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                    {
+                        Boo.Lang.Hash hash = new Boo.Lang.Hash();
+                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 1);
+                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 0.1f);
+                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
+                        // Fade to full black over 0.1 s, then wait 0.2 s, so the jump in the next
+                        // state happens off screen.
+                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        return base.Yield(3, new UnityEngine.WaitForSeconds(0.2f));
+                    }
+                    case 3:
+                    {
+                        this.steering.gameover_panel.enabled = false;
+                        ((UnityEngine.Component) this.steering).transform.rotation = UnityEngine.Quaternion.Euler((float) 0, (float) 0, (float) 0);
+                        // Toggling isKinematic on and back off clears the vehicle's leftover
+                        // velocity before it is moved back to the start position.
+                        this.steering.vehicle.rigidbody.isKinematic = true;
+                        this.steering.vehicle.rigidbody.isKinematic = false;
+                        this.steering.isGameover = false;
+                        ((UnityEngine.Component) this.steering).transform.position = new UnityEngine.Vector3((float) 0, 0.363188f, (float) 0);
+                        this.steering.StartCoroutine_Auto(this.steering.music_start());
+                        this.steering.isCombo = false;
+                        this.steering.dieObstacles();
+                        this.steering.audio_camera.audio.volume = (float) 1 * this.steering.musicVolume;
+                        this.steering.audio_camera_2.audio.volume = (float) 0 * this.steering.musicVolume;
+                        // The fade overlay is added again each time before it is used, so a fade
+                        // target is present for the fade-in in the next state.
+                        iTween.CameraFadeAdd();
+                        return base.YieldDefault(4);
+                    }
+                    case 4:
+                    {
+                        Boo.Lang.Hash hash = new Boo.Lang.Hash();
+                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 0);
+                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 2);
+                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
+                        // The 2 s fade-in matches the 2 passed to DestroyGUILayer, so that layer
+                        // is removed when the screen is fully visible again.
+                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        this.steering.StartCoroutine_Auto(this.steering.DestroyGUILayer(2));
+                        // Starting speed grows by 2 per player level. For example, level 5 starts
+                        // 10 above default_velocity.
+                        this.steering.fwd_speed = this.steering.default_velocity + this.steering.currentLevel * 2;
+                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = (float) 0;
+                        this.steering.slowmotion = 1;
+                        this.steering.slowmo_panel.GetComponent<UIPanel>().enabled = false;
+                        this.steering.is_slowmo_inprogress = 0;
+                        this.steering.isGameover = false;
+                        // The run counter key is suffixed with data, so each value of data keeps
+                        // its own count.
+                        UnityEngine.PlayerPrefs.SetInt("runsToday" + this.steering.data, UnityEngine.PlayerPrefs.GetInt("runsToday" + this.steering.data) + 1);
+                        this.steering.playing = 1;
+                        this.steering.paused = 0;
+                        this.steering.fwd_accel = 0.01f;
+                        // Collisions between these two layers are switched back on in case a
+                        // previous run left them ignored.
+                        UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
+                        this.steering.cd = false;
+                        this.steering.score = 0;
+                        this.jointRotation = 0;
+                        this.jointAngles = this.steering.joint.transform.eulerAngles;
+                        this.jointAngles.z = (float) this.jointRotation;
+                        this.steering.joint.transform.eulerAngles = this.jointAngles;
+                        this.steering.near_miss_count = 0;
+                        this.steering.distance = 0;
+                        this.steering.tp_points = 0;
+                        this.steering.shield_used = false;
+                        // Every repeating spawner is cancelled before it is scheduled again below.
+                        // Without this, each restart would add another copy of each repeating
+                        // call.
+                        this.steering.CancelInvoke("Rez");
+                        this.steering.CancelInvoke("Bonus_Rez");
+                        this.steering.CancelInvoke("Bonus_Rez");
+                        this.steering.CancelInvoke("zmien_trudnosc");
+                        this.steering.CancelInvoke("RezFalling");
+                        this.steering.CancelInvoke("RezGrowing");
+                        this.steering.StartCoroutine("RenderGameUI");
+                        // Rez starts immediately at rez_freq. Difficulty changes start after 3 s
+                        // and repeat every 3 s, and bonus spawns start after 2 s.
+                        this.steering.InvokeRepeating("Rez", (float) 0, this.steering.rez_freq);
+                        this.steering.StopCoroutine("CamInvert");
+                        this.steering.event_survived_panel.GetComponent<UIPanel>().enabled = false;
+                        UnityEngine.RenderSettings.fogColor = new UnityEngine.Color(0.933f, 0.933f, 0.933f);
+                        this.steering.game_camera.backgroundColor = new UnityEngine.Color(0.933f, 0.933f, 0.933f);
+                        this.steering.StopCoroutine("EarthQuake");
+                        this.steering.InvokeRepeating("zmien_trudnosc", (float) 3, (float) 3);
+                        this.steering.InvokeRepeating("Bonus_Rez", (float) 2, this.steering.bonus_rez_time);
+                        if (!this.steering.isConsole)
+                            this.steering.StartCoroutine("Recalibration");
+                        this.steering.StopCoroutine("Twister");
+                        this.steering.shieldCount = CryptoPlayerPrefs.GetInt("shield_count");
+                        return base.Yield(5, new UnityEngine.WaitForSeconds(0.2f));
+                    }
+                    case 5:
+                        TweenAlpha.Begin(this.steering.briefing_panel, (float) 1, (float) 0);
+                        this.steering.audio_camera.audio.Play();
+                        this.steering.audio_camera_2.audio.Play();
+                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = (float) 0;
+                        base.YieldDefault(1);
+                        return false;
+                }
+
+                this.steering.nvidia_cubesRezzed = 0;
+                this.steering.nvidia_sponsoredCr = 0;
+                this.steering.nvidia_sponsoredVS = 0;
+                System.GC.Collect();
+                this.steering.nvidia_cubesCaughtCount = 0;
+                this.steering.targetModuleScore = 900000000;
+                this.steering.realtimeManager.SendMessage("singleGameStart");
+                this.steering.quickShopShown = false;
+                this.steering.expUsed = false;
+                if (UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable)
+                    this.steering.StartCoroutine_Auto(this.steering.targetWidget.getRandomIds());
+                this.steering.harvesterUsed = false;
+                this.steering.scoreUsed = false;
+                this.steering.headUsed = false;
+                this.steering.ManagerOfAds.SendMessage("loadAllAds");
+                this.steering.shieldDialogShown = 0;
+                this.steering.clickedShield = 0;
+                this.steering.startedBuying = 0;
+                this.steering.rozbiegowka = true;
+                this.steering.currentLevel = UnityEngine.PlayerPrefs.GetInt("player_level");
+                this.steering.RandomizeSeed();
+                this.steering.start_panel.enabled = false;
+                this.steering.i_invul = 0;
+                this.steering.i_slowmo = 0;
+                this.steering.klatki = 0;
+                this.steering.fps = (float) 0;
+                this.steering.clickedShield = 0;
+                // Playing time is added to the saved total before czas is zeroed. Swapping these
+                // two lines would lose the last run's time.
+                UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + this.steering.czas));
+                this.steering.czas = 0;
+                this.steering.bonuses_gained = 0;
+                this.steering.events_survived = 0;
+                ((UnityEngine.Component) this.steering.ui_panel).SendMessage("Black");
+                this.steering.total_tp_points = 0;
+                this.steering.disortion.enabled = false;
+                this.steering.crooked = 0;
+                this.steering.CreateSound(this.steering.startSound, (float) 1, (float) 1 * this.steering.soundVolume, (float) 0);
+                this.steering.StopCoroutine("Twister");
+                this.steering.StopCoroutine("CamInvert");
+                this.steering.StopCoroutine("Inversion");
+                this.steering.StopCoroutine("EarthQuake");
+                TweenAlpha.Begin(this.steering.gameoverpanel_gameObject, (float) 1, (float) 0);
+                TweenAlpha.Begin(UnityEngine.GameObject.Find("UI"), (float) 2, (float) 1);
+                this.steering.slowmosGained = 0;
+                this.steering.bonusesGained = 0;
+                this.steering.incrementAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 1);
+                this.steering.RenderShieldCount();
+                // The +1 in the divisor avoids dividing by zero on the first play. For example, a
+                // total score of 40000 over 9 plays gives a skill of 40000 / 10 = 4000.
+                this.steering.skill = UnityEngine.PlayerPrefs.GetInt("total_score") * 1f / (UnityEngine.PlayerPrefs.GetInt("total_plays") + 1);
+                // A quarter of skill, never below 2500. With skill 4000 that gives 1000, which is
+                // raised to 2500, and evolveMinus then becomes 2.5.
+                this.steering.pointsToEvolve = this.steering.skill / 4;
+                if (this.steering.pointsToEvolve < 2500)
+                    this.steering.pointsToEvolve = 2500;
+                this.steering.evolveMinus = this.steering.pointsToEvolve * 1f / 1000;
+                ((UnityEngine.Component) this.steering.ui_panel).SendMessage("Black");
+                UnityEngine.Physics.IgnoreLayerCollision(12, 10, false);
+                this.steering.HideComponents();
+                this.steering.InvokeRepeating("InvokeEvents", this.steering.event_interval, this.steering.event_interval);
+                this.steering.slowmotion = 1;
+                this.steering.rez_freq = 0.3f;
+                UnityEngine.PlayerPrefs.SetInt("total_plays", this.steering.play_count);
+                // timeScale is forced back to 1 before the fades, because the WaitForSeconds
+                // yields in this coroutine run on scaled time. The fades themselves ignore
+                // timescale.
+                UnityEngine.Time.timeScale = (float) 1;
+                iTween.CameraFadeAdd();
+                this.steering.StartCoroutine("GrabPowerup");
+                return base.YieldDefault(2);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Coroutine run when a combo is lost. It shows "Combo lost" for two seconds, then hides the
+    /// near-miss panel.
+    /// </summary>
+    [Serializable]
+    internal sealed class hw : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    {
+        internal mainSteering steering;
+
+        public hw(mainSteering self_)
+        {
+            this.steering = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
+        {
+            return new hw.hx(this.steering);
+        }
+
+        [Serializable]
+        internal sealed class hx : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        {
+            internal mainSteering steering;
+
+            public hx(mainSteering self_)
+            {
+                this.steering = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (this._state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                    {
+                        // The panel is only hidden if no new combo began during the two-second
+                        // wait. Otherwise the new combo's display stays.
+                        if (!this.steering.isCombo)
+                            this.steering.near_miss_panel.GetComponent<UIPanel>().enabled = false;
+                        base.YieldDefault(1);
+                        return false;
+                    }
+                }
+
+                // The running near_miss coroutine is stopped by name, so it cannot overwrite the
+                // "Combo lost" text.
+                this.steering.StopCoroutine("near_miss");
+                this.steering.StartCoroutine_Auto(this.steering.cooldown((float) 2));
+                this.steering.isCombo = false;
+                this.steering.combo_value = 0;
+                this.steering.miss_label.GetComponent<UILabel>().color = UnityEngine.Color.red;
+                this.steering.Wibruj();
+                this.steering.miss_label.GetComponent<UILabel>().text = "Combo lost";
+                return base.Yield(2, new UnityEngine.WaitForSeconds((float) 2));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Coroutine that fades the camera to black and then opens the shop.
+    /// </summary>
+    [Serializable]
+    internal sealed class il : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    {
+        internal mainSteering steering;
+
+        public il(mainSteering self_)
+        {
+            this.steering = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
+        {
+            return new il.im(this.steering);
+        }
+
+        [Serializable]
+        internal sealed class im : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        {
+            internal mainSteering steering;
+
+            public im(mainSteering self_)
+            {
+                this.steering = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (this._state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                    {
+                        labels.Render();
+                        iTween.CameraFadeAdd();
+                        Boo.Lang.Hash hash = new Boo.Lang.Hash();
+                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 1);
+                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 1);
+                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
+                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        // The fade takes 1 s. The extra 0.5 s before showing the shop lets the
+                        // screen sit fully black.
+                        return base.Yield(3, new UnityEngine.WaitForSeconds(1.5f));
+                    }
+                    case 3:
+                        this.steering.shopMainPanel.GetComponent<UIPanel>().enabled = true;
+                        TweenAlpha.Begin(this.steering.shopMainPanel, (float) 1, (float) 1);
+                        this.steering.store_handler.GottaShoppin();
+                        base.YieldDefault(1);
+                        return false;
+                }
+
+                // timeScale is reset first, so the scaled WaitForSeconds below run at normal speed
+                // even if the run ended in slow motion. The current run's time is also saved here.
+                UnityEngine.Time.timeScale = (float) 1;
+                UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + this.steering.czas));
+                NGUITools.SetActive(this.steering.shop, true);
+                // One short wait after activating the shop object, before the labels are rendered
+                // and the fade begins.
+                return base.Yield(2, new UnityEngine.WaitForSeconds(0.05f));
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed partial class io : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    {
+        internal mainSteering aiz;
+
+        public io(mainSteering self_)
+        {
+            this.aiz = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
+        {
+            return new io.ip(this.aiz);
+        }
+
+        [Serializable]
+        internal sealed partial class ip : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        {
+            internal float aja;
+
+            internal mainSteering ajb;
+
+            public ip(mainSteering self_)
+            {
+                this.ajb = self_;
+            }
+        }
+    }
+}
