@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Boo.Lang;
 using UnityEngine;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
     internal sealed partial class ko : GenericGenerator<WaitForSeconds>
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
 	public virtual void Update()
 	{
@@ -169,6 +169,48 @@ public partial class mainSteering : MonoBehaviour
 		// czas and klatki accumulate time and frames every frame, even outside play.
 		czas += Time.deltaTime;
 		klatki++;
+	}
+
+	/// <summary>
+	/// While cd is set, the near-miss rays score nothing.
+	/// </summary>
+	public virtual IEnumerator cooldown(float time)
+	{
+		cd = true;
+		yield return (object)new WaitForSeconds(time);
+		cd = false;
+	}
+
+	/// <summary>
+	/// Started by name with the combo count. Each near miss pays 100 points times the combo; the
+	/// combo ends when comboWaitTime passes without another one, or on a scrape (schowaj_sie).
+	/// </summary>
+	public virtual IEnumerator near_miss(int combo)
+	{
+		isCombo = true;
+		near_miss_count++;
+		if (combo > biggestCombo)
+		{
+			biggestCombo = combo;
+		}
+		score += 100 * combo;
+		((UILabel)miss_label.GetComponent(typeof(UILabel))).color = Color.white;
+		((UILabel)miss_label.GetComponent(typeof(UILabel))).text = "near miss x" + combo + "!";
+		((UIPanel)near_miss_panel.GetComponent(typeof(UIPanel))).enabled = true;
+		TweenAlpha.Begin(near_miss_panel, 0.1f, 1f);
+		if (!swooshCd)
+		{
+			CreateSound(nearSound, 1f, 1f * soundVolume, 0f);
+			StartCoroutine(SwooshSoundCooldown());
+		}
+		yield return (object)new WaitForSeconds(comboWaitTime);
+		// Only the latest near miss of the combo ends it.
+		if (isCombo && combo_value == combo)
+		{
+			isCombo = false;
+			combo_value = 0;
+			TweenAlpha.Begin(near_miss_panel, 0.2f, 0f);
+		}
 	}
 
 	public virtual IEnumerator SwooshSoundCooldown()
@@ -678,6 +720,24 @@ public partial class mainSteering : MonoBehaviour
 		{
 			fwd_speed += fwd_accel;
 			fwd_accel += derivative;
+		}
+	}
+
+	/// <summary>
+	/// Spawns one pickup ahead of the car: points, slow motion or invulnerability, and harvest cubes
+	/// while the harvester is on. Seeded games draw it from bonux_LGC, so every player gets the same.
+	/// </summary>
+	public virtual void Bonus_Rez()
+	{
+		if (playing == 1 && paused == 0 && !isTutorial && !rozbiegowka)
+		{
+			int lot = (multiplayerGame == 1) ? Mathf.Abs(bonux_LGC.LGC_rand(theseed, 17, 11, 100)) : UnityEngine.Random.Range(0, 100);
+			GameObject bonus = (lot < 40) ? points_gameobject : (lot < 60) ? slowmo_gameobject : (lot < 80) ? immune_gameobject : harvesterUsed ? harvest_gameobject : points_gameobject;
+			if (bonus == harvest_gameobject)
+			{
+				nvidia_cubesRezzed++;
+			}
+			UnityEngine.Object.Instantiate(bonus, obecna_pozycja + new Vector3(lot * 8 - 400, 0f, 400f), Quaternion.identity);
 		}
 	}
 

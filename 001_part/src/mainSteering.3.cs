@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public partial class mainSteering : MonoBehaviour {
+public partial class mainSteering : LGC {
 
  /// <summary>
  /// Ends a target-challenge run. It freezes the car, shows the results panel, and posts the chosen

@@ -1,4 +1,4 @@
-public partial class mainSteering : UnityEngine.MonoBehaviour {
+public partial class mainSteering : LGC {
 	/// <summary>
 	/// Ends a single-player run. Leaderboards get the raw score, but the score is doubled before
 	/// computeHighscore, the payout and the lifetime totals below, so keep that order if you move
@@ -454,6 +454,13 @@ public partial class mainSteering : UnityEngine.MonoBehaviour {
 	/// Runs as a coroutine so the realtime-obstacle branch can wait before hiding the near-miss
 	/// panel.
 	/// </summary>
+	/// <summary>
+	/// Pickups by tag and the tutorial gates by name; the body is OnCollisionEnterIterator.
+	/// </summary>
+	public virtual System.Collections.IEnumerator OnCollisionEnter(UnityEngine.Collision collision) {
+		return new OnCollisionEnterIterator(collision, this).GetEnumerator();
+	}
+
 	public virtual System.Collections.IEnumerator OnCollisionStay(UnityEngine.Collision collision) {
 		bool co = true;
 		if (collision.gameObject.tag == "Obstacle" && playing == 1 && paused == 0) {
@@ -645,5 +652,16 @@ public partial class mainSteering : UnityEngine.MonoBehaviour {
 		iTween.CameraFadeTo((System.Collections.Hashtable)fadeOut);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
 		UnityEngine.Application.Quit();
+	}
+
+	/// <summary>
+	/// Back to the menu: like wyjscie, but the "gra" scene is loaded again instead of quitting.
+	/// </summary>
+	public virtual System.Collections.IEnumerator wyjscie_do_menu() {
+		UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + czas));
+		iTween.CameraFadeAdd();
+		iTween.CameraFadeTo(iTween.Hash("amount", 1, "time", 0.5f, "ignoretimescale", true));
+		yield return new UnityEngine.WaitForSeconds(0.5f);
+		UnityEngine.Application.LoadLevel("gra");
 	}
 }

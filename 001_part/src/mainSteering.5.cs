@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
 public virtual void Restart()
 {
@@ -87,6 +87,27 @@ public virtual void Restart()
 		ManagerOfAds.SendMessage("GetChartboostAds");
 		ManagerOfAds.SendMessage("GetAdMobAds");
 	}
+}
+
+/// <summary>
+/// Resets the run and starts a new one; the body is the hu iterator.
+/// </summary>
+public virtual IEnumerator StartRestart()
+{
+	return new hu(this).GetEnumerator();
+}
+
+/// <summary>
+/// Shows house ad number which (1 is the sponsor's during its event) over the game-over screen.
+/// Back closes it and restarts the run (escapeHW code 145).
+/// </summary>
+public virtual void HouseAd(int which)
+{
+	GameObject ad = (nvidia_event && which == 1) ? nvidia_housead_1 : escapeHW.houseAds[(which - 1) % escapeHW.houseAds.Length];
+	escapeHW.SetActive(145);
+	NGUITools.SetActive(ad, true);
+	(ad.GetComponent(typeof(UIPanel)) as UIPanel).enabled = true;
+	TweenAlpha.Begin(ad, 0.5f, 1);
 }
 
 public virtual void OnActivate()

@@ -5,75 +5,8 @@ using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
-	internal sealed partial class RealtimeStartIterator : GenericGenerator<WaitForSeconds>
-	{
-		internal sealed partial class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
-		{
-			/// <summary>
-			/// Resumable state machine: the default case runs the setup and yields a one-second
-			/// wait, case 2 finishes after that wait, and case 1 is the finished state that keeps
-			/// returning false.
-			/// </summary>
-			public override bool MoveNext()
-			{
-				switch (_state)
-				{
-				default:
-					aez.event_now_panel.GetComponent<UIPanel>().alpha = 0f;
-					// Average score per run. If "total_plays" is still 0, the float division gives
-					// Infinity or NaN rather than throwing, and the clamp below has to absorb
-					// that.
-					aez.skill = (float)PlayerPrefs.GetInt("total_score") * 1f / (float)PlayerPrefs.GetInt("total_plays");
-					// The skill value is truncated to int before dividing by 4. An average of
-					// 12000 gives 3000 points to evolve.
-					aez.pointsToEvolve = (int)aez.skill / 4;
-					// The floor of 2500 also catches the small or undefined values that come from
-					// few or zero recorded plays.
-					if (aez.pointsToEvolve < 2500)
-					{
-						aez.pointsToEvolve = 2500;
-					}
-					// For example, 3000 points to evolve gives an evolveMinus of 3.0, and the 2500
-					// floor gives 2.5.
-					aez.evolveMinus = (float)aez.pointsToEvolve * 1f / 1000f;
-					aez.evolvePoints = 0;
-					aez.crooked = 0;
-					RenderSettings.fogColor = new Color(0.933f, 0.933f, 0.933f);
-					aez.game_camera.backgroundColor = new Color(0.933f, 0.933f, 0.933f);
-					aez.ui_panel.SendMessage("Black");
-					aez.takePicSprite.alpha = 0f;
-					aez.takePicSprite.enabled = true;
-					TweenAlpha.Begin(aez.ui_panel.gameObject, 0.5f, 1f);
-					aez.CreateSound(aez.startSound, 1f, 1f * aez.soundVolume, 0f);
-					aez.StartCoroutine("RenderGameUI");
-					aez.audio_camera.audio.Play();
-					aez.audio_camera_2.audio.Play();
-					aez.audio_camera.audio.volume = 1f * aez.musicVolume;
-					// The second music source starts playing but muted, so it stays in sync with
-					// the first and can be faded up later without restarting.
-					aez.audio_camera_2.audio.volume = 0f * aez.musicVolume;
-					aez.StartCoroutine_Auto(aez.realtimeTimer());
-					// The take-picture sprite is reset to invisible and then deactivated, so it
-					// starts hidden even though it was just enabled.
-					NGUITools.SetActive(aez.takePicSprite.gameObject, false);
-					// After the one-second wait, state 2 runs once and then the enumerator ends.
-					return Yield(2, new WaitForSeconds(1f));
-				case 2:
-					aez.takePicSprite.alpha = 0f;
-					aez.takePicSprite.enabled = true;
-					aez.kamcordSprite.alpha = 0f;
-					aez.kamcordSprite.enabled = false;
-					YieldDefault(1);
-					return false;
-				case 1:
-					return false;
-				}
-			}
-		}
-	}
-
 	/// <summary>
 	/// Coroutine body that starts a seeded multiplayer run. The same seed is pushed into every
 	/// generator so all players see the same obstacles, bonuses and events.
@@ -793,9 +726,17 @@ public partial class mainSteering : MonoBehaviour
 
 			internal float saveFreeze;
 
-			internal Collision collision;
+			internal Collision ahr;
 
-			internal mainSteering owner;
+			internal mainSteering ahs;
+
+			internal int ahq;
+
+			public Enumerator(Collision collision, mainSteering self_)
+			{
+				ahr = collision;
+				ahs = self_;
+			}
 		}
 	}
 }

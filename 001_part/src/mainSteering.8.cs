@@ -1,10 +1,10 @@
 using System;
 
-public partial class mainSteering : UnityEngine.MonoBehaviour
+public partial class mainSteering : LGC
 {
-    internal sealed partial class hs : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed partial class OnCollisionEnterIterator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
-        internal sealed partial class ht : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             /// <summary>
             /// State 0 falls through the switch and dispatches on the collided object's tag first,
@@ -87,7 +87,7 @@ public partial class mainSteering : UnityEngine.MonoBehaviour
                     this.ahs.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
                     this.ahs.glitch();
-                    this.ahs.score += 500 + this.ahs.points_level * 100;
+                    this.ahs.score += (int)(500 + this.ahs.points_level * 100);
                     this.ahs.particle_1.particleSystem.Play();
                     this.ahs.particle_2.particleSystem.Play();
                     this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
@@ -227,7 +227,7 @@ public partial class mainSteering : UnityEngine.MonoBehaviour
                     this.ahs.bonuses_gained += 1;
                     this.ahs.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                    this.ahs.score += 500 + this.ahs.points_level * 100;
+                    this.ahs.score += (int)(500 + this.ahs.points_level * 100);
                     // Unlike the normal points pickup, the tutorial burst takes its particle
                     // colour from light_colour before playing.
                     this.ahs.particle_1.particleSystem.startColor = this.ahs.light_colour;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Boo.Lang;
 using ThinksquirrelSoftware.Utilities;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
     internal sealed partial class io : GenericGenerator<WaitForSeconds>
     {
@@ -901,47 +901,6 @@ public partial class mainSteering : MonoBehaviour
                         self.InvokeRepeating("RezGrowing", 0.5f, 0.5f);
                         return Yield(2, new WaitForSeconds(8f));
                 }
-            }
-        }
-    }
-
-    [Serializable]
-    internal sealed class ki : GenericGenerator<WaitForSeconds>
-    {
-        internal bool co;
-
-        internal mainSteering self;
-
-        public ki(bool co, mainSteering self_)
-        {
-            this.co = co;
-            self = self_;
-        }
-
-        public override IEnumerator<WaitForSeconds> GetEnumerator()
-        {
-            return new kj(co, self);
-        }
-
-        [Serializable]
-        internal sealed partial class kj : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
-        {
-            internal GameObject amp;
-
-            internal int amq;
-
-            internal GameObject[] amr;
-
-            internal int ams;
-
-            internal bool amt;
-
-            internal mainSteering amu;
-
-            public kj(bool co, mainSteering self_) : base()
-            {
-                amt = co;
-                amu = self_;
             }
         }
     }

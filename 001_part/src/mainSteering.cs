@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 
 [System.Serializable]
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
 	public float	sensitivity;
 	public double	fwd_speed;
@@ -320,7 +320,6 @@ public partial class mainSteering : MonoBehaviour
 	public GameObject briefing_panel;
 	public briefingWyjazd briefingWyjazd;
 	public leaderBoardWyjazd leaderBoardWyjazd;
-	public int x,zaczynom,seed;
 	public UILabel nearMissesLabel;
 	public UILabel bonusesGainedLabel;
 	public UILabel eventsSurvivedLabel;
@@ -407,34 +406,18 @@ public partial class mainSteering : MonoBehaviour
 	public bool lastShownWasNvidia;
 	public int lastNvidiaAdType = 2;
 	public int nvidia_cubesRezzed;
-	/// <summary>
-	/// Linear congruential step x = (a*x + c) % m. On the first call after SetSeed, the sequence
-	/// restarts from the given seed, so the same seed and constants always give the same series of
-	/// values.
-	/// </summary>
-	public int LGC_rand (int seed,int a,int c,int m) //Linear Congruential Generator
-	{
-	    if(zaczynom==1)
-		x=seed;	
-
-		zaczynom=0;
-     	// This is plain int arithmetic in an unchecked context, so a*x + c wraps around on
-     	// overflow. The result then takes the sign of the wrapped value, which means it can fall
-     	// anywhere in (-m, m).
-     	x = (a*x+c)%m;
-	    return x;
-	}
-	/// <summary>
-	/// Arms LGC_rand to restart from tseed on its next call. x is set here too, so any code that
-	/// reads x directly also sees the new seed.
-	/// </summary>
-	public void SetSeed(int tseed)
-	{
-		zaczynom=1;
-		x=tseed;
-		seed=tseed;
-		Debug.Log("seed: "+seed);
-	}
+	public GameObject cameraRotation;
+	public Transform RunCenter;
+	public Transform RunCenter_2;
+	public UISprite rewind_left;
+	public UISprite rewind_right;
+	public Vector3 moveToRewind;
+	public Vector3 moveToNormal;
+	public Vector3 moveBack;
+	public Vector3 slightRewind;
+	public Vector3 slightForward;
+	public Color rewindCol;
+	public Color forwardCol;
 	public void RandomizeSeed()
 	{
 		// Random.Range with int arguments excludes the upper bound, so seeds fall in
@@ -785,6 +768,15 @@ public partial class mainSteering : MonoBehaviour
 		}
 		catch(Exception)
 		{Debug.Log("targeting failed!");}
+	}
+
+	/// <summary>
+	/// Tells the player the target was beaten while the target module fetches the next one.
+	/// </summary>
+	public IEnumerator playerPassedInfo()
+	{
+		CreateSound(cashSound, 1, 1 * soundVolume, 0);
+		yield return StartCoroutine(notif.ShowNotif("you passed " + targetWidget.targetNameLabel.text + "!", 2));
 	}
 
 	public void setNewTarget(int s)

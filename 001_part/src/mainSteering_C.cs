@@ -4,7 +4,7 @@ using ThinksquirrelSoftware.Utilities;
 using UnityEngine;
 using UnityScript.Lang;
 
-public partial class mainSteering : MonoBehaviour
+public partial class mainSteering : LGC
 {
 	/// <summary>
 	/// Rolls the camera joint one degree per step for 180 steps, which leaves the view upside down
@@ -379,6 +379,14 @@ public partial class mainSteering : MonoBehaviour
 	{
 		Physics.IgnoreLayerCollision(12, 10, false);
 		Physics.IgnoreLayerCollision(9, 10, true);
+	}
+
+	public virtual void incrementAchievement(string id, int steps)
+	{
+		if (PlayGameServices.isSignedIn())
+		{
+			PlayGameServices.incrementAchievement(id, steps);
+		}
 	}
 
 	public virtual void incrementTime()
