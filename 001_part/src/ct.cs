@@ -18,7 +18,7 @@ public class ct : MonoBehaviour
     // The wait (30 units) is a little shorter than the 32-unit rotation, and the Destroy delay
     // adds 6 s, so the object is removed after the fall ends. For example, with fwd_speed 10 the
     // fall takes 32 s and the object goes at 36 s.
-    yield return new WaitForSeconds(10f / mainSteering.fwd_speed * 30);
+    yield return new WaitForSeconds((float)(10f / mainSteering.fwd_speed * 30));
     UnityEngine.Object.Destroy(gameObject, 6);
   }
   
