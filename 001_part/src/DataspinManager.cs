@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 
 [Serializable]
-public class DataspinManager : MonoBehaviour {
+public partial class DataspinManager : MonoBehaviour {
 	public int aid;
 
 	public static string baseDataspinUrl = "http://vr2.dataspin.io/entrypoint.php?data=";
@@ -103,7 +103,7 @@ public class DataspinManager : MonoBehaviour {
 	public string tuneRegisterClickURL;
 
 	public static void log(string msg) {
-		DebugToConsole.log("DS: " + msg);
+		DebugToConsoleC.log("DS: " + msg);
 	}
 
 	public static string CreateJson(string pref, string value, int type) {
@@ -942,6 +942,7 @@ public class DataspinManager : MonoBehaviour {
 		string url = baseDataspinUrl;
 		string js = "{";
 		js += CreateJson("action", "addcoins", 1);
+		js += AddUidInfo();
 		js += CreateJson("coins", coins.ToString(), 1);
 		js += CreateJson("source", source, 1);
 		js += CreateJson("astotal", asTotal, 0);
