@@ -16,16 +16,13 @@ public partial class DataspinManager {
 	}
 
 	/// <summary>
-	/// Sends the stored requests one after another; the first that fails ends the pass, and what
-	/// is left waits for the next one.
+	/// Sends the stored requests again, one after another, in the order they were stored.
 	/// </summary>
 	public IEnumerator openTape() {
 		requests = CryptoPlayerPrefs.GetString("tape", "").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 		requestsNumber = requests.Length;
-		inProgress = true;
-		for (int i = 0; i < requests.Length && inProgress; i++)
+		for (int i = 0; i < requests.Length; i++)
 			yield return StartCoroutine(executeRequestFromTape(new string[] { i.ToString(), requests[i] }));
-		inProgress = false;
 	}
 
 	public void removeRequest(int index) {
@@ -37,7 +34,6 @@ public partial class DataspinManager {
 	}
 
 	public void reportUnsuccesfulRequest() {
-		inProgress = false;
-		log("tape: " + requestsNumber + " requests kept for later");
+		log("tape: a request failed again; " + requestsNumber + " on the tape");
 	}
 }

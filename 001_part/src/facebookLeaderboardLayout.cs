@@ -105,14 +105,13 @@ public class facebookLeaderboardLayout : MonoBehaviour
       Transform ui = sl[sm] as Transform;
       if (ui.gameObject.name == "fbcell")
       {
-        // Destroy is given the Transform component here, not its GameObject.
-        UnityEngine.Object.Destroy(ui);
+        UnityEngine.Object.Destroy(ui.gameObject);
       }
       else
       {
         if (ui.gameObject.name == "fbcell(Clone)")
         {
-          UnityEngine.Object.Destroy(ui);
+          UnityEngine.Object.Destroy(ui.gameObject);
         }
       }
     }

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The obstacle spawner of seeded games. Where each obstacle goes comes from LGC, seeded with
-/// seed, so every player of the challenge meets the same obstacles. Nothing comes during the
-/// run-up (rozbiegowka), and the spawns get closer together over time, as in a single game.
+/// The spawner of seeded games. Where each obstacle goes comes from LGC, seeded with seed, so
+/// every player of the challenge meets the same obstacles; it runs the car's Bonus_Rez too, whose
+/// pickups come from bonux_LGC. No obstacle comes during the run-up (rozbiegowka), and they get
+/// closer together over time, as in a single game.
 /// </summary>
 [System.Serializable]
 public class multiplayerRez : MonoBehaviour
@@ -20,12 +21,14 @@ public class multiplayerRez : MonoBehaviour
 	{
 		InvokeRepeating("Rez", freq, freq);
 		InvokeRepeating("Harder", 3, 3);
+		mainSteering.InvokeRepeating("Bonus_Rez", 2, mainSteering.bonus_rez_time);
 	}
 
 	public virtual void StopRezzing()
 	{
 		CancelInvoke("Rez");
 		CancelInvoke("Harder");
+		mainSteering.CancelInvoke("Bonus_Rez");
 	}
 
 	public virtual void ResetFreq()

@@ -50,12 +50,21 @@ namespace DataspinServer
 			new ImageWriter().WritePng(Enumerable.Repeat((byte)255, 320 * 50 * 4).ToArray(), 320, 50, ColorComponents.RedGreenBlueAlpha, png);
 			blankPicture = png.ToArray();
 			listener = new TcpListener(IPAddress.Loopback, port);
-			listener.Start();
+			Listen();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		}
+
+		/// <summary>Takes requests again after Stop, with the state it had.</summary>
+		public void Listen()
+		{
+			listener.Start();
 			Task.Run(Accept);
 		}
 
-		public void Dispose() => listener.Stop();
+		/// <summary>The server goes down: requests fail until Listen.</summary>
+		public void Stop() => listener.Stop();
+
+		public void Dispose() => Stop();
 
 		/// <summary>Credits and B-coins (the game's V$) that the backend holds for a uid.</summary>
 		public (long credits, long cash) Balance(int uid)
@@ -64,12 +73,16 @@ namespace DataspinServer
 				return players.TryGetValue(uid, out Player p) ? (p.credits, p.cash) : (0, 0);
 		}
 
-		public void SetBalance(int uid, long credits, long cash)
+		/// <summary>Sets what the account of a device holds, making the account if there is none yet.</summary>
+		public void SetBalance(string device, long credits, long cash)
 		{
 			lock (players)
 			{
-				players[uid].credits = credits;
-				players[uid].cash = cash;
+				Player p = players.Values.FirstOrDefault(x => x.device == device);
+				if (p == null)
+					players[nextUid] = p = new Player { uid = nextUid++, device = device };
+				p.credits = credits;
+				p.cash = cash;
 			}
 		}
 
