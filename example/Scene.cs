@@ -115,6 +115,8 @@ public static class Scene
 		Make("falling_obstacle").AddComponent<ct>();
 		Make("harvest_gameobject").AddComponent<nvidiaVisibilityChecker>().refreshRate = 0.5f;
 		Make("harvest_gameobject").AddComponent<Renderer>();
+		Make("obstaclesPool.prefab").AddComponent<obstacleMoves>();
+		Make("m_obstacle").AddComponent<obstacleMoves>();
 		foreach (var pair in prefabs)
 		{
 			Make(pair.Key).tag = pair.Value;

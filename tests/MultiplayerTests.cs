@@ -218,9 +218,9 @@ public class MultiplayerTests
 	}
 
 	[Theory]
-	[InlineData(10f, "rivalLeave", "game failed")]
-	[InlineData(40f, "rivalSurrender", "you win")]
-	public void DuelRivalLeavingEarlyFailsTheGameAndLateIsASurrender(float seconds, string reason, string result)
+	[InlineData(10f, "game failed")]
+	[InlineData(40f, "you win")]
+	public void DuelRivalLeavingEarlyFailsTheGameAndLateIsASurrender(float seconds, string result)
 	{
 		mainSteering car = Duel();
 		Play.Run(seconds - 3f);

@@ -163,6 +163,18 @@ public class RunTests
 	}
 
 	[Fact]
+	public void CrushersMoveTheObstaclesAcrossTheCar()
+	{
+		Play.Start();
+		mainSteering car = Play.StartRun();
+		GameObject obstacle = GameObject.FindGameObjectsWithTag("Obstacle").First(o => o.transform.position.x != car.transform.position.x);
+		float x = obstacle.transform.position.x;
+		car.StartCoroutine(car.Castling());
+		Play.Run(0.6f);
+		Assert.Equal(2 * car.transform.position.x - x, obstacle.transform.position.x, 1);
+	}
+
+	[Fact]
 	public void AFewEventsFromLevelOneOnAreDrawnAtRandom()
 	{
 		Play.Start(saved: () => PlayerPrefs.SetInt("total_e_srv", 2));
@@ -187,9 +199,11 @@ public class RunTests
 		Assert.Equal(1, car.crooked);
 		Assert.Equal(0.05f, RenderSettings.fogColor.r, 3);
 		Assert.Equal(Color.white.r, Play.Label("ui_panel").color.r);
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Obstacle"), o => o.transform.eulerAngles != Vector3.zero);
 		Play.Run(17f);
 		Assert.Equal(0, car.crooked);
 		Assert.Equal(0.988f, RenderSettings.fogColor.r, 3);
+		Assert.All(GameObject.FindGameObjectsWithTag("Obstacle"), o => Assert.Equal(Vector3.zero, o.transform.eulerAngles));
 	}
 
 	[Fact]

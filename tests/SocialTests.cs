@@ -86,7 +86,7 @@ public class SocialTests
 		Engine.Broadcast("OnApplicationPause", false);
 		string output = Play.output.ToString();
 		Assert.Contains("Tapjoy: offer wall shown", output);
-		Assert.Single(output.Split('\n').Where(l => l.StartsWith("Tapjoy: no points to claim")));
+		Assert.Single(output.Split('\n'), l => l.StartsWith("Tapjoy: no points to claim"));
 	}
 
 	[Fact]

@@ -45,7 +45,7 @@ public class DataspinPrices : MonoBehaviour
 		connectionEstablished = items != null && packs != null;
 	}
 
-	public virtual json Find(json list, string field, string value)
+	json Find(json list, string field, string value)
 	{
 		for (int i = 0; i < list.length(); i++)
 		{

@@ -10,7 +10,7 @@ public class energyManager : MonoBehaviour
 {
 	public int runsPerDay = 10;
 
-	public virtual string Today()
+	string Today()
 	{
 		return "runsMultiToday" + System.DateTime.Now.DayOfYear + "_" + System.DateTime.Now.Year;
 	}

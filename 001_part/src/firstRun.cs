@@ -13,7 +13,7 @@ public class firstRun : MonoBehaviour
 	public UILabel info;
 	public GameObject pointsTutorial;
 
-	public virtual IEnumerator Say(string text, int step)
+	IEnumerator Say(string text, int step)
 	{
 		info.text = text;
 		yield return new WaitForSeconds(2f);

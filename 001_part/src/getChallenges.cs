@@ -18,7 +18,7 @@ public class getChallenges : MonoBehaviour
 		StopAllCoroutines();
 	}
 
-	public virtual IEnumerator Send(string js, System.Action<json> then)
+	IEnumerator Send(string js, System.Action<json> then)
 	{
 		string url = DataspinManager.baseDataspinUrl + DS_Encrypt.scrambleJson(js);
 		WWW w = new WWW(url);
@@ -39,7 +39,7 @@ public class getChallenges : MonoBehaviour
 		}
 	}
 
-	public virtual string Result(string action, int chid, int value)
+	string Result(string action, int chid, int value)
 	{
 		string js = "{";
 		js += DataspinManager.CreateJson("action", action, 1);

@@ -16,7 +16,7 @@ public class hudColours : MonoBehaviour
 		Paint(Color.black);
 	}
 
-	public virtual void Paint(Color colour)
+	void Paint(Color colour)
 	{
 		foreach (UILabel label in GetComponentsInChildren(typeof(UILabel)))
 		{

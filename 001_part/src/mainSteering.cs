@@ -775,7 +775,6 @@ public partial class mainSteering : LGC
 	/// </summary>
 	public IEnumerator playerPassedInfo()
 	{
-		CreateSound(cashSound, 1, 1 * soundVolume, 0);
 		yield return StartCoroutine(notif.ShowNotif("you passed " + targetWidget.targetNameLabel.text + "!", 2));
 	}
 

@@ -39,10 +39,10 @@ namespace Boo.Lang
 	public class Hash : Hashtable { }
 }
 
+// The game's files name these namespaces in using directives and use nothing from them.
 namespace Boo.Lang.Attributes
 {
-	/// <summary>Marks code compiled from Boo.</summary>
-	public sealed class BooCompiledAttribute : Attribute { }
+	internal static class Namespace { }
 }
 
 namespace Boo.Lang.Runtime
@@ -72,14 +72,12 @@ namespace Boo.Lang.Runtime
 
 namespace Boo.Lang.Runtime.DynamicDispatching
 {
-	/// <summary>A call dispatched at run time.</summary>
-	public delegate object Dispatcher(object target, object[] args);
+	internal static class Namespace { }
 }
 
 namespace UnityScript
 {
-	/// <summary>Marks code compiled from UnityScript.</summary>
-	public sealed class UnityScriptCompiledAttribute : Attribute { }
+	internal static class Namespace { }
 }
 
 namespace UnityScript.Lang

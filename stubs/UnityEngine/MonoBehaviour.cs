@@ -88,7 +88,7 @@ namespace UnityEngine
 		/// <summary>Builds the level Application.LoadLevel names, once the old scene is gone.</summary>
 		public static Action<string> levelLoader;
 		/// <summary>How long a frame waits at most for a web request that a coroutine waits on.</summary>
-		public static float webTimeout = 20f;
+		internal const float webTimeout = 20f;
 
 		public static int frameCount { get; private set; }
 
