@@ -105,18 +105,17 @@ public static class Scene
 		foreach (var pair in named)
 			foreach (Type t in pair.Value)
 				Make(pair.Key).AddComponent(t);
-		Type[] gameTypes = typeof(mainSteering).Assembly.GetTypes()
-			.Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsNested).ToArray();
-		foreach (Type t in gameTypes.Where(t => t != typeof(ct) && t != typeof(nvidiaVisibilityChecker) && Find(t) == null))
-			Make(t.Name).AddComponent(t);
-		GameObject cell = Make("cell");
-		foreach (string part in new[] { "pos", "name", "pic", "score" })
-			Make(part).transform.parent = cell.transform;
 		Make("falling_obstacle").AddComponent<ct>();
 		Make("harvest_gameobject").AddComponent<nvidiaVisibilityChecker>().refreshRate = 0.5f;
 		Make("harvest_gameobject").AddComponent<Renderer>();
 		Make("obstaclesPool.prefab").AddComponent<obstacleMoves>();
 		Make("m_obstacle").AddComponent<obstacleMoves>();
+		foreach (string part in new[] { "pos", "name", "pic", "score" })
+			Make(part).transform.parent = Make("cell").transform;
+		Type[] gameTypes = typeof(mainSteering).Assembly.GetTypes()
+			.Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsNested).ToArray();
+		foreach (Type t in gameTypes.Where(t => Find(t) == null))
+			Make(t.Name).AddComponent(t);
 		foreach (var pair in prefabs)
 		{
 			Make(pair.Key).tag = pair.Value;

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A seeded generator. mainSteering draws its own obstacles from the one it is; in seeded games
-/// multiplayerRez, bonuses and events each draw from their own, so one seed gives every player the
-/// same run.
+/// A seeded generator. mainSteering is one, for a single game's obstacles; in seeded games the
+/// obstacles (multiplayerRez's LGC), bonuses (bonux_LGC) and events (event_LGC) each come from
+/// their own, all given the same seed, so every player gets the same run.
 /// </summary>
 [System.Serializable]
 public class LGC : MonoBehaviour

@@ -98,12 +98,12 @@ public virtual IEnumerator StartRestart()
 }
 
 /// <summary>
-/// Shows house ad number which (1 is the sponsor's during its event) over the game-over screen.
+/// Shows house ad number which of escapeHW.houseAds (counted round) over the game-over screen;
 /// Back closes it and restarts the run (escapeHW code 145).
 /// </summary>
 public virtual void HouseAd(int which)
 {
-	GameObject ad = (nvidia_event && which == 1) ? nvidia_housead_1 : escapeHW.houseAds[(which - 1) % escapeHW.houseAds.Length];
+	GameObject ad = escapeHW.houseAds[(which - 1) % escapeHW.houseAds.Length];
 	escapeHW.SetActive(145);
 	NGUITools.SetActive(ad, true);
 	(ad.GetComponent(typeof(UIPanel)) as UIPanel).enabled = true;
