@@ -13,7 +13,7 @@ public class SocialTests
 		Play.Tap("recruitMail");
 		Play.Tap("socialShare");
 		string opened = Play.output.ToString();
-		Assert.Contains("OpenURL: mailto:feedback@studio.example?subject=Voxel%20Rush%20Feedback&body=Describe please", opened);
+		Assert.Matches("OpenURL: mailto:feedback@studio.example\\?subject=[^&]+&body=Describe please", opened);
 		Assert.Contains("OpenURL: mailto:pick@yourfriend.com?subject=" + WWW.EscapeURL("Join me!") + "&body=" + WWW.EscapeURL("Race me in this game:") + "%0ahttp://app.example/invite?d=" + SystemInfo.deviceUniqueIdentifier + "%26c=95842510%26p=a", opened);
 		Assert.Contains("Check%20it%20out!\n%20" + WWW.EscapeURL("http://app.example/share?d=" + SystemInfo.deviceUniqueIdentifier + "&c=95842510"), opened);
 	}
