@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -103,10 +104,21 @@ public static class Program
 			case "show":
 				Show(Target(w[1]));
 				break;
+			case "set":
+				Component holder = Target(w[1]).GetComponents<Component>().First(c => c.GetType().GetField(w[2]) != null);
+				FieldInfo field = holder.GetType().GetField(w[2]);
+				field.SetValue(holder, Convert.ChangeType(Argument(w[3]), field.FieldType, CultureInfo.InvariantCulture));
+				break;
 			case "pref":
+				if (w.Length > 2 && Argument(w[2]) is int number)
+					PlayerPrefs.SetInt(w[1], number);
+				else if (w.Length > 2)
+					PlayerPrefs.SetString(w[1], w[2]);
 				Console.WriteLine(w[1] + " = " + (PlayerPrefs.HasKey(w[1]) ? PlayerPrefs.GetString(w[1], PlayerPrefs.GetInt(w[1]).ToString()) : "(none)"));
 				break;
 			case "cpref":
+				if (w.Length > 2)
+					CryptoPlayerPrefs.SetInt(w[1], int.Parse(w[2]));
 				Console.WriteLine(w[1] + " = " + (CryptoPlayerPrefs.HasKey(w[1]) ? CryptoPlayerPrefs.GetInt(w[1]).ToString() : "(none)"));
 				break;
 			case "net":
@@ -121,7 +133,7 @@ public static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("? commands: tap, press, tilt, back, menu, pad, stick, joystick, hit, frames, wait, show, pref, cpref, net, pause, resume, quit");
+				Console.WriteLine("? commands: tap, press, set, tilt, back, menu, pad, stick, joystick, hit, frames, wait, show, pref, cpref, net, pause, resume, quit");
 				break;
 		}
 	}

@@ -91,7 +91,7 @@ public static class Play
 	}
 
 	/// <summary>The requests of that action that reached the backend.</summary>
-	public static List<JsonObject> Sent(string action) => backend.received.Where(r => (string)r["action"] == action).ToList();
+	public static List<JsonObject> Sent(string action) => backend.Received().Where(r => (string)r["action"] == action).ToList();
 
 	public static int Uid => PlayerPrefs.GetInt("uid");
 

@@ -38,8 +38,7 @@ namespace DataspinServer
 		readonly byte[] blankPicture;
 		int nextUid = 1001, nextSession = 1, nextImpression = 1;
 
-		/// <summary>Every Dataspin request received, decoded, in order.</summary>
-		public readonly List<JsonObject> received = new List<JsonObject>();
+		readonly List<JsonObject> received = new List<JsonObject>();
 
 		public int Port { get; }
 
@@ -65,6 +64,13 @@ namespace DataspinServer
 		public void Stop() => listener.Stop();
 
 		public void Dispose() => Stop();
+
+		/// <summary>Every Dataspin request received so far, decoded, in order.</summary>
+		public List<JsonObject> Received()
+		{
+			lock (players)
+				return received.ToList();
+		}
 
 		/// <summary>Credits and B-coins (the game's V$) that the backend holds for a uid.</summary>
 		public (long credits, long cash) Balance(int uid)
