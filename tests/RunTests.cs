@@ -37,7 +37,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void NearMissesBuildACombuThatAScrapeLoses()
+	public void NearMissesBuildAComboThatAScrapeLoses()
 	{
 		Play.Start();
 		mainSteering car = Play.StartRun();
