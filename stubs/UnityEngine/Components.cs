@@ -94,11 +94,10 @@ namespace UnityEngine
 	{
 		public Color startColor { get; set; } = Color.white;
 		public bool isPlaying { get; private set; }
-		public int particleCount { get; private set; }
 
-		public void Play() { isPlaying = true; particleCount = 1; }
+		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Clear() => particleCount = 0;
+		public void Clear() { }
 	}
 
 	public class Material : Object

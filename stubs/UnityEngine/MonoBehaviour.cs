@@ -90,7 +90,7 @@ namespace UnityEngine
 		/// <summary>How long a frame waits at most for a web request that a coroutine waits on.</summary>
 		internal const float webTimeout = 20f;
 
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		/// <summary>Keeps an object out of the scene: a template that only Instantiate uses.</summary>
 		public static void Prefab(GameObject template)

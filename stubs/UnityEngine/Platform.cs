@@ -133,22 +133,18 @@ namespace UnityEngine
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static void SetInt(string key, int value) => values[key] = value;
-		public static float GetFloat(string key) => values.TryGetValue(key, out object v) && v is float f ? f : 0f;
-		public static void SetFloat(string key, float value) => values[key] = value;
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetString(string key, string value) => values[key] = value;
 		public static bool HasKey(string key) => values.ContainsKey(key);
 		public static void DeleteKey(string key) => values.Remove(key);
 		public static void DeleteAll() => values.Clear();
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message?.ToString() ?? "Null");
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 		public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
 		public static void LogException(Exception exception, Object context) => LogException(exception);
