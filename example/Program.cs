@@ -90,9 +90,10 @@ public static class Program
 				Input.SetJoystickNames(w.Skip(1).ToArray());
 				break;
 			case "hit":
-				var other = new GameObject(w.Length > 2 && w[1] == "name" ? w[2] : "hit") { tag = w[1] == "name" ? "Untagged" : w[1] };
-				Scene.Collide(other, w.Length > 2 && w[1] != "name" ? Number(w[2]) : 0f);
-				UnityEngine.Object.Destroy(other);
+				if (w[1] == "name")
+					Scene.Collide(w[2], "Untagged", 0f);
+				else
+					Scene.Collide("hit", w[1], w.Length > 2 ? Number(w[2]) : 0f);
 				Wait(Scene.FrameTime);
 				break;
 			case "frames":

@@ -188,6 +188,16 @@ public static class Scene
 		Get<escapeHW>().purchasingPanel = new[] { Make("purchasing") };
 		Get<RewindManager>().target = Make("vehicle").transform;
 		Make("Game_Camera").transform.parent = Make("vehicle").transform;
+		// The physics layers: the car 10, obstacles 9 (with a box for the near-miss rays), event cubes 12.
+		Make("vehicle").layer = 10;
+		foreach (string obstacle in new[] { "obstaclesPool.prefab", "m_obstacle" })
+		{
+			Make(obstacle).layer = 9;
+			Make(obstacle).AddComponent<Collider>();
+			Make(obstacle).transform.localScale = new Vector3(10, 10, 10);
+		}
+		foreach (string cube in new[] { "big_cubes", "falling_obstacle", "growing_obstacle" })
+			Make(cube).layer = 12;
 		Get<picToDsUploader>().ramka.mainTexture = new Texture2D(64, 64);
 		Make("fbTitle").transform.parent = Get<facebookLeaderboardLayout>().panel.transform;
 		Make("cell").name = "fbcell";
@@ -255,11 +265,20 @@ public static class Scene
 			Engine.Frame(FrameTime);
 	}
 
-	/// <summary>The car touches an object: Unity sends both messages on contact.</summary>
-	public static void Collide(GameObject other, float normalX)
+	/// <summary>
+	/// The car touches an object of that name and tag, which has the layer of the templates of that
+	/// tag: Unity sends both messages on contact, unless its physics ignores the two layers.
+	/// </summary>
+	public static void Collide(string name, string tag, float normalX)
 	{
-		var collision = new Collision(other, new Vector3(normalX, 0, -1));
-		Make("vehicle").SendMessage("OnCollisionEnter", collision);
-		Make("vehicle").SendMessage("OnCollisionStay", collision);
+		var other = new GameObject(name) { tag = tag, layer = prefabs.Where(p => p.Value == tag).Select(p => Make(p.Key).layer).FirstOrDefault() };
+		GameObject car = Make("vehicle");
+		if (!Physics.GetIgnoreLayerCollision(car.layer, other.layer))
+		{
+			var collision = new Collision(other, new Vector3(normalX, 0, -1));
+			car.SendMessage("OnCollisionEnter", collision);
+			car.SendMessage("OnCollisionStay", collision);
+		}
+		UnityEngine.Object.Destroy(other);
 	}
 }

@@ -114,9 +114,7 @@ public static class Play
 
 	public static void Hit(string tag, float normalX = 0f)
 	{
-		var other = new GameObject("hit") { tag = tag };
-		Scene.Collide(other, normalX);
-		UnityEngine.Object.Destroy(other);
+		Scene.Collide("hit", tag, normalX);
 		Run(Scene.FrameTime);
 	}
 }

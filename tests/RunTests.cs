@@ -41,12 +41,14 @@ public class RunTests
 	{
 		Play.Start();
 		mainSteering car = Play.StartRun();
+		obstaclesPool pool = Play.Get<obstaclesPool>();
+		pool.ResetAll();
 		int score = car.score;
-		for (int i = 0; i < 2; i++)
-		{
-			car.combo_value++;
-			car.StartCoroutine("near_miss", car.combo_value);
-		}
+		pool.Rez(car.transform.position + new Vector3(9, 0, 60), Quaternion.identity);
+		pool.Rez(car.transform.position + new Vector3(-9, 0, 120), Quaternion.identity);
+		Assert.True(Play.RunUntil(() => car.near_miss_count == 1));
+		Assert.Equal("near miss x1!", Play.Label("miss_label").text);
+		Assert.True(Play.RunUntil(() => car.near_miss_count == 2));
 		Assert.Equal(score + 300, car.score);
 		Assert.Equal(2, car.near_miss_count);
 		Assert.Equal("near miss x2!", Play.Label("miss_label").text);
@@ -91,11 +93,13 @@ public class RunTests
 		Assert.Equal(0.5f, Time.timeScale);
 		Play.Hit("immune");
 		Play.Run(0.1f);
-		Assert.True(Physics.GetIgnoreLayerCollision(9, 10));
+		Play.Hit("Obstacle");
+		Assert.Equal(0.5f, Time.timeScale);
 		Play.Run(5f);
 		Assert.Equal(1f, Time.timeScale);
 		Play.Run(4f);
-		Assert.False(Physics.GetIgnoreLayerCollision(9, 10));
+		Play.Hit("Obstacle");
+		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(1, car.slowmosGained);
 	}
 
@@ -117,6 +121,7 @@ public class RunTests
 	{
 		Play.Start();
 		mainSteering car = Play.StartRun();
+		car.raydist = 0; // no near misses: the score counts the event's bonus alone
 		int score = car.score;
 		car.InvokeEvents();
 		Play.Run(0.5f);
@@ -137,6 +142,7 @@ public class RunTests
 	{
 		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("event_b_level", 3));
 		mainSteering car = Play.StartRun();
+		car.raydist = 0; // no near misses: the score counts the event's bonus alone
 		int score = car.score;
 		car.StartCoroutine(car.EventAnnounce(lot));
 		Play.Run(0.5f);
@@ -151,6 +157,7 @@ public class RunTests
 	{
 		Play.Start();
 		mainSteering car = Play.StartRun();
+		car.raydist = 0; // no near misses: the score counts the event's bonus alone
 		int score = car.score;
 		car.StartCoroutine(car.EventAnnounce(0));
 		Play.Run(0.5f);
@@ -287,6 +294,7 @@ public class RunTests
 		car.SendMessage("UseHarvester");
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("c"));
 		Assert.True(car.expUsed && car.harvesterUsed);
+		car.raydist = 0; // no near misses: the score counts the points pickup alone
 		Play.Hit("points");
 		int score = car.score;
 		Play.Hit("Obstacle");
@@ -349,9 +357,9 @@ public class RunTests
 	}
 
 	[Fact]
-	public void RewindPlaysTheRunBackAndColumnsRiseAgain()
+	public void SecondChanceBoughtInTheDialogRewindsTheRunAndColumnsRiseAgain()
 	{
-		Play.Start();
+		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("shield_count", 1));
 		mainSteering car = Play.StartRun(fast: true);
 		car.rewindCol = Color.red;
 		car.RezFalling();
@@ -360,14 +368,15 @@ public class RunTests
 		float fallen = column.transform.eulerAngles.z;
 		Assert.True(fallen > 0);
 		double distance = car.distance;
-		RewindManager.RewindSpeed = 0.5f;
-		RewindManager.StartRewind();
-		car.FallingBroadcast("RewindCollapse");
+		Play.Hit("Obstacle");
+		Play.Run(2f);
+		car.SendMessage("BoughtSecondChance");
 		Play.Run(1f);
 		Assert.True(car.distance < distance - 20);
 		Assert.True(column.transform.eulerAngles.z < fallen);
 		Assert.Equal(1f, Play.Object("rewind_left").GetComponent<UISprite>().color.r);
-		RewindManager.StopRewind();
+		Play.Run(2f);
+		Assert.False(RewindManager.RewindStarted);
 		Play.Run(1f);
 		Assert.True(car.distance > distance - 20);
 	}

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine), not Unity itself: the built-in components and
 // assets the game touches. There is no renderer, sound or physics solver: a rigidbody moves by its
-// velocity, and there are no colliders for rays to hit.
+// velocity, and rays hit the boxes of objects that carry a Collider.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using StbImageSharp;
 
 namespace UnityEngine
@@ -53,13 +55,48 @@ namespace UnityEngine
 
 		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored.Contains(layer1 < layer2 ? (layer1, layer2) : (layer2, layer1));
 
+		internal static void Reset() => ignored.Clear();
+
+		/// <summary>
+		/// The nearest active object with a Collider that the ray enters within the distance; its box
+		/// is its position and scale (Unity's unit cube), rotation aside. A ray that starts inside a
+		/// box, or on its face, does not hit it, as in Unity.
+		/// </summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = default;
-			return false;
+			Vector3 d = ray.direction / ray.direction.magnitude;
+			foreach (GameObject g in Engine.scene.Where(g => !g.destroyed && g.activeInHierarchy))
+				if (g.components.OfType<Collider>().FirstOrDefault() is Collider c && Enter(ray.origin, d, g.transform) is float t && t <= distance)
+				{
+					distance = t;
+					hit = new RaycastHit { collider = c, point = ray.origin + d * t };
+				}
+			return hit.collider != null;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => false;
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Raycast(new Ray(origin, direction), out _, distance);
+
+		/// <summary>How far along the ray it enters the box, or null if it does not, slab by slab.</summary>
+		static float? Enter(Vector3 o, Vector3 d, Transform box)
+		{
+			Vector3 centre = box.position, size = box.localScale;
+			float[] from = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z }, mid = { centre.x, centre.y, centre.z }, half = { size.x / 2, size.y / 2, size.z / 2 };
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				if (dir[i] == 0f)
+				{
+					if (Math.Abs(from[i] - mid[i]) > half[i])
+						return null;
+					continue;
+				}
+				float a = (mid[i] - half[i] - from[i]) / dir[i], b = (mid[i] + half[i] - from[i]) / dir[i];
+				near = Math.Max(near, Math.Min(a, b));
+				far = Math.Min(far, Math.Max(a, b));
+			}
+			return near > 0f && near <= far ? near : (float?)null;
+		}
 	}
 
 	public class Light : Behaviour

@@ -100,7 +100,7 @@ namespace UnityEngine
 				Prefab(child.gameObject);
 		}
 
-		/// <summary>Empties the scene and resets time, input and the application state.</summary>
+		/// <summary>Empties the scene and resets time, input, the layers physics ignores and the application state.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in scene)
@@ -113,9 +113,10 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();
+			Physics.Reset();
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, physics, Update, invokes, coroutines, then destroys.</summary>
+		/// <summary>One frame: Start, FixedUpdate and physics (while time runs), Update, invokes, coroutines, then destroys.</summary>
 		public static void Frame(float deltaTime)
 		{
 			frameCount++;
@@ -126,11 +127,15 @@ namespace UnityEngine
 				if (Call(b, FindMethod(b.GetType(), "Start", null, false), null) is IEnumerator routine)
 					Start(b, routine, null);
 			}
-			foreach (MonoBehaviour b in Live().Where(b => b.engineStarted))
-				Call(b, FindMethod(b.GetType(), "FixedUpdate", null, false), null);
-			foreach (Rigidbody body in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
-				if (!body.isKinematic)
-					body.transform.position += body.velocity * Time.deltaTime;
+			// No fixed step runs while time stands still.
+			if (Time.timeScale > 0f)
+			{
+				foreach (MonoBehaviour b in Live().Where(b => b.engineStarted))
+					Call(b, FindMethod(b.GetType(), "FixedUpdate", null, false), null);
+				foreach (Rigidbody body in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+					if (!body.isKinematic)
+						body.transform.position += body.velocity * Time.deltaTime;
+			}
 			foreach (MonoBehaviour b in Live().Where(b => b.engineStarted))
 				Call(b, FindMethod(b.GetType(), "Update", null, false), null);
 			RunInvokes();
