@@ -241,10 +241,11 @@ public class RunTests
 		Play.Run(4.5f);
 		Play.Hit("Obstacle");
 		Assert.True(car.isGameover);
-		Play.Start();
-		car = Play.StartRun();
+		car.SendMessage("Restart");
+		Play.Run(1f);
 		Play.Hit("Obstacle");
 		car.SendMessage("BoughtSecondChance");
+		Assert.Equal(0, CryptoPlayerPrefs.GetInt("c"));
 		Assert.Equal(1, car.startedBuying);
 		Assert.Equal(1f, Play.Panel("quickShopPanel").alpha);
 		Play.Run(4f);
@@ -252,7 +253,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ShieldModuleTakesTheFirstCrashByItself()
+	public void ShieldModuleTakesTheFirstCrashByItselfUnlessDisabled()
 	{
 		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("shield_module", 1));
 		mainSteering car = Play.StartRun();
@@ -261,6 +262,11 @@ public class RunTests
 		Play.Run(4.5f);
 		Play.Hit("Obstacle");
 		Assert.True(car.isGameover);
+		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("shield_module", -1));
+		Play.StartRun();
+		Play.Hit("Obstacle");
+		Assert.NotEqual("Shield module used", Play.Label("shield_count").text);
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]

@@ -478,9 +478,9 @@ public partial class mainSteering : LGC {
 				}
 			} else if (!isGameover) {
 				// The first fatal hit offers the shield dialog, or uses the shield module
-				// automatically if one is fitted. A later hit ends the run.
+				// automatically if one is fitted and enabled. A later hit ends the run.
 				if (!shield_used) {
-					if (shield_module == 0) {
+					if (shield_module != 1) {
 						NotSoDeadBaby();
 					} else {
 						shield_used = true;

@@ -347,11 +347,10 @@ public virtual void BoughtSecondChance()
 		StartCoroutine(global::DataspinManager.CustomEvent(344));
 		StartCoroutine(SecondChance());
 	}
-	else if (cr >= 3)//cr jest ustawione przy każdej klatce
+	else if ((cr = CryptoPlayerPrefs.GetInt("c")) >= 3)//cr is read from the stored credits at each offer
 	{
 		if(GoogleAnalytics.instance) GoogleAnalytics.instance.LogScreen("used shield for cr");
-		// The 3 credits are deducted from the stored "c" value, not from cr, which is only read
-		// here.
+		// The 3 credits are deducted from the stored "c" value.
 		CryptoPlayerPrefs.SetInt("c",CryptoPlayerPrefs.GetInt("c") - 3);
 		StartCoroutine(global::DataspinManager.CustomEvent(344));
 		StartCoroutine(SecondChance());
