@@ -202,6 +202,11 @@ public static class Scene
 		Make("fbTitle").transform.parent = Get<facebookLeaderboardLayout>().panel.transform;
 		Make("cell").name = "fbcell";
 
+		// The shop's components live in the shop, which starts them when GoToShop opens it.
+		foreach (Type t in new[] { typeof(store_handler), typeof(state_button), typeof(power_upper), typeof(modulePurchase), typeof(upgradesFramework), typeof(packPrices), typeof(shieldRenderer), typeof(shieldPurchase) })
+			Make(t.Name).transform.parent = Make("shop").transform;
+		Make("shop").SetActive(false);
+
 		modulePurchase module = Get<modulePurchase>();
 		module.playerpref = module.sku = "shield_module";
 		module.skuId = 1;

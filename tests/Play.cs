@@ -109,6 +109,13 @@ public static class Play
 		return Car;
 	}
 
+	/// <summary>Opens the shop as its button does, past its fade: its components start then.</summary>
+	public static void OpenShop()
+	{
+		Car.SendMessage("GoToShop");
+		Run(2f);
+	}
+
 	public static readonly Vector3 Held = new Vector3(0f, -0.7f, -0.7f);
 	public static readonly Vector3 Tilted = new Vector3(0f, -0.3f, -0.95f);
 

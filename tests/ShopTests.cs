@@ -6,56 +6,50 @@ using Xunit;
 public class ShopTests
 {
 	[Fact]
-	public void ShopTabsFadeTheOldTabOutAndTheNewOneIn()
+	public void ShopOpensOnItsStoreTabAndTabsFadeTheOldOneOut()
 	{
 		Play.Start(credits: 7, cash: 1234567);
+		Play.OpenShop();
+		store_handler store = Play.Get<store_handler>();
+		Assert.Equal(4, store.state);
+		Assert.True(Play.Panel("store").enabled);
+		Assert.Equal("V$ 1,234,567", Play.Label("labels.cashLabel").text);
 		Play.Get<state_button>().state = 2;
 		Play.Tap("state_button");
-		store_handler store = Play.Get<store_handler>();
 		Assert.Equal(2, store.state);
 		Play.Run(0.3f);
 		Assert.True(Play.Panel("power_ups").enabled);
 		Assert.Equal(1f, Play.Panel("power_ups").alpha);
-		store.GottaShoppin();
-		Play.Run(0.3f);
-		Assert.Equal(4, store.state);
-		Assert.False(Play.Panel("power_ups").enabled);
-		Assert.True(Play.Panel("store").enabled);
-		store.RenderCash();
-		Assert.Equal("V$ 1,234,567", Play.Label("store_handler.cashLabel").text);
-		Assert.Equal("7 credits", Play.Label("store_handler.creditsLabel").text);
+		Assert.False(Play.Panel("store").enabled);
 	}
 
 	[Fact]
-	public void PowerUpBoughtWithCreditsAndRefusedWithoutThem()
+	public void PowerUpsBoughtInTheShopWithCreditsOrCashAndRefusedWithout()
 	{
-		Play.Start(credits: 7);
+		Play.Start(cash: 10);
+		Play.Object("thisAddDsBalance").SendMessage("Add", 5);
+		Play.OpenShop();
 		Play.Tap("power_upper");
-		Assert.Equal(5, CryptoPlayerPrefs.GetInt("c"));
-		Assert.Equal(1, CryptoPlayerPrefs.GetInt("score_doubler"));
+		Play.Tap("power_upper");
+		Assert.Equal(1, CryptoPlayerPrefs.GetInt("c"));
+		Assert.Equal(2, CryptoPlayerPrefs.GetInt("score_doubler"));
 		Play.Run(0.5f);
-		Assert.Equal("1", Play.Label("score_count_label").text);
-		Assert.Equal("score_doubler_pack", (string)Play.Sent("purchaseitem").Single()["iid"]);
-		Assert.Equal(2, Play.backend.Balance(Play.Uid).credits);
-		Play.Get<store_handler>().credits = 1;
+		Assert.Equal("2", Play.Label("score_count_label").text);
+		Assert.Equal("1 credits", Play.Label("store_handler.creditsLabel").text);
+		Assert.Equal(2, Play.Sent("purchaseitem").Count);
+		Assert.Equal(1, Play.backend.Balance(Play.Uid).credits);
 		Play.Tap("power_upper");
-		Assert.Equal(5, CryptoPlayerPrefs.GetInt("c"));
+		Assert.Equal(1, CryptoPlayerPrefs.GetInt("c"));
 		Assert.Equal("sorry, not enough credits!", Play.Label("infoTextChanger").text);
 		Play.Run(0.5f);
 		Assert.Equal(1f, Play.Panel("notEnoughCredits").alpha);
-	}
-
-	[Fact]
-	public void PowerUpBoughtWithCashAndRefusedWithoutIt()
-	{
-		Play.Start(cash: 10);
 		power_upper powerUp = Play.Get<power_upper>();
 		powerUp.costType = "cash";
 		powerUp.koszt = 10;
 		Play.Tap("power_upper");
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("cash"));
 		Play.Tap("power_upper");
-		Assert.Equal(1, CryptoPlayerPrefs.GetInt("score_doubler"));
+		Assert.Equal(3, CryptoPlayerPrefs.GetInt("score_doubler"));
 		Assert.Equal("Not enough money", Play.Label("notif_label").text);
 	}
 
@@ -63,7 +57,7 @@ public class ShopTests
 	public void ModuleIsBoughtWithCreditsCheckedOnTheBackendThenSwitched()
 	{
 		Play.Start(credits: 50);
-		Play.Run(0.5f);
+		Play.OpenShop();
 		Assert.Equal("30 credits", Play.Label("costLabel").text);
 		Assert.Equal(1f, Play.Label("modulePurchase.promoLabel").alpha);
 		Play.Tap("modulePurchase");
@@ -111,7 +105,7 @@ public class ShopTests
 		Play.Tap("modulePurchase");
 		Play.Run(1.5f);
 		Play.Start(sameBackend: true);
-		Play.Run(0.5f);
+		Play.OpenShop();
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("shield_module"));
 		Assert.Equal("enabled", Play.Label("costLabel").text);
 	}
@@ -120,7 +114,7 @@ public class ShopTests
 	public void UpgradeShowsTheBackendPriceOfItsNextLevel()
 	{
 		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("immune_level", 2));
-		Play.Run(0.5f);
+		Play.OpenShop();
 		upgradesFramework upgrade = Play.Get<upgradesFramework>();
 		Assert.Equal(4000, upgrade.costs[0]);
 		Assert.Equal(1f, Play.Label("upgradesFramework.promoLabel").alpha);
@@ -135,7 +129,7 @@ public class ShopTests
 		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("immune_level", 15));
 		Play.backend.Stop();
 		Play.Start(sameBackend: true, saved: () => CryptoPlayerPrefs.SetInt("immune_level", 15));
-		Play.Run(0.5f);
+		Play.OpenShop();
 		upgradesFramework upgrade = Play.Get<upgradesFramework>();
 		Assert.Equal(4000, upgrade.costs[0]);
 		Assert.Equal("Maxed out", upgrade.cost_label.text);
@@ -146,18 +140,15 @@ public class ShopTests
 	public void PricesAndPacksComeFromTheBackend()
 	{
 		Play.Start();
-		Assert.True(Play.Get<DataspinPrices>().connectionEstablished);
+		Play.OpenShop();
 		packPrices packs = Play.Get<packPrices>();
-		packs.Render();
 		Assert.Equal("$ 0.99", packs.smallPackPrice.text);
 		Assert.Equal("25 credits", packs.smallPackReward.text);
 		Assert.Equal(1f, packs.smallSpecialOfferLabel.alpha);
 		Assert.Equal(0f, packs.mediumSpecialOfferLabel.alpha);
 		Assert.Equal("V$ 600,000", packs.bigCurrencyReward.text);
 		Assert.Equal(1f, packs.bigCSpecialOfferLabel.alpha);
-		shieldRenderer shield = Play.Get<shieldRenderer>();
-		shield.Render();
-		Assert.Equal("3 credits", shield.priceLabel.text);
+		Assert.Equal("3 credits", Play.Get<shieldRenderer>().priceLabel.text);
 		Assert.Equal(3, Play.Get<shieldPurchase>().cost);
 	}
 
