@@ -51,6 +51,7 @@ public static class Scene
 		["ui_panel"] = typeof(hudColours),
 		["dataspinAdSpace"] = typeof(adRedirect),
 		["PWloadingObject"] = typeof(loadingCircle),
+		["takePicSprite"] = typeof(takeScreenshot),
 	};
 
 	/// <summary>Fields that name the same object as another name.</summary>
@@ -198,7 +199,6 @@ public static class Scene
 		}
 		foreach (string cube in new[] { "big_cubes", "falling_obstacle", "growing_obstacle" })
 			Make(cube).layer = 12;
-		Get<picToDsUploader>().ramka.mainTexture = new Texture2D(64, 64);
 		Make("fbTitle").transform.parent = Get<facebookLeaderboardLayout>().panel.transform;
 		Make("cell").name = "fbcell";
 

@@ -34,13 +34,23 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void PictureIsUploadedAndHandedToTheShareDialog()
+	public void PictureTakenInARunIsUploadedAndHandedToTheShareDialog()
 	{
 		Play.Start();
+		mainSteering car = Play.StartRun();
+		Play.Tap("takePicSprite");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Play.Panel("sharePicPanel").enabled);
+		Assert.Equal(Screen.width, Play.Get<picToDsUploader>().ramka.mainTexture.width);
 		Play.Tap("picToDsUploader");
 		Assert.True(Play.RunUntil(() => Play.output.ToString().Contains("Facebook: share dialog for http://uploads.example/pictures/")));
 		Assert.Equal("Uploaded!", Play.Get<picToDsUploader>().statusLabel.text);
 		Assert.False(Play.Get<picToDsUploader>().panel_c.GetComponent<UIPanel>().enabled);
+		Input.PressKey(KeyCode.Escape);
+		Play.Run(Scene.FrameTime);
+		Assert.False(Play.Panel("sharePicPanel").enabled);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, car.takePic);
 	}
 
 	static string Leaderboard(int rows) =>

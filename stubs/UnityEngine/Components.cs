@@ -169,6 +169,11 @@ namespace UnityEngine
 
 		public byte[] GetRawTextureData() => pixels;
 
+		/// <summary>Reads the screen into the texture: with no renderer, the screen is blank.</summary>
+		public void ReadPixels(Rect source, int destX, int destY) { }
+
+		public void Apply() { }
+
 		/// <summary>Decodes an image file; what is not an image gives a blank 8x8 texture, as Unity's WWW does.</summary>
 		internal static Texture2D Decode(byte[] file)
 		{

@@ -55,6 +55,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	/// <summary>Resumes at the end of the frame, after every Update and coroutine of it.</summary>
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -116,7 +119,7 @@ namespace UnityEngine
 			Physics.Reset();
 		}
 
-		/// <summary>One frame: Start, FixedUpdate and physics (while time runs), Update, invokes, coroutines, then destroys.</summary>
+		/// <summary>One frame: Start, FixedUpdate and physics (while time runs), Update, invokes, coroutines, the end of the frame, then destroys.</summary>
 		public static void Frame(float deltaTime)
 		{
 			frameCount++;
@@ -139,7 +142,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live().Where(b => b.engineStarted))
 				Call(b, FindMethod(b.GetType(), "Update", null, false), null);
 			RunInvokes();
-			RunCoroutines();
+			RunCoroutines(false);
+			RunCoroutines(true);
 			foreach (var item in destroying.Where(d => d.at <= Time.time).ToList())
 			{
 				destroying.Remove(item);
@@ -189,11 +193,12 @@ namespace UnityEngine
 				}
 		}
 
-		static void RunCoroutines()
+		/// <summary>Steps the coroutines that are due; at the end of the frame, those that wait for it.</summary>
+		static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (Coroutine c in coroutines.ToList())
 			{
-				if (c.done || c.steppedFrame == frameCount)
+				if (c.done || endOfFrame != (c.waitingFor is WaitForEndOfFrame) || !endOfFrame && c.steppedFrame == frameCount)
 					continue;
 				if (c.owner.destroyed || c.owner.gameObject.destroyed)
 				{
