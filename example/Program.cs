@@ -125,6 +125,10 @@ public static class Program
 			case "net":
 				Application.internetReachability = w[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 				break;
+			case "signin":
+				PlayGameServices.signedIn = true;
+				Console.WriteLine("Play Games: signed in");
+				break;
 			case "pause":
 			case "resume":
 				Engine.Broadcast("OnApplicationPause", w[0] == "pause");
@@ -134,7 +138,7 @@ public static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("? commands: tap, press, set, tilt, back, menu, pad, stick, joystick, hit, frames, wait, show, pref, cpref, net, pause, resume, quit");
+				Console.WriteLine("? commands: tap, press, set, tilt, back, menu, pad, stick, joystick, hit, frames, wait, show, pref, cpref, net, signin, pause, resume, quit");
 				break;
 		}
 	}

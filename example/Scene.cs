@@ -187,6 +187,7 @@ public static class Scene
 		Get<DataspinManager>().version = 1;
 		Get<escapeHW>().houseAds = new[] { Make("nvidia_housead_1"), Make("houseAd2"), Make("houseAd3"), Make("houseAd4") };
 		Get<escapeHW>().purchasingPanel = new[] { Make("purchasing") };
+		Get<escapeHW>().pleaseRate_1 = Get<pleaseRate>().panel;
 		Get<RewindManager>().target = Make("vehicle").transform;
 		Make("Game_Camera").transform.parent = Make("vehicle").transform;
 		// The physics layers: the car 10, obstacles 9 (with a box for the near-miss rays), event cubes 12.

@@ -11,10 +11,16 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BackGoesToTheParentPanelAndFromTheStartPanelQuits()
+	public void BackClosesTheRatingPromptGoesToTheParentPanelAndFromTheStartPanelQuits()
 	{
-		Play.Start();
+		Play.Start(saved: () => PlayerPrefs.SetInt("timeForReview", 1));
 		escapeHW escape = Play.Get<escapeHW>();
+		UIPanel prompt = Play.Get<pleaseRate>().panel.GetComponent<UIPanel>();
+		Assert.True(prompt.enabled);
+		Back();
+		Play.Run(0.5f);
+		Assert.False(prompt.enabled);
+		Assert.Equal(0, escape.activePanel);
 		escape.SetActive(2);
 		Back();
 		Assert.Equal(1, escape.activePanel);

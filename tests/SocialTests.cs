@@ -19,14 +19,14 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void ShareStartsAndOnlyAFailedPingFailsIt()
+	public void ShareStartsAndFailsWithNoConnection()
 	{
 		Play.Start();
 		Play.Tap("shareStart");
 		Play.Run(0.2f);
 		Assert.True(Play.Get<sharingInfos>().panel.activeSelf);
 		Assert.Equal(0f, Play.Get<sharingInfos>().status.GetComponent<UILabel>().alpha);
-		Play.backend.Stop();
+		Application.internetReachability = NetworkReachability.NotReachable;
 		Play.Tap("shareStart");
 		Play.Run(0.2f);
 		Assert.Equal("failed", Play.Get<sharingInfos>().status.GetComponent<UILabel>().text);
@@ -85,12 +85,17 @@ public class SocialTests
 	{
 		Play.Start();
 		PlayGameServices.calls.Clear();
-		unlockAchievement.Unlock("A1");
+		mainSteering car = Play.StartRun();
+		Play.Hit("Obstacle");
+		Play.Run(4f);
 		Assert.Empty(PlayGameServices.calls);
 		PlayGameServices.signedIn = true;
-		unlockAchievement.Unlock("A1");
-		Play.Car.incrementAchievement("A2", 2);
-		Assert.Equal(new[] { "unlockAchievement A1", "incrementAchievement A2 2" }, PlayGameServices.calls);
+		car.SendMessage("Restart");
+		Play.Run(1f);
+		Play.Hit("Obstacle");
+		Play.Run(4f);
+		Assert.Contains("incrementAchievement ACHIEVEMENT_ID_PLACEHOLDER 1", PlayGameServices.calls);
+		Assert.Contains("submitScore LEADERBOARD_DISTANCE_ID " + (int)car.distance, PlayGameServices.calls);
 		Play.Tap("tapjoyShowOfferwall");
 		Engine.Broadcast("OnApplicationPause", false);
 		Engine.Broadcast("OnApplicationPause", false);

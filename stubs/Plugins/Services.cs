@@ -2,15 +2,15 @@
 // (Prime31 PlayGameServices, the Google Play realtime room, Facebook, Google+, the share intent),
 // ads (the ad managers, Vungle, Tapjoy), the Kamcord recorder, Google Analytics, the image effects
 // and the local notifications of EtceteraAndroid. Each takes the game's calls and messages without
-// an error and prints one line for what a person would have seen happen. Nobody is signed in and
-// nothing is recording here.
+// an error and prints one line for what a person would have seen happen. Nobody is signed in
+// until the player signs in to Play Games on the phone, and nothing is recording here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class PlayGameServices
 {
-	/// <summary>Only a test sets this: there is no sign-in here.</summary>
+	/// <summary>The phone's Play Games sign-in, not the game's: the start's signin command, or a test, sets it.</summary>
 	public static bool signedIn;
 	public static readonly List<string> calls = new List<string>();
 

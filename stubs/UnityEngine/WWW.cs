@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), not Unity itself: WWW and WWWForm send real HTTP
 // through HttpClient, which honours the standard proxy setting (http_proxy, or
-// HttpClient.DefaultProxy set in-process). A failed request sets error, as Unity's does.
+// HttpClient.DefaultProxy set in-process). A failed request sets error, as Unity's does; while the
+// phone has no connection, every request fails at once.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -24,7 +25,9 @@ namespace UnityEngine
 		WWW(string url, HttpContent post)
 		{
 			this.url = url;
-			request = Send(url, post);
+			request = Application.internetReachability == NetworkReachability.NotReachable
+				? Task.FromResult((new byte[0], "no connection"))
+				: Send(url, post);
 		}
 
 		static async Task<(byte[], string)> Send(string url, HttpContent post)
