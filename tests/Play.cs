@@ -97,15 +97,18 @@ public static class Play
 
 	/// <summary>
 	/// A run started from the start button with the phone held up, past its run-up; a fast one
-	/// with the phone tilted for speed.
+	/// with the phone tilted for speed; one without near misses (no reach for the near-miss rays)
+	/// where a test counts the score that other things pay.
 	/// </summary>
-	public static mainSteering StartRun(bool fast = false)
+	public static mainSteering StartRun(bool fast = false, bool nearMisses = true)
 	{
 		Input.acceleration = Held;
 		Car.SendMessage("StartGry");
 		if (fast)
 			Input.acceleration = Tilted;
 		Run(5f);
+		if (!nearMisses)
+			Car.raydist = 0;
 		return Car;
 	}
 

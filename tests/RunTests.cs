@@ -120,8 +120,7 @@ public class RunTests
 	public void FirstEventIsAnEarthquakeAndEndingItPaysTheBonus()
 	{
 		Play.Start();
-		mainSteering car = Play.StartRun();
-		car.raydist = 0; // no near misses: the score counts the event's bonus alone
+		mainSteering car = Play.StartRun(nearMisses: false);
 		int score = car.score;
 		car.InvokeEvents();
 		Play.Run(0.5f);
@@ -141,8 +140,7 @@ public class RunTests
 	public void EveryEventEndsAndPaysItsBonus(int lot, string name)
 	{
 		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("event_b_level", 3));
-		mainSteering car = Play.StartRun();
-		car.raydist = 0; // no near misses: the score counts the event's bonus alone
+		mainSteering car = Play.StartRun(nearMisses: false);
 		int score = car.score;
 		car.StartCoroutine(car.EventAnnounce(lot));
 		Play.Run(0.5f);
@@ -156,8 +154,7 @@ public class RunTests
 	public void TunnelOfDeathStopsTheSpawnersUntilItsCheckpoint()
 	{
 		Play.Start();
-		mainSteering car = Play.StartRun();
-		car.raydist = 0; // no near misses: the score counts the event's bonus alone
+		mainSteering car = Play.StartRun(nearMisses: false);
 		int score = car.score;
 		car.StartCoroutine(car.EventAnnounce(0));
 		Play.Run(0.5f);
@@ -293,14 +290,13 @@ public class RunTests
 	public void BoostsBoughtWithCreditsAndDoublersUsedDoubleTheRun()
 	{
 		Play.Start(credits: 4, saved: () => CryptoPlayerPrefs.SetInt("score_doubler", 1));
-		mainSteering car = Play.StartRun();
+		mainSteering car = Play.StartRun(nearMisses: false);
 		car.SendMessage("UseScoreDoubler");
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("score_doubler"));
 		car.SendMessage("UseExpDoubler");
 		car.SendMessage("UseHarvester");
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("c"));
 		Assert.True(car.expUsed && car.harvesterUsed);
-		car.raydist = 0; // no near misses: the score counts the points pickup alone
 		Play.Hit("points");
 		int score = car.score;
 		Play.Hit("Obstacle");
