@@ -12,6 +12,7 @@ public class BackendTests
 	public void SessionGetsUidSessionBalancePricesAndAnAdAndEndsOnQuit()
 	{
 		Play.Start(credits: 12);
+		Assert.Equal("English", Localization.instance.currentLanguage);
 		Assert.Equal(1001, Play.Uid);
 		Assert.Equal(1, PlayerPrefs.GetInt("sessid"));
 		Assert.Equal(12, CryptoPlayerPrefs.GetInt("c"));
@@ -77,6 +78,11 @@ public class BackendTests
 		Manager.StartCoroutine(Manager.CloudSave(true));
 		Assert.Equal("check internet connection", Manager.cloudSaveInfoLabel.text);
 		Assert.Empty(Play.Sent("addcoins"));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Play.backend.Stop();
+		Manager.StartCoroutine(Manager.CloudSave(true));
+		Play.Run(1.5f);
+		Assert.Equal("check internet connection", Manager.cloudSaveInfoLabel.text);
 	}
 
 	[Fact]
@@ -97,6 +103,14 @@ public class BackendTests
 		Manager.StartCoroutine(Manager.DataSync(false));
 		Play.Run(1f);
 		Assert.Equal(9000, CryptoPlayerPrefs.GetInt("cash"));
+		Assert.Empty(Play.Sent("addcoins"));
+		Manager.StartCoroutine(Manager.DataSync(true));
+		Play.Run(1.2f);
+		Assert.Equal("success!", Manager.dataSyncInfo.text);
+		Assert.Equal(0f, Manager.dataSyncPanel.GetComponent<UIPanel>().alpha);
+		PlayerPrefs.SetInt("uid", 999);
+		Manager.StartCoroutine(Manager.DataSync(false));
+		Play.Run(1f);
 		Assert.Empty(Play.Sent("addcoins"));
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Manager.StartCoroutine(Manager.DataSync(true));

@@ -89,6 +89,8 @@ public class MenuTests
 		Assert.Equal(0, escape.activePanel);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Application.quitRequested);
+		Play.Run(1f);
+		Assert.True(Play.Panel("init_panel").enabled);
 	}
 
 	[Fact]
@@ -161,6 +163,7 @@ public class MenuTests
 		Assert.Contains("total distance :777", stats);
 		Assert.Contains("time played: 1h 2min 5 sec", stats);
 		Assert.Contains("Skill: 50.00", stats);
+		Assert.Equal("agressive 50.00% / passive 50.00%", Play.Label("agressive_label").text);
 	}
 
 	[Fact]

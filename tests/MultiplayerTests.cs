@@ -88,6 +88,16 @@ public class MultiplayerTests
 		Assert.Equal(0.6f, war.slider.sliderValue, 3);
 		Assert.True(war.thereIsWarObject.activeSelf);
 		Assert.False(war.noWarObject.activeSelf);
+		string data = Path.Combine(Path.GetTempPath(), "new-war.json");
+		JsonObject fresh = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json"))).AsObject();
+		fresh["challenges"][0]["players_no_android"] = "0";
+		fresh["challenges"][0]["score_total_android"] = "0";
+		File.WriteAllText(data, fresh.ToJsonString());
+		Play.Start(data: data);
+		war = Play.Get<fasterGetWar>();
+		war.StartCoroutine(war.load());
+		Play.Run(0.2f);
+		Assert.Equal(1f, war.slider.sliderValue);
 	}
 
 	[Fact]

@@ -269,11 +269,12 @@ public class RunTests
 	[Fact]
 	public void HeadstartAndQuickShopBoosts()
 	{
-		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("headstart_count", 1));
+		Play.Start(saved: () => CryptoPlayerPrefs.SetInt("headstart_count", 2));
 		mainSteering car = Play.StartRun();
 		car.SendMessage("UseHeadstart");
+		car.SendMessage("UseHeadstart");
 		Assert.Equal(500, car.fwd_speed);
-		Assert.Equal(0, CryptoPlayerPrefs.GetInt("headstart_count"));
+		Assert.Equal(1, CryptoPlayerPrefs.GetInt("headstart_count"));
 		Assert.Equal("activated!", Play.Label("headstartCountLabel").text);
 		car.SendMessage("UseScoreDoubler");
 		Assert.Equal(0f, Time.timeScale);

@@ -13,7 +13,7 @@ public class SocialTests
 		Play.Tap("recruitMail");
 		Play.Tap("socialShare");
 		string opened = Play.output.ToString();
-		Assert.Matches("OpenURL: mailto:feedback@studio.example\\?subject=[^&]+&body=Describe please", opened);
+		Assert.Matches("OpenURL: mailto:feedback@studio.example\\?subject=[^&]+&body=Describe%20please%2C%20what", opened);
 		Assert.Contains("OpenURL: mailto:pick@yourfriend.com?subject=" + WWW.EscapeURL("Join me!") + "&body=" + WWW.EscapeURL("Race me in this game:") + "%0ahttp://app.example/invite?d=" + SystemInfo.deviceUniqueIdentifier + "%26c=95842510%26p=a", opened);
 		Assert.Contains("Check%20it%20out!\n%20" + WWW.EscapeURL("http://app.example/share?d=" + SystemInfo.deviceUniqueIdentifier + "&c=95842510"), opened);
 	}
@@ -46,6 +46,10 @@ public class SocialTests
 		Assert.True(Play.RunUntil(() => Play.output.ToString().Contains("Facebook: share dialog for http://uploads.example/pictures/")));
 		Assert.Equal("Uploaded!", Play.Get<picToDsUploader>().statusLabel.text);
 		Assert.False(Play.Get<picToDsUploader>().panel_c.GetComponent<UIPanel>().enabled);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Play.Tap("picToDsUploader");
+		Assert.True(Play.RunUntil(() => !Play.Get<picToDsUploader>().panel_c.GetComponent<UIPanel>().enabled));
+		Assert.Equal("fail!", Play.Get<picToDsUploader>().statusLabel.text);
 		Input.PressKey(KeyCode.Escape);
 		Play.Run(Scene.FrameTime);
 		Assert.False(Play.Panel("sharePicPanel").enabled);
@@ -83,7 +87,7 @@ public class SocialTests
 	[Fact]
 	public void AchievementsReachPlayGamesOnlyWhenSignedInAndTheOfferwallIsClaimedOnReturn()
 	{
-		Play.Start();
+		Play.Start(cash: 300000, saved: () => PlayerPrefs.SetInt("boughtsCount", 1));
 		PlayGameServices.calls.Clear();
 		mainSteering car = Play.StartRun();
 		Play.Hit("Obstacle");
@@ -94,6 +98,8 @@ public class SocialTests
 		Play.Run(1f);
 		Play.Hit("Obstacle");
 		Play.Run(4f);
+		Assert.Contains("unlockAchievement ACHIEVEMENT_ID_PLACEHOLDER_2", PlayGameServices.calls);
+		Assert.Contains("unlockAchievement ACHIEVEMENT_ID_PLACEHOLDER_12", PlayGameServices.calls);
 		Assert.Contains("incrementAchievement ACHIEVEMENT_ID_PLACEHOLDER 1", PlayGameServices.calls);
 		Assert.Contains("submitScore LEADERBOARD_DISTANCE_ID " + (int)car.distance, PlayGameServices.calls);
 		Play.Tap("tapjoyShowOfferwall");

@@ -321,6 +321,7 @@ public partial class DataspinManager : MonoBehaviour {
 						yield return new WaitForSeconds(3);
 						TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
 					}
+					yield break;
 				}
 
 				int kasa = default(int);
@@ -378,6 +379,11 @@ public partial class DataspinManager : MonoBehaviour {
 						}
 					}
 				}
+				if (isManual == co && kasa <= total_coins_b) {
+					dataSyncInfo.text = "success!";
+					dataSyncCircle.Stop();
+					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
+				}
 			}
 		} else {
 			if (isManual == co) {
@@ -411,11 +417,11 @@ public partial class DataspinManager : MonoBehaviour {
 			yield return new WaitForSeconds(0.8f);
 			StartCoroutine(SaveCoins(CryptoPlayerPrefs.GetInt("cash"), "GAME", "true"));
 			if (isManual == a) {
-				while (saveProgress <= 1) {
+				while (saveProgress >= 0 && saveProgress <= 1) {
 					cloudSaveInfoLabel.text = "progress: " + saveProgress * 100 + "%";
 					yield return new WaitForSeconds(0.1f);
 				}
-				cloudSaveInfoLabel.text = "save complete";
+				cloudSaveInfoLabel.text = saveProgress < 0 ? "check internet connection" : "save complete";
 				((UIPanel) cloudSaveSuccessPanel.GetComponent(typeof(UIPanel))).enabled = true;
 				TweenAlpha.Begin(cloudSaveSuccessPanel, 0.5f, 0);
 				PlayerPrefs.SetInt("lastSaveDate", (int) GetUnixTime());
@@ -901,6 +907,7 @@ public partial class DataspinManager : MonoBehaviour {
 		WWW w = new WWW(url);
 		yield return w;
 		if (!string.IsNullOrEmpty(w.error)) {
+			saveProgress = float.NegativeInfinity;
 			yield break;
 		} else {
 			Debug.Log("item " + sku + " saved. info: " + w.text);
@@ -952,6 +959,7 @@ public partial class DataspinManager : MonoBehaviour {
 		yield return w;
 		if (!string.IsNullOrEmpty(w.error)) {
 			print("Error: " + w.error);
+			saveProgress = float.NegativeInfinity;
 			yield break;
 		} else {
 			Debug.Log("cash saved. info: " + w.text);
@@ -1039,7 +1047,7 @@ public partial class DataspinManager : MonoBehaviour {
 					yield return get;
 					if (!string.IsNullOrEmpty(get.error)) {
 						Debug.Log("Get pic error! " + get.error);
-						cached_ad = new Texture2D(4, 4);
+						cached_ad = null;
 						yield break;
 					} else {
 						Debug.Log("Get pic OK!");

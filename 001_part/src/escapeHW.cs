@@ -191,9 +191,11 @@ public class escapeHW : MonoBehaviour
 		}
 		Debug.Log((object)RuntimeServices.op_Addition("chowam panel: ", activePanel));
 		// -1 means the exit prompt is open. Back closes it and restores time scale 1, since
-		// opening it set the scale to 0.
+		// opening it set the scale to 0. The start panel's hide, stalled by that scale, is stopped
+		// first so that it cannot disable the panel revealed here.
 		if (activePanel == -1)
 		{
+			StopAllCoroutines();
 			StartCoroutine_Auto(Hide(exitPanel));
 			Time.timeScale = 1f;
 			Reveal(init_panel);

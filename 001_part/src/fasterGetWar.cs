@@ -80,12 +80,13 @@ public class fasterGetWar : MonoBehaviour
                             Debug.Log("found platform war! its live");
                             thereIs = true;
                             NGUITools.SetActive(thereIsWarObject, true);
-                            // Skill is the average score per player on each side. The slider shows
-                            // the iOS share, so an iOS average of 300 and an Android average of
-                            // 100 give 0.75.
-                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_ios"))) * 1f / (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_ios")));
-                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_android"))) * 1f / (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_android")));
-                            slider.sliderValue = iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f);
+                            // Skill is the average score per player on each side, a side with no
+                            // players counting as one. The slider shows the iOS share, so an iOS
+                            // average of 300 and an Android average of 100 give 0.75; with no
+                            // skill on either side it is split evenly.
+                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_ios"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_ios")));
+                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_android"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_android")));
+                            slider.sliderValue = iosSkill + androidSkill > 0 ? iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f) : 0.5f;
                             NGUITools.SetActive(loadingObject, false);
                             NGUITools.SetActive(noWarObject, false);
                         }

@@ -8,8 +8,7 @@ public class feedbackMail : MonoBehaviour
   public virtual void OnClick()
   {
     body = "Describe please, what would you change in our game: ";
-    // The body text has not been URL-encoded, so its spaces go into the mailto link unescaped.
-    Application.OpenURL("mailto:" + "feedback@studio.example" + "?subject=" + "Voxel%20Rush%20Feedback" + "&body=" + body);
+    Application.OpenURL("mailto:" + "feedback@studio.example" + "?subject=" + "Voxel%20Rush%20Feedback" + "&body=" + Uri.EscapeDataString(body));
   }
   
   public virtual void Main()

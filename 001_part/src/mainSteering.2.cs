@@ -102,12 +102,11 @@ public partial class mainSteering : LGC
 					StartCoroutine(PingPong(right_gradient));
 					StartCoroutine(cooldown(0.45f));
 				}
-				// The left ray plays the same right_gradient effect as the right ray.
 				if (Physics.Raycast(ray_l, out hit, raydist) && ((hit.collider.gameObject.tag == "Obstacle" || hit.collider.gameObject.tag == "m_obstacle" || hit.collider.gameObject.tag == "realtimeObstacle") && !cd))
 				{
 					combo_value++;
 					StartCoroutine("near_miss", combo_value);
-					StartCoroutine(PingPong(right_gradient));
+					StartCoroutine(PingPong(left_gradient));
 					StartCoroutine(cooldown(0.45f));
 				}
 			}

@@ -48,7 +48,7 @@ public partial class mainSteering : LGC {
 		nearMissesLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("near misses: ", near_miss_count);
 		eventsSurvivedLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("events survived: ", events_survived);
 		bonusesGainedLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("bonuses gained: ", bonusesGained);
-		agresivenessLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("agressiveness: ", aggressiveCount * 1f / (aggressiveCount + passiveCount) * 100), "%");
+		agresivenessLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("agressiveness: ", aggressiveCount * 1f / UnityEngine.Mathf.Max(1, aggressiveCount + passiveCount) * 100), "%");
 		topSpeedLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("high speed points: ", total_tp_points);
 		// These submissions happen before the scoreUsed doubling, so the score leaderboard always
 		// gets the undoubled value.

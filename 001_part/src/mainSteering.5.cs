@@ -373,6 +373,7 @@ public virtual IEnumerator GoToShop()
 	Time.timeScale = 1;
 	// czas is truncated to whole units when added to the stored play time.
 	PlayerPrefs.SetInt("time_played",(int)(PlayerPrefs.GetInt("time_played") + czas));
+	czas = 0f;
 	NGUITools.SetActive(shop,true);
 	yield return new WaitForSeconds(0.05f);
 	labels.Render();

@@ -38,9 +38,8 @@ public partial class mainSteering : LGC
 
 	public virtual void UseHeadstart(){
 		if (!headUsed){
-			// Using a stocked headstart does not set headUsed, so repeated taps can spend several
-			// in one run.
 			if(headstart1 > 0){
+				headUsed = true;
 				StartCoroutine(Headstart(5000));
 				StartCoroutine(DataspinManager.CustomEvent(343));
 				headstart1--;
@@ -175,6 +174,8 @@ public partial class mainSteering : LGC
 			iTween.FadeTo(nvidiaCubeOnPanel, iTween.Hash("alpha", 1.0f, "time", 1));
 			// The run-up is ended 0.9 s into the event panel so it shows before play resumes.
 			yield return new WaitForSeconds(0.9f);
+			((UIPanel)grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
+			NGUITools.SetActive(grabPowerupPanel, false);
 			this.multiplayerRez.rozbiegowka = false;
 			rozbiegowka = false;
 			yield return new WaitForSeconds(1.7f);

@@ -593,6 +593,7 @@ public partial class mainSteering : LGC
                 // even if the run ended in slow motion. The current run's time is also saved here.
                 UnityEngine.Time.timeScale = (float) 1;
                 UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + this.steering.czas));
+                this.steering.czas = 0;
                 NGUITools.SetActive(this.steering.shop, true);
                 // One short wait after activating the shop object, before the labels are rendered
                 // and the fade begins.

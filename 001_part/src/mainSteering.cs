@@ -466,7 +466,7 @@ public partial class mainSteering : LGC
 		bool xdd=true;
 		Debug.Log(System.DateTime.UtcNow);
 		checkOpenGL();
-		Localization.instance.currentLanguage = "Japanese";
+		Localization.instance.currentLanguage = "English";
 		padController = (PadController)GameObject.Find("ControllerObject").GetComponent(typeof(PadController));
 		CryptoPlayerPrefs.setSalt(2316115);
 		myTransform = transform;
@@ -534,8 +534,8 @@ public partial class mainSteering : LGC
 		float agressive 	= PlayerPrefs.GetInt("agressiveee");
 		float passive 		= PlayerPrefs.GetInt("passiveee");
 		// Share of aggressive results among all recorded ones. For example, 30 aggressive and 10
-		// passive give 0.75.
-		character 			= agressive / ((agressive+passive)*1.0f);
+		// passive give 0.75; with none recorded the bar is split evenly.
+		character 			= agressive+passive > 0 ? agressive / ((agressive+passive)*1.0f) : 0.5f;
 		agressive_bar.GetComponent<UISlider>().sliderValue=character;
 		agressive_label.text=	"agressive "+(character*100f).ToString("f2")+"% / passive "+((1-character)*100f).ToString("f2")+"%";
 

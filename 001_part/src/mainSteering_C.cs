@@ -76,8 +76,9 @@ public partial class mainSteering : LGC
 			slowmotion = 2;
 			((UIPanel)slowmo_panel.GetComponent(typeof(UIPanel))).enabled = true;
 			TweenAlpha.Begin(slowmo_panel, 0.25f, 1f);
-			// Started by name so the else branch can stop it by name. StopCoroutine(string) only
-			// finds coroutines started with a string.
+			// Started by name so it can be stopped by name: StopCoroutine(string) only finds
+			// coroutines started with a string. One still fading out is stopped first.
+			StopCoroutine("CalcSlowmo");
 			StartCoroutine("CalcSlowmo");
 			// Every WaitForSeconds in the countdown runs on scaled time, so at 0.5 it lasts twice
 			// as long in real time.
@@ -116,6 +117,7 @@ public partial class mainSteering : LGC
 			// Layers 9 and 10 stop colliding until CalcInvul ends and turns collision back on.
 			Physics.IgnoreLayerCollision(9, 10, true);
 			TweenAlpha.Begin(immune_panel, 0.25f, 1f);
+			StopCoroutine("CalcInvul");
 			StartCoroutine("CalcInvul");
 			if (((UIPanel)slowmo_panel.GetComponent(typeof(UIPanel))).enabled)
 			{
@@ -220,12 +222,12 @@ public partial class mainSteering : LGC
 		((AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch = 1f;
 		((AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 1f;
 		TweenAlpha.Begin(slowmo_panel, 0.25f, 0f);
+		// Cleared before the final fade wait, so a pickup during those 0.25 s sets slow motion
+		// up again.
+		is_slowmo_inprogress = 0;
 		yield return new WaitForSeconds(0.25f);
 		slowmotion = 1;
 		((UIPanel)slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
-		// Cleared last, after the panel is hidden, so a pickup during the fade restarts the
-		// countdown instead of setting up again.
-		is_slowmo_inprogress = 0;
 	}
 
 	public virtual void Wibruj()
@@ -304,8 +306,7 @@ public partial class mainSteering : LGC
 	}
 
 	/// <summary>
-	/// The else-if chain unlocks at most one achievement per call, and earlier conditions take
-	/// priority over later ones.
+	/// Unlocks every achievement whose condition holds; Play Games ignores one already unlocked.
 	/// </summary>
 	public virtual void CheckAchievements()
 	{
@@ -317,55 +318,55 @@ public partial class mainSteering : LGC
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_2");
 			}
-			else if (boughtsCount == 5)
+			if (boughtsCount == 5)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_3");
 			}
-			else if (total_events_survived + events_survived == 2)
+			if (total_events_survived + events_survived == 2)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_4");
 			}
-			else if (total_events_survived + events_survived == 5)
+			if (total_events_survived + events_survived == 5)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_5");
 			}
-			else if (total_events_survived + events_survived == 10)
+			if (total_events_survived + events_survived == 10)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_6");
 			}
-			else if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 5000) < 50)
+			if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 5000) < 50)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_7");
 			}
-			else if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 42125) < 100)
+			if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 42125) < 100)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_8");
 			}
-			else if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 15000) < 100)
+			if (Mathf.Abs(UnityBuiltins.parseInt(distance) - 15000) < 100)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_9");
 			}
-			else if (Mathf.Abs(score - 25000) < 1000)
+			if (Mathf.Abs(score - 25000) < 1000)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_10");
 			}
-			else if (Mathf.Abs(score - 50000) < 1000)
+			if (Mathf.Abs(score - 50000) < 1000)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_11");
 			}
-			else if (cash > 250000)
+			if (cash > 250000)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_12");
 			}
-			else if (time_played + czas == 10800)
+			if (time_played + czas == 10800)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_13");
 			}
-			else if (Mathf.Abs(UnityBuiltins.parseInt(distWithoutBonuses) - 20000) < 100)
+			if (Mathf.Abs(UnityBuiltins.parseInt(distWithoutBonuses) - 20000) < 100)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_14");
 			}
-			else if (runsWithoutBonuses == 3)
+			if (runsWithoutBonuses == 3)
 			{
 				unlockAchievement.Unlock("ACHIEVEMENT_ID_PLACEHOLDER_15");
 			}

@@ -66,8 +66,12 @@ if (String.IsNullOrEmpty(w.error))
 	}
 	else
 	{
-	// On a network error the panel stays shown with "Uploading...".
-	print ((System.Object)w.error);}
+	print ((System.Object)w.error);
+	statusLabel.text="fail!";
+	yield return ((MonoBehaviour)this).StartCoroutine_Auto(WaitInTimescaleZero(2f));
+	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).enabled=false;
+	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).alpha=0f;
+	}
 }
 
 

@@ -10,8 +10,8 @@ public class statystyki : MonoBehaviour
 public virtual void  Start (  ){
 score = PlayerPrefs.GetInt("total_score");
 plays = PlayerPrefs.GetInt("total_plays");
-// With zero plays this divides by zero and gives NaN or infinity.
-skill=(float)((score/plays));
+// With zero plays the skill is 0.
+skill=(float)((score/Mathf.Max(1f, plays)));
 // Example: 50000 score over 10 plays gives skill 50.00.
 skill/=100;
 (GetComponent(typeof(UILabel)) as UILabel).text="total distance :"+PlayerPrefs.GetInt("total_distance")+"\ntotal score: "+score.ToString()+"\ntime played: "+TimeConverter(PlayerPrefs.GetInt("time_played"))+"\nNear misses: "+PlayerPrefs.GetInt("total_misses")+"\nPlays Count: "+plays+"\nSkill: "+skill.ToString("f2");

@@ -42,12 +42,11 @@ if (((Application.internetReachability!=NetworkReachability.NotReachable)&&(isEn
 	{
 	skill=(double)(5000);
 	}
-	if ((milestoneInterator<=10))
+	if ((milestoneInterator<10))
 	{
 	// Example: milestone 1.5 with skill 6000 gives about 8100 to 9900.
 	targetScore=(int)(((milestones[milestoneInterator] * skill)*(UnityEngine.Random.Range(0.9f, 1.1f))));
-	// Any exception, including an index past milestones or the ids, is swallowed and no target is
-	// set.
+	// Any exception, including an index past the ids, is swallowed and no target is set.
 	StartCoroutine_Auto(getPictureAndName((string)RuntimeServices.Coerce(randomIds[milestoneInterator], typeof(string))));
 	milestoneInterator++;
 	}
@@ -130,6 +129,7 @@ yield return www;
 if ((www.error!=null))
 	{
 	log("there was an error while getting picture json! msg: "+www.error);
+	targetUITexture.mainTexture=defaultProfilePic;
 	}
 	else
 	{
