@@ -29,7 +29,7 @@ public class nvidiaVisibilityChecker : MonoBehaviour {
       
       while(true) {
       
-          if(myRenderer.isVisible) {
+          if(myRenderer.isVisible && playerTransform != null) {
           
               distance = Vector3.Distance(myTransform.position, playerTransform.position);
       
