@@ -155,12 +155,12 @@ public partial class DataspinManager : MonoBehaviour {
 		}
 		js += CreateJson("device_id", SystemInfo.deviceUniqueIdentifier, 1);
 		js += CreateJson("device_type", SystemInfo.deviceModel, 1);
-		if (PlayerPrefs.GetString("gcm") != null) {
+		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("gcm"))) {
 			js += CreateJson("GCM_device_id", PlayerPrefs.GetString("gcm"), 1);
 			Debug.Log("GCM_device_id: " + PlayerPrefs.GetString("gcm"));
 		}
 		js += CreateJson("ip", "auto", 1);
-		if (PlayerPrefs.GetString("playerId") != null)
+		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId")))
 			js += CreateJson("gpuid", PlayerPrefs.GetString("playerId"), 1);
 		js += CreateJson("av", version.ToString(), 1);
 		js += CreateJson("platform", "a", 0);
@@ -968,7 +968,7 @@ public partial class DataspinManager : MonoBehaviour {
 	}
 
 	public static IEnumerator RegisterID() {
-		if (PlayerPrefs.GetString("playerId") != null) {
+		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId"))) {
 			log("gpgs register...");
 			string js = "{";
 			js += CreateJson("action", "register_gplus_user_id", 1);
@@ -1172,7 +1172,7 @@ public partial class DataspinManager : MonoBehaviour {
 	}
 
 	public IEnumerator nonStaticRegisterID() {
-		if (PlayerPrefs.GetString("playerId") != null) {
+		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId"))) {
 			log("gpgs register...");
 			string js = "{";
 			js += CreateJson("action", "register_gplus_user_id", 1);
