@@ -6,10 +6,10 @@ using UnityEngine;
 
 public partial class mainSteering : LGC
 {
-    internal sealed partial class ko : GenericGenerator<WaitForSeconds>
+    internal sealed partial class GrabPowerupIterator : GenericGenerator<WaitForSeconds>
     {
         [Serializable]
-        internal sealed class kp : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             internal DateTime eventStart;
 
@@ -17,7 +17,7 @@ public partial class mainSteering : LGC
 
             internal mainSteering owner;
 
-            public kp(mainSteering self_)
+            public Enumerator(mainSteering self_)
             {
                 owner = self_;
             }
@@ -314,11 +314,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class ks : GenericGenerator<WaitForSeconds>
+    internal sealed class BoughtFromQuickShopIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering owner;
 
-        public ks(mainSteering self_)
+        public BoughtFromQuickShopIterator(mainSteering self_)
         {
             owner = self_;
         }

@@ -7,9 +7,9 @@ using ThinksquirrelSoftware.Utilities;
 
 public partial class mainSteering : LGC
 {
-    internal sealed partial class io : GenericGenerator<WaitForSeconds>
+    internal sealed partial class SecondChanceIterator : GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class ip : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed partial class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             /// <summary>
             /// State machine. The default case is the first call, Yield(n, …) picks the case that
@@ -25,25 +25,25 @@ public partial class mainSteering : LGC
                         // Runs 2 s after the rewind began. Audio and time scale return to normal
                         // one second before spawning resumes.
                         RewindManager.StopRewind();
-                        ((AudioSource)ajb.audio_camera.GetComponent(typeof(AudioSource))).pitch = 1f;
-                        ((AudioSource)ajb.audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 1f;
+                        ((AudioSource)owner.audio_camera.GetComponent(typeof(AudioSource))).pitch = 1f;
+                        ((AudioSource)owner.audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 1f;
                         Time.timeScale = 1f;
-                        TweenAlpha.Begin(ajb.second_chance_panel, 1f, 0f);
-                        ajb.audio_camera.audio.pitch = 1;
-                        ajb.audio_camera_2.audio.pitch = 1;
-                        ajb.FallingBroadcast("UnRewindCollapse");
+                        TweenAlpha.Begin(owner.second_chance_panel, 1f, 0f);
+                        owner.audio_camera.audio.pitch = 1;
+                        owner.audio_camera_2.audio.pitch = 1;
+                        owner.FallingBroadcast("UnRewindCollapse");
                         return Yield(3, new WaitForSeconds(1f));
                     case 3:
                         // InvokeRepeating delays the first Rez by a full rez_freq. The player gets
                         // one empty interval before obstacles return.
-                        if (ajb.multiplayerGame == 0) ajb.InvokeRepeating("Rez", ajb.rez_freq, ajb.rez_freq); else ajb.multiplayerRez.StartRezzing();
+                        if (owner.multiplayerGame == 0) owner.InvokeRepeating("Rez", owner.rez_freq, owner.rez_freq); else owner.multiplayerRez.StartRezzing();
                         return Yield(4, new WaitForSeconds(1f));
                     case 4:
                         // The invulnerability power-up also turns off layer 9/10 collisions.
                         // Collisions come back on only when no invulnerability is running, so this
                         // step never ends that power-up's protection early.
-                        if (ajb.is_invul_inprogress == 0) Physics.IgnoreLayerCollision(9, 10, false); else Physics.IgnoreLayerCollision(9, 10, true);
-                        ((UIPanel)ajb.second_chance_panel.GetComponent(typeof(UIPanel))).enabled = false;
+                        if (owner.is_invul_inprogress == 0) Physics.IgnoreLayerCollision(9, 10, false); else Physics.IgnoreLayerCollision(9, 10, true);
+                        ((UIPanel)owner.second_chance_panel.GetComponent(typeof(UIPanel))).enabled = false;
                         // The panel is disabled only after its 1 s fade from case 2 has had two
                         // seconds to finish.
                         YieldDefault(1);
@@ -52,34 +52,33 @@ public partial class mainSteering : LGC
                         // First step, run when the player takes the second chance. Layer 9/10
                         // collisions stay off through the 2 s rewind and the 2 s after it, about 4
                         // s in all.
-                        ajb.clickedShield = 1;
-                        ajb.shieldDialogShown = 0;
-                        ajb.shield_used = true;
+                        owner.clickedShield = 1;
+                        owner.shieldDialogShown = 0;
+                        owner.shield_used = true;
                         Physics.IgnoreLayerCollision(9, 10, true);
                         Time.timeScale = 1f;
-                        TweenAlpha.Begin(ajb.notSoDeadPanel, 0.2f, 0f);
-                        ajb.isGameover = false;
-                        aja = default(float);
-                        ajb.CreateSound(ajb.rewindSound, 1f, 1 * ajb.soundVolume, 2.5f);
-                        ajb.shieldDialogShown = 0;
-                        ajb.clickedShield = 1;
-                        ajb.shield_used = true;
+                        TweenAlpha.Begin(owner.notSoDeadPanel, 0.2f, 0f);
+                        owner.isGameover = false;
+                        owner.CreateSound(owner.rewindSound, 1f, 1 * owner.soundVolume, 2.5f);
+                        owner.shieldDialogShown = 0;
+                        owner.clickedShield = 1;
+                        owner.shield_used = true;
                         Physics.IgnoreLayerCollision(9, 10, true);
                         // A pitch of -1 plays the camera audio backwards for the rewind. Case 2
                         // restores both sources to 1.
-                        ajb.audio_camera.audio.pitch = -1;
-                        ajb.FallingBroadcast("RewindCollapse");
-                        ((AudioSource)ajb.audio_camera.GetComponent(typeof(AudioSource))).pitch = -1f;
-                        ajb.audio_camera_2.audio.pitch = -1;
-                        ((AudioSource)ajb.audio_camera_2.GetComponent(typeof(AudioSource))).pitch = -1f;
-                        ((UIPanel)ajb.second_chance_panel.GetComponent(typeof(UIPanel))).enabled = true;
-                        TweenAlpha.Begin(ajb.second_chance_panel, 1f, 1f);
-                        TweenPosition.Begin(ajb.rewind_stripes, 5f, new Vector3(500f, -6f, 0f));
+                        owner.audio_camera.audio.pitch = -1;
+                        owner.FallingBroadcast("RewindCollapse");
+                        ((AudioSource)owner.audio_camera.GetComponent(typeof(AudioSource))).pitch = -1f;
+                        owner.audio_camera_2.audio.pitch = -1;
+                        ((AudioSource)owner.audio_camera_2.GetComponent(typeof(AudioSource))).pitch = -1f;
+                        ((UIPanel)owner.second_chance_panel.GetComponent(typeof(UIPanel))).enabled = true;
+                        TweenAlpha.Begin(owner.second_chance_panel, 1f, 1f);
+                        TweenPosition.Begin(owner.rewind_stripes, 5f, new Vector3(500f, -6f, 0f));
                         RewindManager.RewindSpeed = 0.5f;
                         RewindManager.StartRewind();
                         // Spawning stops so no obstacles appear while time runs backwards. Case 3
                         // resumes it through the same single- or multiplayer path.
-                        if (ajb.multiplayerGame == 0) ajb.CancelInvoke("Rez"); else ajb.multiplayerRez.StopRezzing();
+                        if (owner.multiplayerGame == 0) owner.CancelInvoke("Rez"); else owner.multiplayerRez.StopRezzing();
                         return Yield(2, new WaitForSeconds(2f));
                 }
             }
@@ -87,11 +86,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class iq : GenericGenerator<WaitForSeconds>
+    internal sealed class CleanIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public iq(mainSteering self_)
+        public CleanIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -141,11 +140,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class it : GenericGenerator<WaitForSeconds>
+    internal sealed class FallingEventIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public it(mainSteering self_)
+        public FallingEventIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -179,7 +178,7 @@ public partial class mainSteering : LGC
                     default:
                         Debug.Log("total collpase starts!");
                         // RezFalling repeats every 0.5 s, about 20 spawns over the 10 s, until
-                        // cancelled by name. iv does that when event_indicator is 2.
+                        // cancelled by name. EndEvent does that when event_indicator is 2.
                         self.event_indicator = 2;
                         self.InvokeRepeating("RezFalling", 0.5f, 0.5f);
                         return Yield(2, new WaitForSeconds(10f));
@@ -189,11 +188,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class iv : GenericGenerator<WaitForSeconds>
+    internal sealed class EndEventIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public iv(mainSteering self_)
+        public EndEventIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -290,11 +289,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class ix : GenericGenerator<WaitForSeconds>
+    internal sealed class FogEventIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public ix(mainSteering self_)
+        public FogEventIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -325,7 +324,7 @@ public partial class mainSteering : LGC
                         YieldDefault(1);
                         return false;
                     default:
-                        // iv gives indicator 3 a 2 s tail wait before the bonus.
+                        // EndEvent gives indicator 3 a 2 s tail wait before the bonus.
                         self.event_indicator = 3;
                         self.StartCoroutine_Auto(self.TweenujKolor(0.933f, 0f));
                         self.StartCoroutine_Auto(self.TweenujFog(300, 150));
@@ -340,13 +339,13 @@ public partial class mainSteering : LGC
     /// straight to the final shake.
     /// </summary>
     [Serializable]
-    internal sealed class jo : GenericGenerator<WaitForSeconds>
+    internal sealed class EarthQuakeIterator : GenericGenerator<WaitForSeconds>
     {
         internal int times;
 
         internal mainSteering self;
 
-        public jo(int ile, mainSteering self_)
+        public EarthQuakeIterator(int ile, mainSteering self_)
         {
             times = ile;
             self = self_;
@@ -409,13 +408,13 @@ public partial class mainSteering : LGC
     /// Ids run 0 tunnel, 1 collapse, 2 crushers, 3 earthquake, 4 inversion, 5 growing, 6 twister.
     /// </summary>
     [Serializable]
-    internal sealed class js : GenericGenerator<WaitForSeconds>
+    internal sealed class EventAnnounceIterator : GenericGenerator<WaitForSeconds>
     {
         internal int eventId;
 
         internal mainSteering self;
 
-        public js(int l, mainSteering self_)
+        public EventAnnounceIterator(int l, mainSteering self_)
         {
             eventId = l;
             self = self_;
@@ -551,13 +550,13 @@ public partial class mainSteering : LGC
     /// 180 degrees in the same direction, 360 in all, so the joint ends at its starting angle.
     /// </summary>
     [Serializable]
-    internal sealed class ju : GenericGenerator<WaitForSeconds>
+    internal sealed class CamInvertIterator : GenericGenerator<WaitForSeconds>
     {
         internal int plays;
 
         internal mainSteering self;
 
-        public ju(int plays, mainSteering self_)
+        public CamInvertIterator(int plays, mainSteering self_)
         {
             this.plays = plays;
             self = self_;
@@ -656,11 +655,11 @@ public partial class mainSteering : LGC
     /// across a new game.
     /// </summary>
     [Serializable]
-    internal sealed class jw : GenericGenerator<WaitForSeconds>
+    internal sealed class TwisterIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public jw(mainSteering self_)
+        public TwisterIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -720,11 +719,11 @@ public partial class mainSteering : LGC
     /// instead of adding time.
     /// </summary>
     [Serializable]
-    internal sealed class jy : GenericGenerator<WaitForSeconds>
+    internal sealed class SlowMotionIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public jy(mainSteering self_)
+        public SlowMotionIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -795,11 +794,11 @@ public partial class mainSteering : LGC
     /// from i_invul 0.
     /// </summary>
     [Serializable]
-    internal sealed class ka : GenericGenerator<WaitForSeconds>
+    internal sealed class ImmuneIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public ka(mainSteering self_)
+        public ImmuneIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -860,11 +859,11 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed class kc : GenericGenerator<WaitForSeconds>
+    internal sealed class GrowingEventIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public kc(mainSteering self_)
+        public GrowingEventIterator(mainSteering self_)
         {
             self = self_;
         }
@@ -896,7 +895,7 @@ public partial class mainSteering : LGC
                         return false;
                     default:
                         // RezGrowing fires every 0.5 s, about 16 times over 8 s, until cancelled
-                        // by name. iv does that when event_indicator is 5.
+                        // by name. EndEvent does that when event_indicator is 5.
                         self.event_indicator = 5;
                         self.InvokeRepeating("RezGrowing", 0.5f, 0.5f);
                         return Yield(2, new WaitForSeconds(8f));
@@ -906,18 +905,18 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed partial class ko : GenericGenerator<WaitForSeconds>
+    internal sealed partial class GrabPowerupIterator : GenericGenerator<WaitForSeconds>
     {
         internal mainSteering self;
 
-        public ko(mainSteering self_) : base()
+        public GrabPowerupIterator(mainSteering self_) : base()
         {
             self = self_;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new kp(self);
+            return new Enumerator(self);
         }
     }
 }

@@ -90,11 +90,11 @@ public virtual void Restart()
 }
 
 /// <summary>
-/// Resets the run and starts a new one; the body is the hu iterator.
+/// Resets the run and starts a new one; the body is StartRestartIterator.
 /// </summary>
 public virtual IEnumerator StartRestart()
 {
-	return new hu(this).GetEnumerator();
+	return new StartRestartIterator(this).GetEnumerator();
 }
 
 /// <summary>

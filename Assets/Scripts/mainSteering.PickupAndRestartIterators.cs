@@ -20,13 +20,13 @@ public partial class mainSteering : LGC
                     case 2:
                         // States 2–4 finish the points pickup. Stop lets live particles die out
                         // over one second, then Clear removes any left before the label fades out.
-                        this.ahs.particle_1.particleSystem.Stop();
-                        this.ahs.particle_2.particleSystem.Stop();
+                        owner.particle_1.particleSystem.Stop();
+                        owner.particle_2.particleSystem.Stop();
                         return base.Yield(3, new UnityEngine.WaitForSeconds((float) 1));
                     case 3:
-                        this.ahs.particle_1.particleSystem.Clear();
-                        this.ahs.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
+                        owner.particle_1.particleSystem.Clear();
+                        owner.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
                         return base.Yield(4, new UnityEngine.WaitForSeconds(0.25f));
                     case 4:
                     case 7:
@@ -35,208 +35,208 @@ public partial class mainSteering : LGC
                     // elements are faded as well as the main label, because this branch may have
                     // shown all four.
                     case 5:
-                        this.ahs.particle_1.particleSystem.Stop();
-                        this.ahs.particle_2.particleSystem.Stop();
+                        owner.particle_1.particleSystem.Stop();
+                        owner.particle_2.particleSystem.Stop();
                         return base.Yield(6, new UnityEngine.WaitForSeconds((float) 1));
                     case 6:
-                        this.ahs.particle_1.particleSystem.Clear();
-                        this.ahs.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
-                        TweenAlpha.Begin(this.ahs.bonus_points_label_shadow, 0.25f, (float) 0);
-                        TweenAlpha.Begin(this.ahs.nvidia_sponsoredLogo, 0.25f, (float) 0);
-                        TweenAlpha.Begin(this.ahs.nvidia_sponsoredBy, 0.25f, (float) 0);
+                        owner.particle_1.particleSystem.Clear();
+                        owner.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, (float) 0);
                         return base.Yield(7, new UnityEngine.WaitForSeconds(0.25f));
                     case 8:
-                        this.ahs.StartCoroutine("SlowMotion");
-                        this.ahs.bonuses_gained += 1;
-                        this.ahs.slowmosGained += 1;
+                        owner.StartCoroutine("SlowMotion");
+                        owner.bonuses_gained += 1;
+                        owner.slowmosGained += 1;
                         return this.Finish();
                     case 9:
-                        this.ahs.StartCoroutine("Immune");
-                        this.ahs.bonuses_gained += 1;
+                        owner.StartCoroutine("Immune");
+                        owner.bonuses_gained += 1;
                         return this.Finish();
                     case 11:
-                        this.ahs.particle_1.particleSystem.Stop();
-                        this.ahs.particle_2.particleSystem.Stop();
+                        owner.particle_1.particleSystem.Stop();
+                        owner.particle_2.particleSystem.Stop();
                         return base.Yield(12, new UnityEngine.WaitForSeconds((float) 1));
                     case 12:
-                        this.ahs.particle_1.particleSystem.Clear();
-                        this.ahs.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 0);
+                        owner.particle_1.particleSystem.Clear();
+                        owner.particle_2.particleSystem.Clear();
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
                         // The tutorial pickup waits a full second after the fade, not 0.25 s,
                         // before starting the next tutorial step.
                         return base.Yield(13, new UnityEngine.WaitForSeconds(1f));
                     case 13:
-                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialSixth());
+                        owner.StartCoroutine_Auto(owner.firstRun.TutorialSixth());
                         return this.Finish();
                 }
 
                 // Each pickup takes the current distance off distWithoutBonuses, so that counter
                 // is measured against the distance at which the last bonus was collected.
-                this.ahs.distWithoutBonuses -= this.ahs.distance;
-                this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().enabled = false;
-                if (this.ahr.gameObject.tag == "points")
+                owner.distWithoutBonuses -= owner.distance;
+                owner.bonus_points_label_shadow.GetComponent<UILabel>().enabled = false;
+                if (collision.gameObject.tag == "points")
                 {
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().color = new UnityEngine.Color((float) 1, (float) 0, (float) 0);
+                    owner.bonus_points_label.GetComponent<UILabel>().color = new UnityEngine.Color((float) 1, (float) 0, (float) 0);
                     // The reward is 500 plus 100 per points level, so level 3 gives "+800points!".
                     // The score added a few lines down uses the same formula, and the two must be
                     // changed together to stay in agreement.
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + this.ahs.points_level * 100) + "points!";
-                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
-                    this.ahs.bonuses_gained += 1;
-                    this.ahs.bonusesGained += 1;
+                    owner.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + owner.points_level * 100) + "points!";
+                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.bonuses_gained += 1;
+                    owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                    this.ahs.glitch();
-                    this.ahs.score += (int)(500 + this.ahs.points_level * 100);
-                    this.ahs.particle_1.particleSystem.Play();
-                    this.ahs.particle_2.particleSystem.Play();
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
-                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
-                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
+                    owner.glitch();
+                    owner.score += (int)(500 + owner.points_level * 100);
+                    owner.particle_1.particleSystem.Play();
+                    owner.particle_2.particleSystem.Play();
+                    owner.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
                     return base.Yield(2, new UnityEngine.WaitForSeconds(0.1f));
                 }
-                else if (this.ahr.gameObject.tag == "harvest")
+                else if (collision.gameObject.tag == "harvest")
                 {
-                    this.ahs.nvidia_cubesCaughtCount += 1;
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().color = UnityEngine.Color.black;
-                    // ahq is reset before either branch, so it never carries an amount over from
+                    owner.nvidia_cubesCaughtCount += 1;
+                    owner.bonus_points_label.GetComponent<UILabel>().color = UnityEngine.Color.black;
+                    // reward is reset before either branch, so it never carries an amount over from
                     // an earlier pickup.
-                    this.ahq = default(int);
+                    reward = default(int);
                     // Random.Range on ints excludes the upper bound, so this draws 0..99. The
                     // multiples of 7 in that range are 0, 7, ..., 98, which is 15 values, so about
                     // 15% of harvest pickups grant a credit instead of cash.
                     if (UnityEngine.Random.Range(0, 100) % 7 == 0)
                     {
-                        this.ahq = 1;
-                        this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+1 credit!";
-                        this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().text = "+1 credit!";
-                        this.ahs.StartCoroutine(global::DataspinManager.AddCoins(1, "HARV", "false"));
+                        reward = 1;
+                        owner.bonus_points_label.GetComponent<UILabel>().text = "+1 credit!";
+                        owner.bonus_points_label_shadow.GetComponent<UILabel>().text = "+1 credit!";
+                        owner.StartCoroutine(global::DataspinManager.AddCoins(1, "HARV", "false"));
                         // The credit is written straight to the encrypted prefs under "c",
                         // alongside the Dataspin report, so the local balance changes even if that
                         // request never completes.
                         CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") + 1);
-                        this.ahs.nvidia_sponsoredCr += 1;
+                        owner.nvidia_sponsoredCr += 1;
                     }
                     else
                     {
                         // The integer overload gives 1000..4999 inclusive. The same value is
                         // shown, reported, stored under "cash" and added to the sponsored total,
-                        // so it is drawn once and kept in ahq.
-                        this.ahq = UnityEngine.Random.Range(1000, 5000);
-                        this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+V$ " + this.ahq;
-                        this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().text = "+V$ " + this.ahq;
-                        this.ahs.StartCoroutine(global::DataspinManager.AddCoins(this.ahq, "GAME", "false"));
-                        CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + this.ahq);
-                        this.ahs.nvidia_sponsoredVS += this.ahq;
+                        // so it is drawn once and kept in reward.
+                        reward = UnityEngine.Random.Range(1000, 5000);
+                        owner.bonus_points_label.GetComponent<UILabel>().text = "+V$ " + reward;
+                        owner.bonus_points_label_shadow.GetComponent<UILabel>().text = "+V$ " + reward;
+                        owner.StartCoroutine(global::DataspinManager.AddCoins(reward, "GAME", "false"));
+                        CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + reward);
+                        owner.nvidia_sponsoredVS += reward;
                     }
-                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
-                    this.ahs.bonuses_gained += 1;
-                    this.ahs.bonusesGained += 1;
+                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.bonuses_gained += 1;
+                    owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                    this.ahs.glitch();
-                    this.ahs.particle_1.particleSystem.Play();
-                    this.ahs.particle_2.particleSystem.Play();
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
-                    this.ahs.bonus_points_label_shadow.GetComponent<UILabel>().enabled = true;
-                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
-                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label_shadow, 0.2f, 0.2f, this.ahs.bonus_points_label_shadow.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label_shadow.transform.localScale));
-                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
-                    TweenAlpha.Begin(this.ahs.bonus_points_label_shadow, 0.25f, (float) 1);
-                    if (this.ahs.nvidia_event)
+                    owner.glitch();
+                    owner.particle_1.particleSystem.Play();
+                    owner.particle_2.particleSystem.Play();
+                    owner.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    owner.bonus_points_label_shadow.GetComponent<UILabel>().enabled = true;
+                    owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
+                    owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label_shadow, 0.2f, 0.2f, owner.bonus_points_label_shadow.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label_shadow.transform.localScale));
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
+                    TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, (float) 1);
+                    if (owner.nvidia_event)
                         {
-                            TweenAlpha.Begin(this.ahs.nvidia_sponsoredLogo, 0.25f, (float) 1);
-                            TweenAlpha.Begin(this.ahs.nvidia_sponsoredBy, 0.25f, (float) 1);
+                            TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, (float) 1);
+                            TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, (float) 1);
                         }
                     return base.Yield(5, new UnityEngine.WaitForSeconds(0.1f));
                 }
-                else if (this.ahr.gameObject.tag == "slowmo")
+                else if (collision.gameObject.tag == "slowmo")
                 {
-                    this.ahs.CreateSound(this.ahs.slowmoSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
-                    this.ahs.audio_camera.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
-                    this.ahs.audio_camera_2.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
+                    owner.CreateSound(owner.slowmoSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.audio_camera.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
+                    owner.audio_camera_2.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
                     // The string overload of StopCoroutine only stops coroutines started by name.
                     // SlowMotion is therefore restarted by name in state 8 after a one-frame
                     // yield, so a second slowmo pickup restarts the effect instead of stacking a
                     // second copy.
-                    this.ahs.StopCoroutine("SlowMotion");
+                    owner.StopCoroutine("SlowMotion");
                     return base.YieldDefault(8);
                 }
-                else if (this.ahr.gameObject.tag == "immune")
+                else if (collision.gameObject.tag == "immune")
                 {
                     // Same pattern as slow motion: stop Immune by name, wait one frame, then
                     // restart it in state 9, so a new pickup renews immunity instead of running
                     // two timers.
-                    this.ahs.StopCoroutine("Immune");
+                    owner.StopCoroutine("Immune");
                     return base.YieldDefault(9);
                 }
-                else if (this.ahr.gameObject.tag == "checkpoint")
+                else if (collision.gameObject.tag == "checkpoint")
                 {
                     // Restarting EndEvent by name means a checkpoint reached while one is still
                     // running starts it over instead of running two at once.
-                    this.ahs.StopCoroutine("EndEvent");
-                    this.ahs.StartCoroutine("EndEvent");
+                    owner.StopCoroutine("EndEvent");
+                    owner.StartCoroutine("EndEvent");
                 }
-                else if (this.ahr.gameObject.name == "lewo")
+                else if (collision.gameObject.name == "lewo")
                 {
                     // The tutorial advances through allowance values. The left marker only
                     // continues at step 1.
-                    if (this.ahs.allowance == 1)
-                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialThird());
+                    if (owner.allowance == 1)
+                        owner.StartCoroutine_Auto(owner.firstRun.TutorialThird());
                 }
-                else if (this.ahr.gameObject.name == "prawo")
+                else if (collision.gameObject.name == "prawo")
                 {
                     // Hitting the right marker always fails the second tutorial step and sends the
                     // tutorial back to allowance 0.
-                    this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialSecondFailed());
-                    this.ahs.allowance = 0;
+                    owner.StartCoroutine_Auto(owner.firstRun.TutorialSecondFailed());
+                    owner.allowance = 0;
                 }
-                else if (this.ahr.gameObject.name == "dobrze")
+                else if (collision.gameObject.name == "dobrze")
                 {
                     // The good marker only counts at step 2 and moves to 3, so this marker cannot
                     // fire twice.
-                    if (this.ahs.allowance == 2)
+                    if (owner.allowance == 2)
                     {
-                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialFourth());
-                        this.ahs.allowance = 3;
+                        owner.StartCoroutine_Auto(owner.firstRun.TutorialFourth());
+                        owner.allowance = 3;
                     }
                 }
-                else if (this.ahr.gameObject.name == "zle")
+                else if (collision.gameObject.name == "zle")
                 {
                     // The bad marker is ignored once step 3 is reached; before that it resets the
                     // tutorial to 0.
-                    if (this.ahs.allowance != 3)
+                    if (owner.allowance != 3)
                     {
-                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialThirdFailed());
-                        this.ahs.allowance = 0;
+                        owner.StartCoroutine_Auto(owner.firstRun.TutorialThirdFailed());
+                        owner.allowance = 0;
                     }
                 }
-                else if (this.ahr.gameObject.name == "pointsFailed")
+                else if (collision.gameObject.name == "pointsFailed")
                 {
-                    if (this.ahs.allowance == 5)
-                        this.ahs.StartCoroutine_Auto(this.ahs.firstRun.TutorialPointsFailed());
+                    if (owner.allowance == 5)
+                        owner.StartCoroutine_Auto(owner.firstRun.TutorialPointsFailed());
                 }
-                else if (this.ahr.gameObject.name == "pointsTutorial(Clone)")
+                else if (collision.gameObject.name == "pointsTutorial(Clone)")
                 {
                     // Catching the tutorial points cube moves the tutorial to step 6. The
                     // pointsFailed marker only reacts at step 5, so it does nothing after this
                     // pickup.
-                    this.ahs.allowance = 6;
+                    owner.allowance = 6;
                     UnityEngine.Debug.Log("pointstutorial!");
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + this.ahs.points_level * 100) + "points!";
-                    this.ahs.CreateSound(this.ahs.bonusSound, (float) 1, (float) 1 * this.ahs.soundVolume, (float) 0);
-                    this.ahs.bonuses_gained += 1;
-                    this.ahs.bonusesGained += 1;
+                    owner.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + owner.points_level * 100) + "points!";
+                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.bonuses_gained += 1;
+                    owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                    this.ahs.score += (int)(500 + this.ahs.points_level * 100);
+                    owner.score += (int)(500 + owner.points_level * 100);
                     // Unlike the normal points pickup, the tutorial burst takes its particle
                     // colour from light_colour before playing.
-                    this.ahs.particle_1.particleSystem.startColor = this.ahs.light_colour;
-                    this.ahs.particle_1.particleSystem.Play();
-                    this.ahs.particle_2.particleSystem.startColor = this.ahs.light_colour;
-                    this.ahs.particle_2.particleSystem.Play();
-                    this.ahs.bonus_points_label.GetComponent<UILabel>().enabled = true;
-                    this.ahs.StartCoroutine_Auto(PingPongTween.SizeTween(this.ahs.bonus_points_label, 0.2f, 0.2f, this.ahs.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), this.ahs.bonus_points_label.transform.localScale));
-                    TweenAlpha.Begin(this.ahs.bonus_points_label, 0.25f, (float) 1);
+                    owner.particle_1.particleSystem.startColor = owner.light_colour;
+                    owner.particle_1.particleSystem.Play();
+                    owner.particle_2.particleSystem.startColor = owner.light_colour;
+                    owner.particle_2.particleSystem.Play();
+                    owner.bonus_points_label.GetComponent<UILabel>().enabled = true;
+                    owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
                     return base.Yield(11, new UnityEngine.WaitForSeconds(0.1f));
                 }
 
@@ -258,22 +258,22 @@ public partial class mainSteering : LGC
     /// Coroutine that resets all per-run state and starts a new run behind a short camera fade.
     /// </summary>
     [Serializable]
-    internal sealed class hu : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class StartRestartIterator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal mainSteering steering;
 
-        public hu(mainSteering self_)
+        public StartRestartIterator(mainSteering self_)
         {
             this.steering = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new hu.hv(this.steering);
+            return new Enumerator(this.steering);
         }
 
         [Serializable]
-        internal sealed class hv : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int jointRotation;
 
@@ -281,7 +281,7 @@ public partial class mainSteering : LGC
 
             internal mainSteering steering;
 
-            public hv(mainSteering self_)
+            public Enumerator(mainSteering self_)
             {
                 this.steering = self_;
             }
@@ -479,26 +479,26 @@ public partial class mainSteering : LGC
     /// near-miss panel.
     /// </summary>
     [Serializable]
-    internal sealed class hw : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class ComboLostIterator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal mainSteering steering;
 
-        public hw(mainSteering self_)
+        public ComboLostIterator(mainSteering self_)
         {
             this.steering = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new hw.hx(this.steering);
+            return new Enumerator(this.steering);
         }
 
         [Serializable]
-        internal sealed class hx : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             internal mainSteering steering;
 
-            public hx(mainSteering self_)
+            public Enumerator(mainSteering self_)
             {
                 this.steering = self_;
             }
@@ -538,26 +538,26 @@ public partial class mainSteering : LGC
     /// Coroutine that fades the camera to black and then opens the shop.
     /// </summary>
     [Serializable]
-    internal sealed class il : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed class GoToShopIterator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
         internal mainSteering steering;
 
-        public il(mainSteering self_)
+        public GoToShopIterator(mainSteering self_)
         {
             this.steering = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new il.im(this.steering);
+            return new Enumerator(this.steering);
         }
 
         [Serializable]
-        internal sealed class im : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
             internal mainSteering steering;
 
-            public im(mainSteering self_)
+            public Enumerator(mainSteering self_)
             {
                 this.steering = self_;
             }
@@ -603,30 +603,28 @@ public partial class mainSteering : LGC
     }
 
     [Serializable]
-    internal sealed partial class io : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+    internal sealed partial class SecondChanceIterator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
     {
-        internal mainSteering aiz;
+        internal mainSteering owner;
 
-        public io(mainSteering self_)
+        public SecondChanceIterator(mainSteering self_)
         {
-            this.aiz = self_;
+            this.owner = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
         {
-            return new io.ip(this.aiz);
+            return new Enumerator(this.owner);
         }
 
         [Serializable]
-        internal sealed partial class ip : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal float aja;
+            internal mainSteering owner;
 
-            internal mainSteering ajb;
-
-            public ip(mainSteering self_)
+            public Enumerator(mainSteering self_)
             {
-                this.ajb = self_;
+                this.owner = self_;
             }
         }
     }

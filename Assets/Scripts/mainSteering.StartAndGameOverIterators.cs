@@ -718,24 +718,16 @@ public partial class mainSteering : LGC
 		[Serializable]
 		internal sealed partial class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal float startTime;
+			internal Collision collision;
 
-			internal float czas;
+			internal mainSteering owner;
 
-			internal double freezeCount;
-
-			internal float saveFreeze;
-
-			internal Collision ahr;
-
-			internal mainSteering ahs;
-
-			internal int ahq;
+			internal int reward;
 
 			public Enumerator(Collision collision, mainSteering self_)
 			{
-				ahr = collision;
-				ahs = self_;
+				this.collision = collision;
+				owner = self_;
 			}
 		}
 	}
