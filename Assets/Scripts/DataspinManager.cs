@@ -276,7 +276,7 @@ public partial class DataspinManager : MonoBehaviour {
 		bool co = true;
 		if (isManual == co) {
 			((UIPanel) dataSyncPanel.GetComponent(typeof(UIPanel))).enabled = true;
-			TweenAlpha.Begin(dataSyncPanel, 0.5f, (float) 1);
+			TweenAlpha.Begin(dataSyncPanel, 0.5f, 1f);
 			dataSyncCircle.Hejka();
 		}
 		int total_coins_b = default(int);
@@ -401,7 +401,7 @@ public partial class DataspinManager : MonoBehaviour {
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			if (isManual == a) {
 				((UIPanel) cloudSaveSuccessPanel.GetComponent(typeof(UIPanel))).enabled = true;
-				TweenAlpha.Begin(cloudSaveSuccessPanel, 0.5f, (float) 1);
+				TweenAlpha.Begin(cloudSaveSuccessPanel, 0.5f, 1f);
 				cloudSaveInfoLabel.text = "your progress in being saved";
 			}
 			StartCoroutine(SaveCoins(CryptoPlayerPrefs.GetInt("cash"), "GAME", "true"));
@@ -549,7 +549,7 @@ public partial class DataspinManager : MonoBehaviour {
 						lLevel = levelSystem.SetLevel(distance_travelled);
 						Debug.Log("distance travelled: " + distance_travelled + ", level: " + lLevel);
 						progressLoading.Stop();
-						TweenAlpha.Begin(progressLoadPanel, 0.5f, (float) 1);
+						TweenAlpha.Begin(progressLoadPanel, 0.5f, 1f);
 						escapeHW.activePanel = 82;
 						((UIPanel) progressLoadPanel.GetComponent(typeof(UIPanel))).enabled = true;
 						((UILabel) progressInfo.GetComponent(typeof(UILabel))).text =
@@ -1161,7 +1161,7 @@ public partial class DataspinManager : MonoBehaviour {
 			StartCoroutine(RegisterImpression());
 			NGUITools.SetActive(dataspinAdPanel, true);
 			((UIPanel) dataspinAdPanel.GetComponent(typeof(UIPanel))).enabled = true;
-			TweenAlpha.Begin(dataspinAdPanel, 0.5f, (float) 1);
+			TweenAlpha.Begin(dataspinAdPanel, 0.5f, 1f);
 			dataspinAdSpace.mainTexture = cached_ad;
 			this.escapeHW.SetActive(145);
 		}

@@ -31,13 +31,13 @@ public class energyRenew : MonoBehaviour
 			// The 0.3 s wait below lets the energy reset start before the panel fades out and the
 			// sound plays.
 			StartCoroutine_Auto(energy.Reset());
-			yield return (object)new WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 			TweenAlpha.Begin(panel, 1f, 0f);
 			NGUITools.PlaySound(sound, 1f);
 		}
 		else
 		{
-			Debug.Log((object)"not enough");
+			Debug.Log("not enough");
 			notEnoughLabel.alpha = 1f;
 		}
 	}

@@ -175,7 +175,7 @@ public class escapeHW : MonoBehaviour
 			}
 			else if (activePanel == 6)
 			{
-				Debug.Log((object)"leaving shop");
+				Debug.Log("leaving shop");
 				StartCoroutine_Auto(WyjscieZUpgrades());
 			}
 			else
@@ -189,7 +189,7 @@ public class escapeHW : MonoBehaviour
 			}
 			return;
 		}
-		Debug.Log((object)RuntimeServices.op_Addition("chowam panel: ", activePanel));
+		Debug.Log(RuntimeServices.op_Addition("chowam panel: ", activePanel));
 		// -1 means the exit prompt is open. Back closes it and restores time scale 1, since
 		// opening it set the scale to 0. The start panel's hide, stalled by that scale, is stopped
 		// first so that it cannot disable the panel revealed here.
@@ -407,7 +407,7 @@ public class escapeHW : MonoBehaviour
 	public virtual IEnumerator hideCurrentPanel()
 	{
 		hideAll();
-		yield return (object)new WaitForSeconds(0.05f);
+		yield return new WaitForSeconds(0.05f);
 		activePanel = 20;
 		Reveal(multi_menu_1);
 		Reveal(multi_menu_5);
@@ -566,7 +566,7 @@ public class escapeHW : MonoBehaviour
 	public virtual IEnumerator Hide(GameObject co)
 	{
 		TweenAlpha.Begin(co, 0.4f, 0f);
-		yield return (object)new WaitForSeconds(0.4f);
+		yield return new WaitForSeconds(0.4f);
 		((UIPanel)co.GetComponent(typeof(UIPanel))).enabled = false;
 	}
 
@@ -591,9 +591,9 @@ public class escapeHW : MonoBehaviour
 		Hash val = new Hash();
 		val.Add("x", 0);
 		val.Add("time", 1);
-		val.Add("ignoretimescale", (object)true);
-		val.Add("easetype", (object)"easeInOutCubic");
-		val.Add("islocal", (object)true);
+		val.Add("ignoretimescale", true);
+		val.Add("easetype", "easeInOutCubic");
+		val.Add("islocal", true);
 		iTween.MoveTo(item, val);
 	}
 
@@ -607,12 +607,12 @@ public class escapeHW : MonoBehaviour
 		Hash val = new Hash();
 		val.Add("x", -500);
 		val.Add("time", 1);
-		val.Add("ignoretimescale", (object)true);
-		val.Add("easetype", (object)"easeInOutCubic");
-		val.Add("islocal", (object)true);
+		val.Add("ignoretimescale", true);
+		val.Add("easetype", "easeInOutCubic");
+		val.Add("islocal", true);
 		iTween.MoveTo(item, val);
 		TweenAlpha.Begin(co, 0.5f, 0f);
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		((UIPanel)co.GetComponent(typeof(UIPanel))).enabled = false;
 	}
 
@@ -628,9 +628,9 @@ public class escapeHW : MonoBehaviour
 		Hash val = new Hash();
 		val.Add("amount", 1);
 		val.Add("time", 1.5f);
-		val.Add("ignoretimescale", (object)true);
+		val.Add("ignoretimescale", true);
 		iTween.CameraFadeTo(val);
-		yield return (object)new WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		Application.Quit();
 	}
 
@@ -642,7 +642,7 @@ public class escapeHW : MonoBehaviour
 	{
 		TweenAlpha.Begin(GameObject.Find("main_menu_panel"), 0.5f, 0f);
 		StartCoroutine_Auto(store_handler.FadePanel());
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		Application.LoadLevel("gra");
 	}
 

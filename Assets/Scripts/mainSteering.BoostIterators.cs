@@ -78,7 +78,7 @@ public partial class mainSteering : LGC
                 {
                     owner.nvidia_event = true;
                     owner.harvesterUsed = true;
-                    Debug.Log((object)"Nvidia event triggered automatically!");
+                    Debug.Log("Nvidia event triggered automatically!");
                 }
                 // The stored value is only compared for one exact number. Any other value, or a
                 // missing key, leaves the flag as the window check set it.
@@ -86,12 +86,12 @@ public partial class mainSteering : LGC
                 {
                     owner.nvidia_event = true;
                     owner.harvesterUsed = true;
-                    Debug.Log((object)"Nvidia event triggered manually! This is testmode!");
+                    Debug.Log("Nvidia event triggered manually! This is testmode!");
                 }
                 NGUITools.SetActive(owner.grabPowerupPanel, true);
                 owner.setupCells();
                 owner.rozbiegowka = true;
-                ((Behaviour)(UIPanel)(object)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = true;
+                ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = true;
                 return Yield(2, new WaitForSeconds(1f));
             }
 
@@ -105,60 +105,60 @@ public partial class mainSteering : LGC
                 if (owner.experience_module == 1)
                 {
                     owner.expCountLabel.text = "activated!";
-                    ((UIWidget)owner.expCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.expCountLabel.color = new Color(1f, 0.7f, 0f);
                     owner.expUsed = true;
                 }
                 else if (owner.experience_doubler > 0)
                 {
                     owner.expCountLabel.text = "you have: " + owner.experience_doubler;
-                    ((UIWidget)owner.expCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.expCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 else
                 {
                     owner.expCountLabel.text = "2 credits";
-                    ((UIWidget)owner.expCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.expCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 if (owner.score_module == 1)
                 {
                     owner.scoreCountLabel.text = "activated!";
-                    ((UIWidget)owner.scoreCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.scoreCountLabel.color = new Color(1f, 0.7f, 0f);
                     owner.scoreUsed = true;
                 }
                 else if (owner.score_doubler > 0)
                 {
                     owner.scoreCountLabel.text = "you have: " + owner.score_doubler;
-                    ((UIWidget)owner.scoreCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.scoreCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 else
                 {
                     owner.scoreCountLabel.text = "2 credits";
-                    ((UIWidget)owner.scoreCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.scoreCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 if (owner.headstart1 > 0)
                 {
                     owner.headstartCountLabel.text = "you have: " + owner.headstart1;
-                    ((UIWidget)owner.headstartCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.headstartCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 else
                 {
                     owner.headstartCountLabel.text = "2 credits";
-                    ((UIWidget)owner.headstartCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.headstartCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 if (owner.harvest_module == 1)
                 {
                     owner.harvesterCountLabel.text = "activated!";
-                    ((UIWidget)owner.harvesterCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.harvesterCountLabel.color = new Color(1f, 0.7f, 0f);
                     owner.harvesterUsed = true;
                 }
                 else if (owner.harvesterCount > 0)
                 {
                     owner.harvesterCountLabel.text = "you have: " + owner.harvesterCount;
-                    ((UIWidget)owner.harvesterCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.harvesterCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 else
                 {
                     owner.harvesterCountLabel.text = "2 credits";
-                    ((UIWidget)owner.harvesterCountLabel).color = new Color(1f, 1f, 1f, 0.4f);
+                    owner.harvesterCountLabel.color = new Color(1f, 1f, 1f, 0.4f);
                 }
                 return Yield(3, new WaitForSeconds(0.35f));
             }
@@ -204,7 +204,7 @@ public partial class mainSteering : LGC
 
             private bool DisablePowerupPanel()
             {
-                ((Behaviour)(UIPanel)(object)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
+                ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 return Finish();
             }
 
@@ -214,18 +214,18 @@ public partial class mainSteering : LGC
             /// </summary>
             private bool StartEventScenario()
             {
-                Debug.Log((object)"Nvidia scenario!");
+                Debug.Log("Nvidia scenario!");
                 if (owner.multiplayerGame == 0)
                 {
-                    Debug.Log((object)"Nvidia scenario singlegame");
+                    Debug.Log("Nvidia scenario singlegame");
                     return RunEventTimer(6, 7);
                 }
                 if (owner.platformWar == 1)
                 {
-                    Debug.Log((object)"Nvidia scenario PW");
+                    Debug.Log("Nvidia scenario PW");
                     return RunEventTimer(11, 12);
                 }
-                Debug.Log((object)"Nvidia unsupported game mode");
+                Debug.Log("Nvidia unsupported game mode");
                 return Finish();
             }
 
@@ -247,13 +247,13 @@ public partial class mainSteering : LGC
 
             private bool ShowSingleGameEvent()
             {
-                ((Behaviour)(UIPanel)(object)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
+                ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 NGUITools.SetActive(owner.nvidiaSpecialEventPanel, true);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 1f);
                 UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
-                item.Add((object)"alpha", (object)0f);
-                item.Add((object)"time", (object)1);
+                item.Add("alpha", 0f);
+                item.Add("time", 1);
                 // In single games the cube fades in from invisible to its current alpha. The
                 // platform-war branch instead fades it up to fully opaque.
                 iTween.FadeFrom(nvidiaCubeOnPanel, item);
@@ -262,13 +262,13 @@ public partial class mainSteering : LGC
 
             private bool ShowPlatformWarEvent()
             {
-                ((Behaviour)(UIPanel)(object)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
+                ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 NGUITools.SetActive(owner.nvidiaSpecialEventPanel, true);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 1f);
                 UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
-                item.Add((object)"alpha", (object)1f);
-                item.Add((object)"time", (object)1);
+                item.Add("alpha", 1f);
+                item.Add("time", 1);
                 iTween.FadeTo(nvidiaCubeOnPanel, item);
                 return Yield(13, new WaitForSeconds(0.9f));
             }
@@ -288,8 +288,8 @@ public partial class mainSteering : LGC
             {
                 UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
-                item.Add((object)"alpha", (object)0f);
-                item.Add((object)"time", (object)0.3f);
+                item.Add("alpha", 0f);
+                item.Add("time", 0.3f);
                 iTween.FadeTo(nvidiaCubeOnPanel, item);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 0f);
                 return Yield(nextState, new WaitForSeconds(0.3f));
@@ -366,11 +366,11 @@ public partial class mainSteering : LGC
             /// </summary>
             private bool CompletePurchase()
             {
-                ((Behaviour)(UIPanel)(object)owner.QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = false;
+                ((UIPanel)owner.QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 NGUITools.SetActive(owner.QuickShopPanel, false);
                 if (owner.wantedToBuy == "score")
                 {
-                    Debug.Log((object)"score doubler bought through quickshop");
+                    Debug.Log("score doubler bought through quickshop");
                     CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
                     owner.scoreUsed = true;
                     if (owner.multiplayerGame == 0)
@@ -383,31 +383,31 @@ public partial class mainSteering : LGC
                     }
                     owner.scoreCountLabel.text = "activated!";
                     owner.CreateSound(owner.cashSound, 1f, 1f * owner.soundVolume, 0f);
-                    ((UIWidget)owner.scoreCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.scoreCountLabel.color = new Color(1f, 0.7f, 0f);
                 }
                 else if (owner.wantedToBuy == "exp")
                 {
-                    Debug.Log((object)"exp doubler bought through quickshop");
+                    Debug.Log("exp doubler bought through quickshop");
                     CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
                     owner.StartCoroutine(DataspinManager.PurchaseItem("exp_doubler_1", 1));
                     owner.expUsed = true;
                     owner.expCountLabel.text = "activated!";
                     owner.CreateSound(owner.cashSound, 1f, 1f * owner.soundVolume, 0f);
-                    ((UIWidget)owner.expCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.expCountLabel.color = new Color(1f, 0.7f, 0f);
                 }
                 else if (owner.wantedToBuy == "harvester")
                 {
-                    Debug.Log((object)"harvester bought through quickshop");
+                    Debug.Log("harvester bought through quickshop");
                     CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
                     owner.StartCoroutine(DataspinManager.PurchaseItem("harvester_1", 1));
                     owner.harvesterUsed = true;
                     owner.harvesterCountLabel.text = "activated!";
                     owner.CreateSound(owner.cashSound, 1f, 1f * owner.soundVolume, 0f);
-                    ((UIWidget)owner.harvesterCountLabel).color = new Color(1f, 0.7f, 0f);
+                    owner.harvesterCountLabel.color = new Color(1f, 0.7f, 0f);
                 }
                 else
                 {
-                    Debug.Log((object)"headstart bought through quickshop");
+                    Debug.Log("headstart bought through quickshop");
                     if (owner.multiplayerGame == 0)
                     {
                         owner.StartCoroutine(DataspinManager.PurchaseItem("headstart_1", 1));

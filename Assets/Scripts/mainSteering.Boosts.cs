@@ -75,7 +75,7 @@ public partial class mainSteering : LGC
 	public virtual IEnumerator ShowQuickShopPanel(){
 		if (!quickShopShown){
 			quickShopShown = true;
-			Time.timeScale = ((float)0);
+			Time.timeScale = 0f;
 			NGUITools.SetActive(QuickShopPanel, true);
 			((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = true;
 			((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).alpha = 1;
@@ -278,9 +278,9 @@ tp_points = 0;
 // Calibration from device tilt is taken only once, on the first run with a zero value.
 if(calibration == 0)
 	calibration = Mathf.Abs(Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1 * Mathf.Rad2Deg);
-yield return new WaitForSeconds(((float)1));
+yield return new WaitForSeconds(1f);
 event_now_panel.GetComponent<UIPanel>().alpha = 0;
-InvokeRepeating("HighSpeedShakes", ((float)0.1), ((float)0.1));
+InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 // Counter key carries the day and year from Start, so it starts from zero each new day.
 PlayerPrefs.SetInt(("runsMultiToday" + data), PlayerPrefs.GetInt("runsMultiToday" + data) + 1);
 StartCoroutine(DestroyGUILayer(1));

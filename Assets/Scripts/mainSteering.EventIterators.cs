@@ -620,7 +620,7 @@ public partial class mainSteering : LGC
                 {
                     if (step < 180)
                     {
-                        angle = (float) (self.joint.transform.eulerAngles.z + 1);
+                        angle = self.joint.transform.eulerAngles.z + 1;
                         euler = self.joint.transform.eulerAngles;
                         euler.z = angle;
                         self.joint.transform.eulerAngles = euler;
@@ -632,7 +632,7 @@ public partial class mainSteering : LGC
                 }
                 if (step > 0)
                 {
-                    backAngle = (float) (self.joint.transform.eulerAngles.z + 1);
+                    backAngle = self.joint.transform.eulerAngles.z + 1;
                     backEuler = self.joint.transform.eulerAngles;
                     backEuler.z = backAngle;
                     self.joint.transform.eulerAngles = backEuler;
@@ -699,7 +699,7 @@ public partial class mainSteering : LGC
                 }
                 if (step < 720)
                 {
-                    angle = (float) (self.joint.transform.eulerAngles.z + 2);
+                    angle = self.joint.transform.eulerAngles.z + 2;
                     euler = self.joint.transform.eulerAngles;
                     euler.z = angle;
                     self.joint.transform.eulerAngles = euler;

@@ -18,8 +18,8 @@ public partial class mainSteering : LGC {
 		TweenAlpha.Begin(notSoDeadPanel, 0.2f, 0);
 		NGUITools.SetActive(gameoverpanel_gameObject, true);
 		NGUITools.SetActive(leaderboards_panel, true);
-		((UnityEngine.Behaviour) ((UIPanel) briefing_panel.GetComponent(typeof(UIPanel)))).enabled = true;
-		((UnityEngine.Behaviour) ((UIPanel) leaderboards_panel.GetComponent(typeof(UIPanel)))).enabled = true;
+		((UIPanel) briefing_panel.GetComponent(typeof(UIPanel))).enabled = true;
+		((UIPanel) leaderboards_panel.GetComponent(typeof(UIPanel))).enabled = true;
 		NGUITools.SetActive(briefing_panel, true);
 		StopCoroutine("RenderGameUI");
 		evolvePoints = 0;
@@ -29,8 +29,8 @@ public partial class mainSteering : LGC {
 			GoogleAnalytics.instance.LogScreen("GameOver");
 		}
 		TweenAlpha.Begin(near_miss_panel, 0.2f, 0);
-		((UnityEngine.Behaviour) gameover_panel).enabled = true;
-		((UnityEngine.Behaviour) ((UIPanel) event_survived_panel.GetComponent(typeof(UIPanel)))).enabled = false;
+		gameover_panel.enabled = true;
+		((UIPanel) event_survived_panel.GetComponent(typeof(UIPanel))).enabled = false;
 		// Counts consecutive runs with no bonuses, and resets to 0 after any run that had one.
 		if (bonusesGained == 0) {
 			UnityEngine.PlayerPrefs.SetInt("runsWithoutBonuses", UnityEngine.PlayerPrefs.GetInt("runsWithoutBonuses") + 1);
@@ -65,17 +65,17 @@ public partial class mainSteering : LGC {
 			score *= 2;
 			((UILabel)multiYourScore.GetComponent(typeof(UILabel))).text = score.ToString();
 		} else {
-			((UIWidget) ((UILabel) doubler.GetComponent(typeof(UILabel)))).alpha = 0;
+			((UILabel) doubler.GetComponent(typeof(UILabel))).alpha = 0;
 		}
 		computeHighscore();
 		// Experience comes from distance, truncated to int. For example, 123.7 gives 247 when
 		// doubled and 123 otherwise.
 		if (expUsed == yes) {
 			StartCoroutine_Auto(this.levelSystem.AddExp((int)(distance * 2)));
-			((UIWidget) ((UILabel) doubler_b.GetComponent(typeof(UILabel)))).alpha = 1;
+			((UILabel) doubler_b.GetComponent(typeof(UILabel))).alpha = 1;
 		} else {
 			StartCoroutine_Auto(this.levelSystem.AddExp((int) distance));
-			((UIWidget) ((UILabel) doubler_b.GetComponent(typeof(UILabel)))).alpha = 0;
+			((UILabel) doubler_b.GetComponent(typeof(UILabel))).alpha = 0;
 		}
 		scoreShareIntentButton.SendMessage("setScore", score);
 		this.dailyChallenge.Sprawdz();
@@ -135,7 +135,7 @@ public partial class mainSteering : LGC {
 			Kamcord.ShowView();
 			StartCoroutine_Auto(global::DataspinManager.CustomEvent(401));
 		}
-		((UnityEngine.Component)kamcordSprite).gameObject.SendMessage("stop");
+		kamcordSprite.gameObject.SendMessage("stop");
 		UnityEngine.Time.timeScale = 1;
 	}
 
@@ -149,7 +149,7 @@ public partial class mainSteering : LGC {
 	/// fill is 0.5.
 	/// </summary>
 	public virtual System.Collections.IEnumerator CountDown() {
-		UnityEngine.Debug.Log((object) "shieldDialogShowing!");
+		UnityEngine.Debug.Log("shieldDialogShowing!");
 		float startTime = default(float);
 		float fill = default(float);
 		startTime = UnityEngine.Time.realtimeSinceStartup;
@@ -158,8 +158,8 @@ public partial class mainSteering : LGC {
 			((UISprite) notSoDeadCircle.GetComponent(typeof(UISprite))).fillAmount = fill;
 			yield return null;
 		}
-		UnityEngine.Debug.Log((object) "koniec czasu!");
-		UnityEngine.Debug.Log((object) Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("clickedShiled: ", clickedShield), ", startedBuying: "), startedBuying), ", isGameover: "), isGameover));
+		UnityEngine.Debug.Log("koniec czasu!");
+		UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("clickedShiled: ", clickedShield), ", startedBuying: "), startedBuying), ", isGameover: "), isGameover));
 		// When time runs out, the run ends only if it is not already over, the shield was not
 		// taken and no purchase is under way. The branch order picks the end routine for the
 		// current mode.
@@ -182,7 +182,7 @@ public partial class mainSteering : LGC {
 		if (startedBuying == 0) {
 			((UIPanel) quickShopPanel.GetComponent(typeof(UIPanel))).alpha = 0;
 		}
-		UnityEngine.Debug.Log((object) "koniec!");
+		UnityEngine.Debug.Log("koniec!");
 	}
 
 	public virtual void setRealTimeDataInterval(float interval) {
@@ -201,7 +201,7 @@ public partial class mainSteering : LGC {
 	}
 
 	public virtual void sendParticipantPositionInfo() {
-		realtimeManager.SendMessage("sendMyPosition", ((UnityEngine.Component) this).transform.position);
+		realtimeManager.SendMessage("sendMyPosition", transform.position);
 	}
 
 	public virtual void sendParticipantScoreInfo() {
@@ -210,7 +210,7 @@ public partial class mainSteering : LGC {
 
 	public virtual void realTimeRaceEnded() {
 		realtimeManager.SendMessage("sendGameOverScore", score);
-		realtimeManager.SendMessage("sendGameOverPosition", ((UnityEngine.Component) this).transform.position);
+		realtimeManager.SendMessage("sendGameOverPosition", transform.position);
 	}
 
 	/// <summary>
@@ -286,22 +286,22 @@ public partial class mainSteering : LGC {
 			StartCoroutine_Auto(global::DataspinManager.CustomEvent(374));
 			if (realtimeRivalIntScore > score) {
 				realtimeWinOrLoseLabel.text = "you lose";
-				((UIWidget) realtimePrizeWonLabel).alpha = 0;
-				((UIWidget) realtimePrizeLabel).alpha = 0;
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(1, 0, 0);
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimePrizeWonLabel.alpha = 0;
+				realtimePrizeLabel.alpha = 0;
+				realtimeMyFrame.color = new UnityEngine.Color(1, 0, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(0.4f, 1, 0);
 			} else if (realtimeRivalIntScore == score) {
-				((UIWidget) realtimePrizeWonLabel).alpha = 0;
-				((UIWidget) realtimePrizeLabel).alpha = 0;
+				realtimePrizeWonLabel.alpha = 0;
+				realtimePrizeLabel.alpha = 0;
 				realtimeWinOrLoseLabel.text = "draw!";
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(0.22f, 0.675f, 1);
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(0.22f, 0.675f, 1);
+				realtimeMyFrame.color = new UnityEngine.Color(0.22f, 0.675f, 1);
+				realtimeRivalFrame.color = new UnityEngine.Color(0.22f, 0.675f, 1);
 			} else {
-				((UIWidget) realtimePrizeWonLabel).alpha = 1;
-				((UIWidget) realtimePrizeLabel).alpha = 1;
+				realtimePrizeWonLabel.alpha = 1;
+				realtimePrizeLabel.alpha = 1;
 				realtimeWinOrLoseLabel.text = "you win!";
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(0.4f, 1, 0);
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(1, 0, 0);
+				realtimeMyFrame.color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(1, 0, 0);
 				realtimeManager.SendMessage("calculatePrize");
 			}
 		}
@@ -318,12 +318,12 @@ public partial class mainSteering : LGC {
 			yield return new UnityEngine.WaitForSeconds(1);
 			time++;
 		}
-		((UIWidget) realtimePrizeWonLabel).alpha = 1;
-		((UIWidget) realtimePrizeLabel).alpha = 1;
+		realtimePrizeWonLabel.alpha = 1;
+		realtimePrizeLabel.alpha = 1;
 		realtimeRivalScore.text = "m.i.a.";
 		realtimeWinOrLoseLabel.text = "you win!";
-		((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(0.4f, 1, 0);
-		((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(1, 0, 0);
+		realtimeMyFrame.color = new UnityEngine.Color(0.4f, 1, 0);
+		realtimeRivalFrame.color = new UnityEngine.Color(1, 0, 0);
 		realtimeManager.SendMessage("calculatePrize");
 	}
 
@@ -345,7 +345,7 @@ public partial class mainSteering : LGC {
 			StopCoroutine("GrabPowerup");
 			StopCoroutine("RenderGameUI");
 			NGUITools.SetActive(realTimeGameOver_panel, true);
-			((UnityEngine.Behaviour) ((UIPanel) realTimeGameOver_panel.GetComponent(typeof(UIPanel)))).enabled = true;
+			((UIPanel) realTimeGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
 			TweenAlpha.Begin(realTimeGameOver_panel, 1, 1);
 			TweenAlpha.Begin(UI_gameObject, 0.5f, 0);
 			vehicle.rigidbody.isKinematic = true;
@@ -377,7 +377,7 @@ public partial class mainSteering : LGC {
 			StopCoroutine("GrabPowerup");
 			StopCoroutine("RenderGameUI");
 			NGUITools.SetActive(realTimeGameOver_panel, true);
-			((UnityEngine.Behaviour) ((UIPanel) realTimeGameOver_panel.GetComponent(typeof(UIPanel)))).enabled = true;
+			((UIPanel) realTimeGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
 			TweenAlpha.Begin(realTimeGameOver_panel, 1, 1);
 			TweenAlpha.Begin(UI_gameObject, 0.5f, 0);
 			vehicle.rigidbody.isKinematic = true;
@@ -386,35 +386,35 @@ public partial class mainSteering : LGC {
 			TweenAlpha.Begin(timerPanel, 0.5f, 0);
 			if (reason == "leave") {
 				realtimeWinOrLoseLabel.text = "game failed";
-				((UIWidget) realtimePrizeWonLabel).alpha = 0;
-				((UIWidget) realtimePrizeLabel).alpha = 0;
+				realtimePrizeWonLabel.alpha = 0;
+				realtimePrizeLabel.alpha = 0;
 				realtimeMyScore.text = "left";
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(1, 0, 0);
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimeMyFrame.color = new UnityEngine.Color(1, 0, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(0.4f, 1, 0);
 			} else if (reason == "surrender") {
 				realtimeWinOrLoseLabel.text = "you lose";
 				realtimeMyScore.text = "m.i.a.";
-				((UIWidget) realtimePrizeWonLabel).alpha = 0;
-				((UIWidget) realtimePrizeLabel).alpha = 0;
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(1, 0, 0);
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimePrizeWonLabel.alpha = 0;
+				realtimePrizeLabel.alpha = 0;
+				realtimeMyFrame.color = new UnityEngine.Color(1, 0, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(0.4f, 1, 0);
 			} else if (reason == "rivalSurrender") {
 				realtimeWinOrLoseLabel.text = "you win";
-				((UIWidget) realtimePrizeWonLabel).alpha = 1;
-				((UIWidget) realtimePrizeLabel).alpha = 1;
+				realtimePrizeWonLabel.alpha = 1;
+				realtimePrizeLabel.alpha = 1;
 				realtimeMyScore.text = score.ToString();
 				realtimeRivalScore.text = "m.i.a.";
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(1, 0, 0);
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(1, 0, 0);
+				realtimeMyFrame.color = new UnityEngine.Color(0.4f, 1, 0);
 				realtimeManager.SendMessage("calculatePrize");
 			} else if (reason == "rivalLeave") {
 				realtimeWinOrLoseLabel.text = "game failed";
-				((UIWidget) realtimePrizeWonLabel).alpha = 0;
-				((UIWidget) realtimePrizeLabel).alpha = 0;
+				realtimePrizeWonLabel.alpha = 0;
+				realtimePrizeLabel.alpha = 0;
 				realtimeMyScore.text = score.ToString();
 				realtimeRivalScore.text = "left";
-				((UIWidget) realtimeRivalFrame).color = new UnityEngine.Color(1, 0, 0);
-				((UIWidget) realtimeMyFrame).color = new UnityEngine.Color(0.4f, 1, 0);
+				realtimeRivalFrame.color = new UnityEngine.Color(1, 0, 0);
+				realtimeMyFrame.color = new UnityEngine.Color(0.4f, 1, 0);
 			}
 		}
 	}
@@ -441,7 +441,7 @@ public partial class mainSteering : LGC {
 			vungleManager.SendMessage("isVideosAvailable");
 			shieldDialogShown = 1;
 			UnityEngine.Physics.IgnoreLayerCollision(9, 10, true);
-			((UnityEngine.Behaviour) ((UIPanel) notSoDeadPanel.GetComponent(typeof(UIPanel)))).enabled = true;
+			((UIPanel) notSoDeadPanel.GetComponent(typeof(UIPanel))).enabled = true;
 			((UIPanel) notSoDeadPanel.GetComponent(typeof(UIPanel))).alpha = 1f;
 			((UnityEngine.AudioSource) audio_camera.GetComponent(typeof(UnityEngine.AudioSource))).pitch = 0.5f;
 			((UnityEngine.AudioSource) audio_camera_2.GetComponent(typeof(UnityEngine.AudioSource))).pitch = 0.5f;
@@ -467,7 +467,7 @@ public partial class mainSteering : LGC {
 			// A contact whose normal has an x component above 0.1 counts as a side scrape. It
 			// pushes the car away instead of ending the run, unless crooked is set.
 			if (!(UnityEngine.Mathf.Abs(collision.contacts[0].normal.x) <= 0.1f) && crooked == 0) {
-				((UnityEngine.Component) this).rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
+				rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
 				StartCoroutine_Auto(Bamp(collision.contacts[0].normal.x * UnityEngine.Vector3.left));
 				if (isCombo == co) {
 					((UnityEngine.Light) swiatlo.GetComponent(typeof(UnityEngine.Light))).color = UnityEngine.Color.white;
@@ -520,7 +520,7 @@ public partial class mainSteering : LGC {
 			}
 		} else if (collision.gameObject.tag == "m_obstacle" && playing == 1 && paused == 0 && multiplayerGame == 1) {
 			if (!(UnityEngine.Mathf.Abs(collision.contacts[0].normal.x) <= 0.1f) && crooked == 0) {
-				((UnityEngine.Component) this).rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
+				rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
 				StartCoroutine_Auto(Bamp(UnityEngine.Vector3.left * collision.contacts[0].normal.x));
 				if (isCombo == co) {
 					((UnityEngine.Light) swiatlo.GetComponent(typeof(UnityEngine.Light))).color = UnityEngine.Color.white;
@@ -547,7 +547,7 @@ public partial class mainSteering : LGC {
 				TrueMultiDead();
 			}
 		} else if (collision.gameObject.tag == "realtimeObstacle" && playing == 1 && paused == 0 && multiplayerGame == 1) {
-			((UnityEngine.Behaviour) ((UIPanel) near_miss_panel.GetComponent(typeof(UIPanel)))).enabled = true;
+			((UIPanel) near_miss_panel.GetComponent(typeof(UIPanel))).enabled = true;
 			TweenAlpha.Begin(near_miss_panel, 0.1f, 1);
 			((UnityEngine.Light) swiatlo.GetComponent(typeof(UnityEngine.Light))).color = UnityEngine.Color.white;
 			ThinksquirrelSoftware.Utilities.CameraShake.Shake();
@@ -560,13 +560,13 @@ public partial class mainSteering : LGC {
 			score -= 500;
 			isCombo = false;
 			combo_value = 0;
-			((UIWidget) ((UILabel) miss_label.GetComponent(typeof(UILabel)))).color = UnityEngine.Color.red;
+			((UILabel) miss_label.GetComponent(typeof(UILabel))).color = UnityEngine.Color.red;
 			Wibruj();
 			((UILabel) miss_label.GetComponent(typeof(UILabel))).text = "-500 points!";
 			yield return new UnityEngine.WaitForSeconds(2);
 			// The panel is hidden after 2 s only if no new combo has started in the meantime.
 			if (!isCombo) {
-				((UnityEngine.Behaviour) ((UIPanel) near_miss_panel.GetComponent(typeof(UIPanel)))).enabled = false;
+				((UIPanel) near_miss_panel.GetComponent(typeof(UIPanel))).enabled = false;
 			}
 		}
 	}
@@ -580,18 +580,18 @@ public partial class mainSteering : LGC {
 		TweenAlpha.Begin(multiPanel_2, 1, 0);
 		iTween.CameraFadeAdd();
 		Boo.Lang.Hash fadeOut = new Boo.Lang.Hash();
-		((System.Collections.Hashtable) fadeOut).Add((object) "amount", 1);
-		((System.Collections.Hashtable) fadeOut).Add((object) "time", 0.5f);
-		((System.Collections.Hashtable) fadeOut).Add((object) "ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)fadeOut);
+		fadeOut.Add("amount", 1);
+		fadeOut.Add("time", 0.5f);
+		fadeOut.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeOut);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
-		((UnityEngine.Behaviour) ((UIPanel) multiPanel_2.GetComponent(typeof(UIPanel)))).enabled = false;
-		((UnityEngine.Behaviour) ((UIPanel) multiPanel_1.GetComponent(typeof(UIPanel)))).enabled = false;
+		((UIPanel) multiPanel_2.GetComponent(typeof(UIPanel))).enabled = false;
+		((UIPanel) multiPanel_1.GetComponent(typeof(UIPanel))).enabled = false;
 		Boo.Lang.Hash fadeIn = new Boo.Lang.Hash();
-		((System.Collections.Hashtable) fadeIn).Add((object) "amount", 0);
-		((System.Collections.Hashtable) fadeIn).Add((object) "time", 0.5f);
-		((System.Collections.Hashtable) fadeIn).Add((object) "ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)fadeIn);
+		fadeIn.Add("amount", 0);
+		fadeIn.Add("time", 0.5f);
+		fadeIn.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeIn);
 		// The cast truncates 0.5 to 0, so DestroyGUILayer receives 0.
 		StartCoroutine_Auto(DestroyGUILayer((int) layerDelay));
 	}
@@ -635,7 +635,7 @@ public partial class mainSteering : LGC {
 			audio_camera_2.audio.Play();
 		}
 		yield return new UnityEngine.WaitForSeconds(0.25f);
-		((UnityEngine.Behaviour) pause_panel).enabled = false;
+		pause_panel.enabled = false;
 	}
 
 	/// <summary>
@@ -646,10 +646,10 @@ public partial class mainSteering : LGC {
 		UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + czas));
 		iTween.CameraFadeAdd();
 		Boo.Lang.Hash fadeOut = new Boo.Lang.Hash();
-		((System.Collections.Hashtable) fadeOut).Add((object) "amount", 1);
-		((System.Collections.Hashtable) fadeOut).Add((object) "time", 0.5f);
-		((System.Collections.Hashtable) fadeOut).Add((object) "ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)fadeOut);
+		fadeOut.Add("amount", 1);
+		fadeOut.Add("time", 0.5f);
+		fadeOut.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeOut);
 		yield return new UnityEngine.WaitForSeconds(0.5f);
 		UnityEngine.Application.Quit();
 	}

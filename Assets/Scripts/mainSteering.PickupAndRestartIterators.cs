@@ -22,11 +22,11 @@ public partial class mainSteering : LGC
                         // over one second, then Clear removes any left before the label fades out.
                         owner.particle_1.particleSystem.Stop();
                         owner.particle_2.particleSystem.Stop();
-                        return base.Yield(3, new UnityEngine.WaitForSeconds((float) 1));
+                        return base.Yield(3, new UnityEngine.WaitForSeconds(1f));
                     case 3:
                         owner.particle_1.particleSystem.Clear();
                         owner.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 0f);
                         return base.Yield(4, new UnityEngine.WaitForSeconds(0.25f));
                     case 4:
                     case 7:
@@ -37,14 +37,14 @@ public partial class mainSteering : LGC
                     case 5:
                         owner.particle_1.particleSystem.Stop();
                         owner.particle_2.particleSystem.Stop();
-                        return base.Yield(6, new UnityEngine.WaitForSeconds((float) 1));
+                        return base.Yield(6, new UnityEngine.WaitForSeconds(1f));
                     case 6:
                         owner.particle_1.particleSystem.Clear();
                         owner.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
-                        TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, (float) 0);
-                        TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, (float) 0);
-                        TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 0f);
+                        TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, 0f);
+                        TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, 0f);
+                        TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, 0f);
                         return base.Yield(7, new UnityEngine.WaitForSeconds(0.25f));
                     case 8:
                         owner.StartCoroutine("SlowMotion");
@@ -58,11 +58,11 @@ public partial class mainSteering : LGC
                     case 11:
                         owner.particle_1.particleSystem.Stop();
                         owner.particle_2.particleSystem.Stop();
-                        return base.Yield(12, new UnityEngine.WaitForSeconds((float) 1));
+                        return base.Yield(12, new UnityEngine.WaitForSeconds(1f));
                     case 12:
                         owner.particle_1.particleSystem.Clear();
                         owner.particle_2.particleSystem.Clear();
-                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 0);
+                        TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 0f);
                         // The tutorial pickup waits a full second after the fade, not 0.25 s,
                         // before starting the next tutorial step.
                         return base.Yield(13, new UnityEngine.WaitForSeconds(1f));
@@ -77,12 +77,12 @@ public partial class mainSteering : LGC
                 owner.bonus_points_label_shadow.GetComponent<UILabel>().enabled = false;
                 if (collision.gameObject.tag == "points")
                 {
-                    owner.bonus_points_label.GetComponent<UILabel>().color = new UnityEngine.Color((float) 1, (float) 0, (float) 0);
+                    owner.bonus_points_label.GetComponent<UILabel>().color = new UnityEngine.Color(1f, 0f, 0f);
                     // The reward is 500 plus 100 per points level, so level 3 gives "+800points!".
                     // The score added a few lines down uses the same formula, and the two must be
                     // changed together to stay in agreement.
                     owner.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + owner.points_level * 100) + "points!";
-                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.CreateSound(owner.bonusSound, 1f, 1f * owner.soundVolume, 0f);
                     owner.bonuses_gained += 1;
                     owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
@@ -92,7 +92,7 @@ public partial class mainSteering : LGC
                     owner.particle_2.particleSystem.Play();
                     owner.bonus_points_label.GetComponent<UILabel>().enabled = true;
                     owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
-                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 1f);
                     return base.Yield(2, new UnityEngine.WaitForSeconds(0.1f));
                 }
                 else if (collision.gameObject.tag == "harvest")
@@ -129,7 +129,7 @@ public partial class mainSteering : LGC
                         CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + reward);
                         owner.nvidia_sponsoredVS += reward;
                     }
-                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.CreateSound(owner.bonusSound, 1f, 1f * owner.soundVolume, 0f);
                     owner.bonuses_gained += 1;
                     owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
@@ -140,18 +140,18 @@ public partial class mainSteering : LGC
                     owner.bonus_points_label_shadow.GetComponent<UILabel>().enabled = true;
                     owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
                     owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label_shadow, 0.2f, 0.2f, owner.bonus_points_label_shadow.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label_shadow.transform.localScale));
-                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
-                    TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, (float) 1);
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 1f);
+                    TweenAlpha.Begin(owner.bonus_points_label_shadow, 0.25f, 1f);
                     if (owner.nvidia_event)
                         {
-                            TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, (float) 1);
-                            TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, (float) 1);
+                            TweenAlpha.Begin(owner.nvidia_sponsoredLogo, 0.25f, 1f);
+                            TweenAlpha.Begin(owner.nvidia_sponsoredBy, 0.25f, 1f);
                         }
                     return base.Yield(5, new UnityEngine.WaitForSeconds(0.1f));
                 }
                 else if (collision.gameObject.tag == "slowmo")
                 {
-                    owner.CreateSound(owner.slowmoSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.CreateSound(owner.slowmoSound, 1f, 1f * owner.soundVolume, 0f);
                     owner.audio_camera.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
                     owner.audio_camera_2.GetComponent<UnityEngine.AudioSource>().pitch = 0.7f;
                     // The string overload of StopCoroutine only stops coroutines started by name.
@@ -223,7 +223,7 @@ public partial class mainSteering : LGC
                     owner.allowance = 6;
                     UnityEngine.Debug.Log("pointstutorial!");
                     owner.bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + owner.points_level * 100) + "points!";
-                    owner.CreateSound(owner.bonusSound, (float) 1, (float) 1 * owner.soundVolume, (float) 0);
+                    owner.CreateSound(owner.bonusSound, 1f, 1f * owner.soundVolume, 0f);
                     owner.bonuses_gained += 1;
                     owner.bonusesGained += 1;
                     ThinksquirrelSoftware.Utilities.CameraShake.Shake();
@@ -236,7 +236,7 @@ public partial class mainSteering : LGC
                     owner.particle_2.particleSystem.Play();
                     owner.bonus_points_label.GetComponent<UILabel>().enabled = true;
                     owner.StartCoroutine_Auto(PingPongTween.SizeTween(owner.bonus_points_label, 0.2f, 0.2f, owner.bonus_points_label.transform.localScale + new UnityEngine.Vector3(10, 10, 10), owner.bonus_points_label.transform.localScale));
-                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, (float) 1);
+                    TweenAlpha.Begin(owner.bonus_points_label, 0.25f, 1f);
                     return base.Yield(11, new UnityEngine.WaitForSeconds(0.1f));
                 }
 
@@ -299,29 +299,29 @@ public partial class mainSteering : LGC
                     case 2:
                     {
                         Boo.Lang.Hash hash = new Boo.Lang.Hash();
-                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 1);
-                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 0.1f);
-                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
+                        hash.Add("amount", 1);
+                        hash.Add("time", 0.1f);
+                        hash.Add("ignoretimescale", true);
                         // Fade to full black over 0.1 s, then wait 0.2 s, so the jump in the next
                         // state happens off screen.
-                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        iTween.CameraFadeTo(hash);
                         return base.Yield(3, new UnityEngine.WaitForSeconds(0.2f));
                     }
                     case 3:
                     {
                         this.steering.gameover_panel.enabled = false;
-                        ((UnityEngine.Component) this.steering).transform.rotation = UnityEngine.Quaternion.Euler((float) 0, (float) 0, (float) 0);
+                        this.steering.transform.rotation = UnityEngine.Quaternion.Euler(0f, 0f, 0f);
                         // Toggling isKinematic on and back off clears the vehicle's leftover
                         // velocity before it is moved back to the start position.
                         this.steering.vehicle.rigidbody.isKinematic = true;
                         this.steering.vehicle.rigidbody.isKinematic = false;
                         this.steering.isGameover = false;
-                        ((UnityEngine.Component) this.steering).transform.position = new UnityEngine.Vector3((float) 0, 0.363188f, (float) 0);
+                        this.steering.transform.position = new UnityEngine.Vector3(0f, 0.363188f, 0f);
                         this.steering.StartCoroutine_Auto(this.steering.music_start());
                         this.steering.isCombo = false;
                         this.steering.dieObstacles();
-                        this.steering.audio_camera.audio.volume = (float) 1 * this.steering.musicVolume;
-                        this.steering.audio_camera_2.audio.volume = (float) 0 * this.steering.musicVolume;
+                        this.steering.audio_camera.audio.volume = 1f * this.steering.musicVolume;
+                        this.steering.audio_camera_2.audio.volume = 0f * this.steering.musicVolume;
                         // The fade overlay is added again each time before it is used, so a fade
                         // target is present for the fade-in in the next state.
                         iTween.CameraFadeAdd();
@@ -330,17 +330,17 @@ public partial class mainSteering : LGC
                     case 4:
                     {
                         Boo.Lang.Hash hash = new Boo.Lang.Hash();
-                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 0);
-                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 2);
-                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
+                        hash.Add("amount", 0);
+                        hash.Add("time", 2);
+                        hash.Add("ignoretimescale", true);
                         // The 2 s fade-in matches the 2 passed to DestroyGUILayer, so that layer
                         // is removed when the screen is fully visible again.
-                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        iTween.CameraFadeTo(hash);
                         this.steering.StartCoroutine_Auto(this.steering.DestroyGUILayer(2));
                         // Starting speed grows by 2 per player level. For example, level 5 starts
                         // 10 above default_velocity.
                         this.steering.fwd_speed = this.steering.default_velocity + this.steering.currentLevel * 2;
-                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = (float) 0;
+                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = 0f;
                         this.steering.slowmotion = 1;
                         this.steering.slowmo_panel.GetComponent<UIPanel>().enabled = false;
                         this.steering.is_slowmo_inprogress = 0;
@@ -376,14 +376,14 @@ public partial class mainSteering : LGC
                         this.steering.StartCoroutine("RenderGameUI");
                         // Rez starts immediately at rez_freq. Difficulty changes start after 3 s
                         // and repeat every 3 s, and bonus spawns start after 2 s.
-                        this.steering.InvokeRepeating("Rez", (float) 0, this.steering.rez_freq);
+                        this.steering.InvokeRepeating("Rez", 0f, this.steering.rez_freq);
                         this.steering.StopCoroutine("CamInvert");
                         this.steering.event_survived_panel.GetComponent<UIPanel>().enabled = false;
                         UnityEngine.RenderSettings.fogColor = new UnityEngine.Color(0.933f, 0.933f, 0.933f);
                         this.steering.game_camera.backgroundColor = new UnityEngine.Color(0.933f, 0.933f, 0.933f);
                         this.steering.StopCoroutine("EarthQuake");
-                        this.steering.InvokeRepeating("zmien_trudnosc", (float) 3, (float) 3);
-                        this.steering.InvokeRepeating("Bonus_Rez", (float) 2, this.steering.bonus_rez_time);
+                        this.steering.InvokeRepeating("zmien_trudnosc", 3f, 3f);
+                        this.steering.InvokeRepeating("Bonus_Rez", 2f, this.steering.bonus_rez_time);
                         if (!this.steering.isConsole)
                             this.steering.StartCoroutine("Recalibration");
                         this.steering.StopCoroutine("Twister");
@@ -391,10 +391,10 @@ public partial class mainSteering : LGC
                         return base.Yield(5, new UnityEngine.WaitForSeconds(0.2f));
                     }
                     case 5:
-                        TweenAlpha.Begin(this.steering.briefing_panel, (float) 1, (float) 0);
+                        TweenAlpha.Begin(this.steering.briefing_panel, 1f, 0f);
                         this.steering.audio_camera.audio.Play();
                         this.steering.audio_camera_2.audio.Play();
-                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = (float) 0;
+                        this.steering.event_now_panel.GetComponent<UIPanel>().alpha = 0f;
                         base.YieldDefault(1);
                         return false;
                 }
@@ -424,7 +424,7 @@ public partial class mainSteering : LGC
                 this.steering.i_invul = 0;
                 this.steering.i_slowmo = 0;
                 this.steering.klatki = 0;
-                this.steering.fps = (float) 0;
+                this.steering.fps = 0f;
                 this.steering.clickedShield = 0;
                 // Playing time is added to the saved total before czas is zeroed. Swapping these
                 // two lines would lose the last run's time.
@@ -432,17 +432,17 @@ public partial class mainSteering : LGC
                 this.steering.czas = 0;
                 this.steering.bonuses_gained = 0;
                 this.steering.events_survived = 0;
-                ((UnityEngine.Component) this.steering.ui_panel).SendMessage("Black");
+                this.steering.ui_panel.SendMessage("Black");
                 this.steering.total_tp_points = 0;
                 this.steering.disortion.enabled = false;
                 this.steering.crooked = 0;
-                this.steering.CreateSound(this.steering.startSound, (float) 1, (float) 1 * this.steering.soundVolume, (float) 0);
+                this.steering.CreateSound(this.steering.startSound, 1f, 1f * this.steering.soundVolume, 0f);
                 this.steering.StopCoroutine("Twister");
                 this.steering.StopCoroutine("CamInvert");
                 this.steering.StopCoroutine("Inversion");
                 this.steering.StopCoroutine("EarthQuake");
-                TweenAlpha.Begin(this.steering.gameoverpanel_gameObject, (float) 1, (float) 0);
-                TweenAlpha.Begin(UnityEngine.GameObject.Find("UI"), (float) 2, (float) 1);
+                TweenAlpha.Begin(this.steering.gameoverpanel_gameObject, 1f, 0f);
+                TweenAlpha.Begin(UnityEngine.GameObject.Find("UI"), 2f, 1f);
                 this.steering.slowmosGained = 0;
                 this.steering.bonusesGained = 0;
                 this.steering.incrementAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 1);
@@ -456,7 +456,7 @@ public partial class mainSteering : LGC
                 if (this.steering.pointsToEvolve < 2500)
                     this.steering.pointsToEvolve = 2500;
                 this.steering.evolveMinus = this.steering.pointsToEvolve * 1f / 1000;
-                ((UnityEngine.Component) this.steering.ui_panel).SendMessage("Black");
+                this.steering.ui_panel.SendMessage("Black");
                 UnityEngine.Physics.IgnoreLayerCollision(12, 10, false);
                 this.steering.HideComponents();
                 this.steering.InvokeRepeating("InvokeEvents", this.steering.event_interval, this.steering.event_interval);
@@ -466,7 +466,7 @@ public partial class mainSteering : LGC
                 // timeScale is forced back to 1 before the fades, because the WaitForSeconds
                 // yields in this coroutine run on scaled time. The fades themselves ignore
                 // timescale.
-                UnityEngine.Time.timeScale = (float) 1;
+                UnityEngine.Time.timeScale = 1f;
                 iTween.CameraFadeAdd();
                 this.steering.StartCoroutine("GrabPowerup");
                 return base.YieldDefault(2);
@@ -523,13 +523,13 @@ public partial class mainSteering : LGC
                 // The running near_miss coroutine is stopped by name, so it cannot overwrite the
                 // "Combo lost" text.
                 this.steering.StopCoroutine("near_miss");
-                this.steering.StartCoroutine_Auto(this.steering.cooldown((float) 2));
+                this.steering.StartCoroutine_Auto(this.steering.cooldown(2f));
                 this.steering.isCombo = false;
                 this.steering.combo_value = 0;
                 this.steering.miss_label.GetComponent<UILabel>().color = UnityEngine.Color.red;
                 this.steering.Wibruj();
                 this.steering.miss_label.GetComponent<UILabel>().text = "Combo lost";
-                return base.Yield(2, new UnityEngine.WaitForSeconds((float) 2));
+                return base.Yield(2, new UnityEngine.WaitForSeconds(2f));
             }
         }
     }
@@ -573,17 +573,17 @@ public partial class mainSteering : LGC
                         labels.Render();
                         iTween.CameraFadeAdd();
                         Boo.Lang.Hash hash = new Boo.Lang.Hash();
-                        ((System.Collections.Hashtable) hash).Add((object) "amount", (object) 1);
-                        ((System.Collections.Hashtable) hash).Add((object) "time", (object) 1);
-                        ((System.Collections.Hashtable) hash).Add((object) "ignoretimescale", (object) true);
-                        iTween.CameraFadeTo((System.Collections.Hashtable) hash);
+                        hash.Add("amount", 1);
+                        hash.Add("time", 1);
+                        hash.Add("ignoretimescale", true);
+                        iTween.CameraFadeTo(hash);
                         // The fade takes 1 s. The extra 0.5 s before showing the shop lets the
                         // screen sit fully black.
                         return base.Yield(3, new UnityEngine.WaitForSeconds(1.5f));
                     }
                     case 3:
                         this.steering.shopMainPanel.GetComponent<UIPanel>().enabled = true;
-                        TweenAlpha.Begin(this.steering.shopMainPanel, (float) 1, (float) 1);
+                        TweenAlpha.Begin(this.steering.shopMainPanel, 1f, 1f);
                         this.steering.store_handler.GottaShoppin();
                         base.YieldDefault(1);
                         return false;
@@ -591,7 +591,7 @@ public partial class mainSteering : LGC
 
                 // timeScale is reset first, so the scaled WaitForSeconds below run at normal speed
                 // even if the run ended in slow motion. The current run's time is also saved here.
-                UnityEngine.Time.timeScale = (float) 1;
+                UnityEngine.Time.timeScale = 1f;
                 UnityEngine.PlayerPrefs.SetInt("time_played", (int) (UnityEngine.PlayerPrefs.GetInt("time_played") + this.steering.czas));
                 this.steering.czas = 0;
                 NGUITools.SetActive(this.steering.shop, true);

@@ -176,7 +176,7 @@ public partial class mainSteering : LGC
 	public virtual IEnumerator cooldown(float time)
 	{
 		cd = true;
-		yield return (object)new WaitForSeconds(time);
+		yield return new WaitForSeconds(time);
 		cd = false;
 	}
 
@@ -202,7 +202,7 @@ public partial class mainSteering : LGC
 			CreateSound(nearSound, 1f, 1f * soundVolume, 0f);
 			StartCoroutine(SwooshSoundCooldown());
 		}
-		yield return (object)new WaitForSeconds(comboWaitTime);
+		yield return new WaitForSeconds(comboWaitTime);
 		// Only the latest near miss of the combo ends it.
 		if (isCombo && combo_value == combo)
 		{
@@ -215,7 +215,7 @@ public partial class mainSteering : LGC
 	public virtual IEnumerator SwooshSoundCooldown()
 	{
 		swooshCd = true;
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		swooshCd = false;
 	}
 
@@ -225,15 +225,15 @@ public partial class mainSteering : LGC
 	public virtual IEnumerator Castling()
 	{
 		Broadcast("Castling");
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		Broadcast("Castling");
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		Broadcast("Castling");
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		Broadcast("Castling");
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		Broadcast("Castling");
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		StartCoroutine(EndEvent());
 	}
 
@@ -366,7 +366,7 @@ public partial class mainSteering : LGC
 		{
 			calibration = Mathf.Abs(Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * (float)-1 * 57.29578f);
 		}
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		((UIPanel)event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0f;
 		InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("runsMultiToday", data), PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("runsMultiToday", data)) + 1);
@@ -419,7 +419,7 @@ public partial class mainSteering : LGC
 		audio_camera_2.audio.volume = 0f * musicVolume;
 		StartCoroutine(realtimeTimer());
 		NGUITools.SetActive(takePicSprite.gameObject, false);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		takePicSprite.alpha = 0f;
 		takePicSprite.enabled = true;
 		kamcordSprite.alpha = 0f;
@@ -558,7 +558,7 @@ public partial class mainSteering : LGC
 			calibration = Mathf.Abs(Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * (float)-1 * 57.29578f);
 		}
 		// The code after this runs one second later, once the start sound and reset settle.
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		((UIPanel)event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0f;
 		TweenAlpha.Begin(ui_panel.gameObject, 0.5f, 1f);
 		InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
@@ -592,9 +592,9 @@ public partial class mainSteering : LGC
 		gameObject = ((!(wektor.x >= 0f)) ? cube_l : cube_r);
 		gameObject.particleSystem.startColor = light_colour;
 		gameObject.particleSystem.Play();
-		yield return (object)new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		gameObject.particleSystem.Stop();
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		gameObject.particleSystem.Clear();
 	}
 
@@ -675,7 +675,7 @@ public partial class mainSteering : LGC
 		tp_points = 0.0;
 		// A solo round always recalibrates to the current pose, unlike seeded rounds.
 		calibration = Mathf.Abs(Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * (float)-1 * 57.29578f);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		ui_panel.alpha = 1f;
 		InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("runsToday", data), PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("runsToday", data)) + 1);
@@ -701,7 +701,7 @@ public partial class mainSteering : LGC
 	/// </summary>
 	public virtual IEnumerator DestroyGUILayer(int time)
 	{
-		yield return (object)new WaitForSeconds(time);
+		yield return new WaitForSeconds(time);
 		UnityEngine.Object.Destroy(GameObject.Find("iTween Camera Fade"));
 	}
 

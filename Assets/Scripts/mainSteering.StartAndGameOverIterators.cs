@@ -210,7 +210,7 @@ public partial class mainSteering : LGC
 					owner.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 					// The daily counter key is "runsMultiToday" joined with owner.data, so each
 					// distinct data value keeps its own count.
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", (object)owner.data), PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", (object)owner.data)) + 1);
+					PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", owner.data), PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", owner.data)) + 1);
 					iTween.CameraFadeAdd();
 					// ignoretimescale keeps the fade running even if timeScale is changed
 					// afterwards.
@@ -354,7 +354,7 @@ public partial class mainSteering : LGC
 				case 2:
 					owner.ui_panel.alpha = 1f;
 					owner.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", (object)owner.data), PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", (object)owner.data)) + 1);
+					PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", owner.data), PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", owner.data)) + 1);
 					iTween.CameraFadeAdd();
 					// A two-second fade, matched by DestroyGUILayer(2).
 					iTween.CameraFadeTo(new Hash { { "amount", 0 }, { "time", 2 }, { "ignoretimescale", true } });
@@ -544,7 +544,7 @@ public partial class mainSteering : LGC
 					reportData.Add(owner.nvidia_sponsoredCr);
 					reportData.Add(playTime);
 					reportData.Add(owner.nvidia_cubesRezzed);
-					owner.game_camera_gameObject.SendMessage("submitInfo", (object)reportData);
+					owner.game_camera_gameObject.SendMessage("submitInfo", reportData);
 				}
 				owner.KamcordEnd();
 				YieldDefault(1);

@@ -141,7 +141,7 @@ public class modulePurchase : MonoBehaviour
             costLabel.color = Color.white;
             promoLabel.alpha = 0f;
         }
-        else if (stan == 0) costLabel.text = RuntimeServices.op_Addition((object)cost, " credits");
+        else if (stan == 0) costLabel.text = RuntimeServices.op_Addition(cost, " credits");
     }
 
     public virtual void Start()

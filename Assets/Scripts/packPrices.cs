@@ -81,39 +81,39 @@ public class packPrices : MonoBehaviour
         {
             smallPackUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(smallSku)[2]);
             smallPackRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(smallSku)[1]);
-            smallPackPrice.text = RuntimeServices.op_Addition("$ ", (object)smallPackUsd);
-            smallPackReward.text = RuntimeServices.op_Addition((object)this.DataspinPrices.GetPackParams(smallSku)[0], " credits");
+            smallPackPrice.text = RuntimeServices.op_Addition("$ ", smallPackUsd);
+            smallPackReward.text = RuntimeServices.op_Addition(this.DataspinPrices.GetPackParams(smallSku)[0], " credits");
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(smallSku)[1], this.DataspinPrices.GetPackParams(smallSku)[0])) smallSpecialOfferLabel.alpha = 1f;
             else smallSpecialOfferLabel.alpha = 0f;
 
             mediumPackUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(mediumSku)[2]);
             mediumPackRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(mediumSku)[1]);
-            mediumPackPrice.text = RuntimeServices.op_Addition("$ ", (object)mediumPackUsd);
-            mediumPackReward.text = RuntimeServices.op_Addition((object)this.DataspinPrices.GetPackParams(mediumSku)[0], " credits");
+            mediumPackPrice.text = RuntimeServices.op_Addition("$ ", mediumPackUsd);
+            mediumPackReward.text = RuntimeServices.op_Addition(this.DataspinPrices.GetPackParams(mediumSku)[0], " credits");
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(mediumSku)[1], this.DataspinPrices.GetPackParams(mediumSku)[0])) mediumSpecialOfferLabel.alpha = 1f;
             else mediumSpecialOfferLabel.alpha = 0f;
 
             bigPackUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(bigSku)[2]);
             bigPackRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(bigSku)[1]);
-            bigPackPrice.text = RuntimeServices.op_Addition("$ ", (object)bigPackUsd);
-            bigPackReward.text = RuntimeServices.op_Addition((object)this.DataspinPrices.GetPackParams(bigSku)[0], " credits");
+            bigPackPrice.text = RuntimeServices.op_Addition("$ ", bigPackUsd);
+            bigPackReward.text = RuntimeServices.op_Addition(this.DataspinPrices.GetPackParams(bigSku)[0], " credits");
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(bigSku)[1], this.DataspinPrices.GetPackParams(bigSku)[0])) bigSpecialOfferLabel.alpha = 1f;
             else bigSpecialOfferLabel.alpha = 0f;
 
             hugePackUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(hugeSku)[2]);
             hugePackRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(hugeSku)[1]);
-            hugePackPrice.text = RuntimeServices.op_Addition("$ ", (object)hugePackUsd);
-            hugePackReward.text = RuntimeServices.op_Addition((object)this.DataspinPrices.GetPackParams(hugeSku)[0], " credits");
+            hugePackPrice.text = RuntimeServices.op_Addition("$ ", hugePackUsd);
+            hugePackReward.text = RuntimeServices.op_Addition(this.DataspinPrices.GetPackParams(hugeSku)[0], " credits");
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(hugeSku)[1], this.DataspinPrices.GetPackParams(hugeSku)[0])) hugeSpecialOfferLabel.alpha = 1f;
             else hugeSpecialOfferLabel.alpha = 0f;
 
             smallCurrencyUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(smallCSku)[2]);
             smallCurrencyRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(smallCSku)[1]);
-            smallCurrencyPrice.text = RuntimeServices.op_Addition("$ ", (object)smallCurrencyUsd);
+            smallCurrencyPrice.text = RuntimeServices.op_Addition("$ ", smallCurrencyUsd);
             smallCurrencyReward.text = RuntimeServices.op_Addition("V$ ", przecinek.Dodaj(smallCurrencyRew));
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(smallCSku)[1], this.DataspinPrices.GetPackParams(smallCSku)[0])) smallCSpecialOfferLabel.alpha = 1f;
@@ -121,7 +121,7 @@ public class packPrices : MonoBehaviour
 
            mediumCurrencyUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(mediumCSku)[2]);
             mediumCurrencyRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(mediumCSku)[1]);
-            mediumCurrencyPrice.text = RuntimeServices.op_Addition("$ ", (object)mediumCurrencyUsd);
+            mediumCurrencyPrice.text = RuntimeServices.op_Addition("$ ", mediumCurrencyUsd);
             mediumCurrencyReward.text = RuntimeServices.op_Addition("V$ ", przecinek.Dodaj(mediumCurrencyRew));
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(mediumCSku)[1], this.DataspinPrices.GetPackParams(mediumCSku)[0])) mediumCSpecialOfferLabel.alpha = 1f;
@@ -129,7 +129,7 @@ public class packPrices : MonoBehaviour
 
             bigCurrencyUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(bigCSku)[2]);
             bigCurrencyRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(bigCSku)[1]);
-            bigCurrencyPrice.text = RuntimeServices.op_Addition("$ ", (object)bigCurrencyUsd);
+            bigCurrencyPrice.text = RuntimeServices.op_Addition("$ ", bigCurrencyUsd);
             bigCurrencyReward.text = RuntimeServices.op_Addition("V$ ", przecinek.Dodaj(bigCurrencyRew));
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(bigCSku)[1], this.DataspinPrices.GetPackParams(bigCSku)[0])) bigCSpecialOfferLabel.alpha = 1f;
@@ -137,7 +137,7 @@ public class packPrices : MonoBehaviour
 
             hugeCurrencyUsd = RuntimeServices.UnboxSingle(this.DataspinPrices.GetPackParams(hugeCSku)[2]);
             hugeCurrencyRew = RuntimeServices.UnboxInt32(this.DataspinPrices.GetPackParams(hugeCSku)[1]);
-            hugeCurrencyPrice.text = RuntimeServices.op_Addition("$ ", (object)hugeCurrencyUsd);
+            hugeCurrencyPrice.text = RuntimeServices.op_Addition("$ ", hugeCurrencyUsd);
             hugeCurrencyReward.text = RuntimeServices.op_Addition("V$ ", przecinek.Dodaj(hugeCurrencyRew));
 
             if (!RuntimeServices.EqualityOperator(this.DataspinPrices.GetPackParams(hugeCSku)[1], this.DataspinPrices.GetPackParams(hugeCSku)[0])) hugeCSpecialOfferLabel.alpha = 1f;

@@ -51,7 +51,7 @@ if (String.IsNullOrEmpty(w.error))
 	linkToImg=((obj as json).getString("link") as string);
 	statusLabel.text="Uploaded!";
 	// Real-clock wait, so the message stays visible even when Time.timeScale is zero.
-	yield return ((MonoBehaviour)this).StartCoroutine_Auto(WaitInTimescaleZero(1f));
+	yield return StartCoroutine_Auto(WaitInTimescaleZero(1f));
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).enabled=false;
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).alpha=0f;
 	gameObject.SendMessage("openFBDialog", linkToImg);
@@ -59,7 +59,7 @@ if (String.IsNullOrEmpty(w.error))
 	else
 	{
 	statusLabel.text="fail!";
-	yield return ((MonoBehaviour)this).StartCoroutine_Auto(WaitInTimescaleZero(2f));
+	yield return StartCoroutine_Auto(WaitInTimescaleZero(2f));
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).enabled=false;
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).alpha=0f;
 	}
@@ -68,7 +68,7 @@ if (String.IsNullOrEmpty(w.error))
 	{
 	print ((System.Object)w.error);
 	statusLabel.text="fail!";
-	yield return ((MonoBehaviour)this).StartCoroutine_Auto(WaitInTimescaleZero(2f));
+	yield return StartCoroutine_Auto(WaitInTimescaleZero(2f));
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).enabled=false;
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).alpha=0f;
 	}

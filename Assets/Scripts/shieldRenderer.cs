@@ -26,7 +26,7 @@ public class shieldRenderer : MonoBehaviour
         if (this.DataspinPrices.connectionEstablished == a)
         {
             price = RuntimeServices.UnboxInt32(this.DataspinPrices.GetItemParams(sku)[1]);
-            priceLabel.text = RuntimeServices.op_Addition((object)price, " credits");
+            priceLabel.text = RuntimeServices.op_Addition(price, " credits");
             shieldPurchase.cost = price;
         }
     }

@@ -47,9 +47,9 @@ public class upgradesFramework : MonoBehaviour
 				// Index 1 is used as the current price and index 0 compared against it; any
 				// difference shows the promo label.
 				if ( this.DataspinPrices.GetItemParams(sku + 1.ToString())[1] != this.DataspinPrices.GetItemParams(sku + 1.ToString())[0] )
-					((UIWidget)promoLabel).alpha = 1;
+					promoLabel.alpha = 1;
 				else
-					((UIWidget)promoLabel).alpha = 0;
+					promoLabel.alpha = 0;
 			}
 		}catch(System.Exception){}
 		prefLevel = CryptoPlayerPrefs.GetInt(upgradePrefName);
