@@ -273,8 +273,7 @@ public partial class DataspinManager : MonoBehaviour {
 	}
 
 	public IEnumerator DataSync(bool isManual) {
-		bool co = true;
-		if (isManual == co) {
+		if (isManual) {
 			((UIPanel) dataSyncPanel.GetComponent(typeof(UIPanel))).enabled = true;
 			TweenAlpha.Begin(dataSyncPanel, 0.5f, 1f);
 			dataSyncCircle.Hejka();
@@ -291,7 +290,7 @@ public partial class DataspinManager : MonoBehaviour {
 			yield return w;
 			if (!string.IsNullOrEmpty(w.error)) {
 				dataSyncInfo.text = "there was a network related problem, please check your internet connection and try again later";
-				if (isManual == co) {
+				if (isManual) {
 					dataSyncCircle.Stop();
 					yield return new WaitForSeconds(3);
 					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
@@ -315,7 +314,7 @@ public partial class DataspinManager : MonoBehaviour {
 					}
 					Debug.Log("stan sucessfully get: " + total_coins_b);
 				} else {
-					if (isManual == co) {
+					if (isManual) {
 						dataSyncInfo.text = "there was a uncommon problem, please try again later";
 						dataSyncCircle.Stop();
 						yield return new WaitForSeconds(3);
@@ -352,7 +351,7 @@ public partial class DataspinManager : MonoBehaviour {
 					WWW ww = new WWW(url);
 					yield return ww;
 					if (!string.IsNullOrEmpty(ww.error)) {
-						if (isManual == co) {
+						if (isManual) {
 							dataSyncInfo.text = "there was a network related problem, please check your internet connection and try again later";
 							dataSyncCircle.Stop();
 							yield return new WaitForSeconds(3);
@@ -362,7 +361,7 @@ public partial class DataspinManager : MonoBehaviour {
 					} else {
 						parsed = json.fromString(ww.text);
 						if (parsed.getNumber("error_code") == 0) {
-							if (isManual == co) {
+							if (isManual) {
 								print("DS addbalance success!: " + ww.text);
 								dataSyncInfo.text = "success!";
 								dataSyncCircle.Stop();
@@ -370,7 +369,7 @@ public partial class DataspinManager : MonoBehaviour {
 							}
 							PlayerPrefs.SetInt("lastSync", (int) GetUnixTime());
 						} else {
-							if (isManual == co) {
+							if (isManual) {
 								dataSyncInfo.text = "there was a uncommon problem, please try again later";
 								dataSyncCircle.Stop();
 								yield return new WaitForSeconds(3);
@@ -379,14 +378,14 @@ public partial class DataspinManager : MonoBehaviour {
 						}
 					}
 				}
-				if (isManual == co && kasa <= total_coins_b) {
+				if (isManual && kasa <= total_coins_b) {
 					dataSyncInfo.text = "success!";
 					dataSyncCircle.Stop();
 					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
 				}
 			}
 		} else {
-			if (isManual == co) {
+			if (isManual) {
 				dataSyncInfo.text = "please check your internet connection";
 				dataSyncCircle.Stop();
 				yield return new WaitForSeconds(3);

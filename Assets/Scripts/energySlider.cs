@@ -19,11 +19,11 @@ public class energySlider : MonoBehaviour
 	{
 		// The fraction is in 0..1, so the thumb shows it times 100 with no decimals, e.g. 0.456
 		// gives "46%".
-		float num = energyManager.Percentage();
-		slider.sliderValue = num;
-		thumb.text = RuntimeServices.op_Addition((num * 100f).ToString("f0"), "%");
+		float fraction = energyManager.Percentage();
+		slider.sliderValue = fraction;
+		thumb.text = RuntimeServices.op_Addition((fraction * 100f).ToString("f0"), "%");
 		// Below 0.39 the bar and header are white; from 0.39 up they turn orange.
-		if (num < 0.39f)
+		if (fraction < 0.39f)
 		{
 			foreground.color = new Color(1f, 1f, 1f);
 			energyHeader.color = new Color(1f, 1f, 1f);

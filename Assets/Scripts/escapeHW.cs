@@ -136,7 +136,6 @@ public class escapeHW : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// Back is ignored while mainSteering.playing is nonzero, so it only acts in menus or on
 		// the game-over screen.
 		if (mainSteering.playing != 0 || !(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu) || padController.isPressed(ControllerButtons.Back)))
@@ -145,15 +144,13 @@ public class escapeHW : MonoBehaviour
 		}
 		// On game over, back closes the house ads or the create panels, leaves the shop, or
 		// returns to the menu. It does not use the menu map below.
-		if (mainSteering.isGameover == flag)
+		if (mainSteering.isGameover)
 		{
 			if (activePanel == 145)
 			{
-				int num = 0;
-				GameObject[] array = houseAds;
-				for (int length = array.Length; num < length; num++)
+				foreach (GameObject panel in houseAds)
 				{
-					StartCoroutine_Auto(Hide(array[num]));
+					StartCoroutine_Auto(Hide(panel));
 					// activePanel is reset inside the loop, so an empty houseAds array leaves it
 					// at 145.
 					activePanel = 0;
@@ -256,11 +253,9 @@ public class escapeHW : MonoBehaviour
 		}
 		else if (activePanel == 61)
 		{
-			int num2 = 0;
-			GameObject[] array2 = purchasingPanel;
-			for (int length2 = array2.Length; num2 < length2; num2++)
+			foreach (GameObject panel in purchasingPanel)
 			{
-				StartCoroutine_Auto(Hide(array2[num2]));
+				StartCoroutine_Auto(Hide(panel));
 			}
 			// 61 is the purchasing overlay inside the shop, so back returns to shop code 6.
 			activePanel = 6;
@@ -280,11 +275,9 @@ public class escapeHW : MonoBehaviour
 		else if (activePanel == 10)
 		{
 			Reveal(menu_panel);
-			int num3 = 0;
-			GameObject[] array3 = howToPlay_panels;
-			for (int length3 = array3.Length; num3 < length3; num3++)
+			foreach (GameObject panel in howToPlay_panels)
 			{
-				StartCoroutine_Auto(Hide(array3[num3]));
+				StartCoroutine_Auto(Hide(panel));
 			}
 			activePanel = 1;
 		}
@@ -467,11 +460,9 @@ public class escapeHW : MonoBehaviour
 			}
 			else if (activePanel == 10)
 			{
-				int num = 0;
-				GameObject[] array = howToPlay_panels;
-				for (int length = array.Length; num < length; num++)
+				foreach (GameObject panel in howToPlay_panels)
 				{
-					StartCoroutine_Auto(Hide(array[num]));
+					StartCoroutine_Auto(Hide(panel));
 				}
 				activePanel = 1;
 			}

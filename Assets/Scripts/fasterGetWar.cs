@@ -68,14 +68,13 @@ public class fasterGetWar : MonoBehaviour
                 challengesArray = parsed.getArray("challenges");
                 while (i < challengesArray.length())
                 {
-                    json @object = null;
-                    @object = challengesArray.getObject(i);
-                    if (@object.getString("platform_challenge") == "1")
+                    json challenge = challengesArray.getObject(i);
+                    if (challenge.getString("platform_challenge") == "1")
                     {
                         Debug.Log("found platform war!");
                         // Times are compared as Unix seconds. Live means start_time <= now <
                         // end_time.
-                        if ((UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("start_time")) <= timeStamp.TimestampNow()) && (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("end_time")) > timeStamp.TimestampNow()))
+                        if ((UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time")) <= timeStamp.TimestampNow()) && (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("end_time")) > timeStamp.TimestampNow()))
                         {
                             Debug.Log("found platform war! its live");
                             thereIs = true;
@@ -84,14 +83,14 @@ public class fasterGetWar : MonoBehaviour
                             // players counting as one. The slider shows the iOS share, so an iOS
                             // average of 300 and an Android average of 100 give 0.75; with no
                             // skill on either side it is split evenly.
-                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_ios"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_ios")));
-                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("score_total_android"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("players_no_android")));
+                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_ios"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_ios")));
+                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_android"))) * 1f / Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_android")));
                             slider.sliderValue = iosSkill + androidSkill > 0 ? iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f) : 0.5f;
                             NGUITools.SetActive(loadingObject, false);
                             NGUITools.SetActive(noWarObject, false);
                         }
                         else {
-                            if (!(UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("end_time")) > timeStamp.TimestampNow()))
+                            if (!(UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("end_time")) > timeStamp.TimestampNow()))
                             {
                                 Debug.Log("Platform war ended...");
                                 noPWStatusLabel.text = "temporary armstice";
@@ -100,12 +99,12 @@ public class fasterGetWar : MonoBehaviour
                             {
                                 // Stored so that the reminder can be scheduled and checked for
                                 // expiry later.
-                                warStartDate = UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("start_time"));
+                                warStartDate = UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time"));
                                 NGUITools.SetActive(thereIsWarObject, false);
                                 NGUITools.SetActive(loadingObject, false);
                                 NGUITools.SetActive(noWarObject, true);
                                 NGUITools.SetActive(notificationCheckbox, true);
-                                noPWStatusLabel.text = timeStamp.timeToWarStart(UnityScript.Lang.UnityBuiltins.parseInt(@object.getString("start_time")));
+                                noPWStatusLabel.text = timeStamp.timeToWarStart(UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time")));
                                 getnij();
                                 Debug.Log("found platform war but not yet open");
                                 foundButDidNotStarted = true;

@@ -250,13 +250,12 @@ public partial class mainSteering : LGC
                 ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 NGUITools.SetActive(owner.nvidiaSpecialEventPanel, true);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 1f);
-                UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
                 item.Add("alpha", 0f);
                 item.Add("time", 1);
                 // In single games the cube fades in from invisible to its current alpha. The
                 // platform-war branch instead fades it up to fully opaque.
-                iTween.FadeFrom(nvidiaCubeOnPanel, item);
+                iTween.FadeFrom(owner.nvidiaCubeOnPanel, item);
                 return Yield(8, new WaitForSeconds(0.9f));
             }
 
@@ -265,11 +264,10 @@ public partial class mainSteering : LGC
                 ((UIPanel)owner.grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
                 NGUITools.SetActive(owner.nvidiaSpecialEventPanel, true);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 1f);
-                UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
                 item.Add("alpha", 1f);
                 item.Add("time", 1);
-                iTween.FadeTo(nvidiaCubeOnPanel, item);
+                iTween.FadeTo(owner.nvidiaCubeOnPanel, item);
                 return Yield(13, new WaitForSeconds(0.9f));
             }
 
@@ -286,11 +284,10 @@ public partial class mainSteering : LGC
 
             private bool FadeOutEvent(int nextState)
             {
-                UnityEngine.GameObject nvidiaCubeOnPanel = owner.nvidiaCubeOnPanel;
                 Hashtable item = new Hashtable();
                 item.Add("alpha", 0f);
                 item.Add("time", 0.3f);
-                iTween.FadeTo(nvidiaCubeOnPanel, item);
+                iTween.FadeTo(owner.nvidiaCubeOnPanel, item);
                 TweenAlpha.Begin(owner.nvidiaSpecialEventPanel, 0.3f, 0f);
                 return Yield(nextState, new WaitForSeconds(0.3f));
             }

@@ -10,7 +10,6 @@ public partial class mainSteering : LGC {
  /// time, 5 top speed).
  /// </summary>
  public virtual void TrueMultiDead() {
-bool jj = true;
 		StartCoroutine(blackout());
 		realtimeManager.SendMessage("singleGameEnd");
 			TweenAlpha.Begin(notSoDeadPanel,0.2f,0);
@@ -52,14 +51,14 @@ bool jj = true;
 			multiGoal.GetComponent<UILabel>().text = multiGoalValue.ToString();
 			// While scoreUsed is true the doubler indicator is shown, and whichever metric
 			// challengeType picks is doubled in place before it is displayed and posted.
-			if(scoreUsed==jj)
+			if(scoreUsed)
 				mutliDoublerIndicator.GetComponent<UILabel>().alpha=1;
 			else
 				mutliDoublerIndicator.GetComponent<UILabel>().alpha=0;
 
 			if(challengeType==1)
 			{
-				if(scoreUsed==jj)
+				if(scoreUsed)
 					score+=score;
 				
 				multiYourScore.GetComponent<UILabel>().text = przecinek.Dodaj(score);
@@ -79,7 +78,7 @@ bool jj = true;
 			}
 			else if(challengeType==2)
 			{
-				if(scoreUsed==jj)
+				if(scoreUsed)
 					distance+=distance;
 				multiTypeHeader.GetComponent<UILabel>().text = "you travelled";
 				multiYourScore.GetComponent<UILabel>().text = przecinek.Dodaj(distance.ToString("f0"))+" meters";
@@ -98,7 +97,7 @@ bool jj = true;
 			}
 			else if(challengeType==3)
 			{
-				if(scoreUsed==jj)
+				if(scoreUsed)
 					near_miss_count+=near_miss_count;
 				multiTypeHeader.GetComponent<UILabel>().text = "you made";
 				multiYourScore.GetComponent<UILabel>().text = near_miss_count+" near misses";
@@ -115,7 +114,7 @@ bool jj = true;
 			}
 			else if(challengeType==4)
 			{
-				if(scoreUsed==jj)
+				if(scoreUsed)
 					multiTimer+=multiTimer;
 			
 				multiTypeHeader.GetComponent<UILabel>().text = "you survived for";
@@ -133,7 +132,7 @@ bool jj = true;
 			}
 			else if(challengeType==5)
 			{
-				if(scoreUsed==jj)
+				if(scoreUsed)
 					top_speed+=top_speed;
 
 				multiTypeHeader.GetComponent<UILabel>().text = "your top speed";

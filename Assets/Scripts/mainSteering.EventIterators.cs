@@ -745,7 +745,6 @@ public partial class mainSteering : LGC
 
             public override bool MoveNext()
             {
-                bool shown = true;
                 switch (_state)
                 {
                     case 1:
@@ -772,7 +771,7 @@ public partial class mainSteering : LGC
                             // Both panels go to PrzesunPanel only when the immune panel is already
                             // shown. The invulnerability pickup makes the same check, so whichever
                             // power-up arrives second triggers it.
-                            if (((UIPanel)self.immune_panel.GetComponent(typeof(UIPanel))).enabled == shown)
+                            if (((UIPanel)self.immune_panel.GetComponent(typeof(UIPanel))).enabled)
                                 self.PrzesunPanel(self.slowmo_panel, self.immune_panel);
                         }
                         else
@@ -820,7 +819,6 @@ public partial class mainSteering : LGC
 
             public override bool MoveNext()
             {
-                bool shown = true;
                 switch (_state)
                 {
                     case 1:
@@ -842,7 +840,7 @@ public partial class mainSteering : LGC
                             self.StartCoroutine("CalcInvul");
                             // Arguments are in the same order as in the slow-motion pickup: the
                             // slow-motion panel always comes first.
-                            if (((UIPanel)self.slowmo_panel.GetComponent(typeof(UIPanel))).enabled == shown)
+                            if (((UIPanel)self.slowmo_panel.GetComponent(typeof(UIPanel))).enabled)
                                 self.PrzesunPanel(self.slowmo_panel, self.immune_panel);
                         }
                         else

@@ -5,7 +5,6 @@ public partial class mainSteering : LGC {
 	/// the doubling.
 	/// </summary>
 	public virtual void TrueSingleDead() {
-		bool yes = true;
 		UnityEngine.Time.timeScale = 1;
 		realtimeManager.SendMessage("singleGameEnd");
 		StartCoroutine_Auto(blackout());
@@ -52,7 +51,7 @@ public partial class mainSteering : LGC {
 		topSpeedLabel.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("high speed points: ", total_tp_points);
 		// These submissions happen before the scoreUsed doubling, so the score leaderboard always
 		// gets the undoubled value.
-		if (PlayGameServices.isSignedIn() == yes) {
+		if (PlayGameServices.isSignedIn()) {
 			PlayGameServices.submitScore("LEADERBOARD_SCORE_ID", score);
 			PlayGameServices.submitScore("LEADERBOARD_DISTANCE_ID", (long) distance);
 			PlayGameServices.submitScore("LEADERBOARD_TOP_SPEED_ID", (long) top_speed);
@@ -61,7 +60,7 @@ public partial class mainSteering : LGC {
 		}
 		// Doubling here changes every later use of score: highscore, share intent, coin payout,
 		// analytics and total_score.
-		if (scoreUsed == yes) {
+		if (scoreUsed) {
 			score *= 2;
 			((UILabel)multiYourScore.GetComponent(typeof(UILabel))).text = score.ToString();
 		} else {
@@ -70,7 +69,7 @@ public partial class mainSteering : LGC {
 		computeHighscore();
 		// Experience comes from distance, truncated to int. For example, 123.7 gives 247 when
 		// doubled and 123 otherwise.
-		if (expUsed == yes) {
+		if (expUsed) {
 			StartCoroutine_Auto(this.levelSystem.AddExp((int)(distance * 2)));
 			((UILabel) doubler_b.GetComponent(typeof(UILabel))).alpha = 1;
 		} else {
@@ -124,8 +123,7 @@ public partial class mainSteering : LGC {
 	/// is always put back to 1 here, whether or not a recording was running.
 	/// </summary>
 	public virtual void KamcordEnd() {
-		bool yes = true;
-		if (Kamcord.IsRecording() == yes && Kamcord.IsEnabled() == yes) {
+		if (Kamcord.IsRecording() && Kamcord.IsEnabled()) {
 			Kamcord.StopRecording();
 			Kamcord.SetVideoTitle("Voxel Rush Gameplay!");
 			Kamcord.SetYouTubeSettings(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Voxel Rush gameplay on ", UnityEngine.SystemInfo.deviceModel), " #voxelrush Get it for Android http://app.example/android or iOS http://app.example/ios"), "voxel,rush,gameplay,android,mobile,game,run,fast,speed,fun");
@@ -150,12 +148,9 @@ public partial class mainSteering : LGC {
 	/// </summary>
 	public virtual System.Collections.IEnumerator CountDown() {
 		UnityEngine.Debug.Log("shieldDialogShowing!");
-		float startTime = default(float);
-		float fill = default(float);
-		startTime = UnityEngine.Time.realtimeSinceStartup;
+		float startTime = UnityEngine.Time.realtimeSinceStartup;
 		while (startTime + 3.5f > UnityEngine.Time.realtimeSinceStartup) {
-			fill = 1 - ((UnityEngine.Time.realtimeSinceStartup - startTime) / 3.5f);
-			((UISprite) notSoDeadCircle.GetComponent(typeof(UISprite))).fillAmount = fill;
+			((UISprite) notSoDeadCircle.GetComponent(typeof(UISprite))).fillAmount = 1 - ((UnityEngine.Time.realtimeSinceStartup - startTime) / 3.5f);
 			yield return null;
 		}
 		UnityEngine.Debug.Log("koniec czasu!");
@@ -220,30 +215,26 @@ public partial class mainSteering : LGC {
 	/// </summary>
 	public virtual void setNamesAndPics(object[] tab) {
 		NGUITools.SetActive(realTimeGameOver_panel, true);
-		UILabel myNameLabel = realtimeMyName;
 		object myName = tab[0];
 		if (!(myName is string)) {
 			myName = Boo.Lang.Runtime.RuntimeServices.Coerce(myName, typeof(string));
 		}
-		myNameLabel.text = (string) myName;
-		UITexture myPicTexture = realtimeMyPic;
+		realtimeMyName.text = (string) myName;
 		object myPic = tab[1];
 		if (!(myPic is UnityEngine.Texture)) {
 			myPic = Boo.Lang.Runtime.RuntimeServices.Coerce(myPic, typeof(UnityEngine.Texture));
 		}
-		myPicTexture.mainTexture = (UnityEngine.Texture) myPic;
-		UILabel rivalNameLabel = realtimeRivalName;
+		realtimeMyPic.mainTexture = (UnityEngine.Texture) myPic;
 		object rivalName = tab[2];
 		if (!(rivalName is string)) {
 			rivalName = Boo.Lang.Runtime.RuntimeServices.Coerce(rivalName, typeof(string));
 		}
-		rivalNameLabel.text = (string) rivalName;
-		UITexture rivalPicTexture = realtimeRivalPic;
+		realtimeRivalName.text = (string) rivalName;
 		object rivalPic = tab[3];
 		if (!(rivalPic is UnityEngine.Texture)) {
 			rivalPic = Boo.Lang.Runtime.RuntimeServices.Coerce(rivalPic, typeof(UnityEngine.Texture));
 		}
-		rivalPicTexture.mainTexture = (UnityEngine.Texture) rivalPic;
+		realtimeRivalPic.mainTexture = (UnityEngine.Texture) rivalPic;
 		NGUITools.SetActive(realTimeGameOver_panel, false);
 	}
 
@@ -255,8 +246,7 @@ public partial class mainSteering : LGC {
 	/// count as failed; after that it counts as a surrender, which you win.
 	/// </summary>
 	public virtual void rivalLeft() {
-		bool yes = true;
-		if (playing != 0 && isGameover != yes) {
+		if (playing != 0 && !isGameover) {
 			if (!(timerFloat >= 30)) {
 				TrueRealTimeLeave("rivalLeave");
 			} else {
@@ -462,14 +452,13 @@ public partial class mainSteering : LGC {
 	}
 
 	public virtual System.Collections.IEnumerator OnCollisionStay(UnityEngine.Collision collision) {
-		bool co = true;
 		if (collision.gameObject.tag == "Obstacle" && playing == 1 && paused == 0) {
 			// A contact whose normal has an x component above 0.1 counts as a side scrape. It
 			// pushes the car away instead of ending the run, unless crooked is set.
 			if (!(UnityEngine.Mathf.Abs(collision.contacts[0].normal.x) <= 0.1f) && crooked == 0) {
 				rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
 				StartCoroutine_Auto(Bamp(collision.contacts[0].normal.x * UnityEngine.Vector3.left));
-				if (isCombo == co) {
+				if (isCombo) {
 					((UnityEngine.Light) swiatlo.GetComponent(typeof(UnityEngine.Light))).color = UnityEngine.Color.white;
 					ThinksquirrelSoftware.Utilities.CameraShake.Shake();
 					glitch();
@@ -522,7 +511,7 @@ public partial class mainSteering : LGC {
 			if (!(UnityEngine.Mathf.Abs(collision.contacts[0].normal.x) <= 0.1f) && crooked == 0) {
 				rigidbody.AddRelativeForce(UnityEngine.Vector3.left * -5000 * collision.contacts[0].normal.x);
 				StartCoroutine_Auto(Bamp(UnityEngine.Vector3.left * collision.contacts[0].normal.x));
-				if (isCombo == co) {
+				if (isCombo) {
 					((UnityEngine.Light) swiatlo.GetComponent(typeof(UnityEngine.Light))).color = UnityEngine.Color.white;
 					ThinksquirrelSoftware.Utilities.CameraShake.Shake();
 					glitch();

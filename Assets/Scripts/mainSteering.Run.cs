@@ -330,9 +330,7 @@ public partial class mainSteering : LGC
 		gameover_panel.enabled = false;
 		CancelInvoke("InvokeEvents");
 		Vector3 eulerAngles = joint.transform.eulerAngles;
-		int num = 0;
-		float z = num;
-		eulerAngles.z = z;
+		eulerAngles.z = 0;
 		joint.transform.eulerAngles = eulerAngles;
 		CancelInvoke("zmien_trudnosc");
 		CancelInvoke("RezFalling");
@@ -496,9 +494,7 @@ public partial class mainSteering : LGC
 		gameover_panel.enabled = false;
 		CancelInvoke("InvokeEvents");
 		Vector3 eulerAngles = joint.transform.eulerAngles;
-		int num = 0;
-		float z = num;
-		eulerAngles.z = z;
+		eulerAngles.z = 0;
 		joint.transform.eulerAngles = eulerAngles;
 		CancelInvoke("zmien_trudnosc");
 		CancelInvoke("RezFalling");

@@ -48,9 +48,6 @@ public partial class mainSteering : LGC
 
 			public override bool MoveNext()
 			{
-				// This is compared with the game-over panel's enabled flag below, so the fade-out
-				// only runs when that panel is currently enabled.
-				bool go = true;
 				switch (_state)
 				{
 				default:
@@ -110,7 +107,7 @@ public partial class mainSteering : LGC
 					owner.bonusesGained = 0;
 					owner.isTutorial = false;
 					owner.StartCoroutine("RenderGameUI");
-					if (((UIPanel)owner.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled == go)
+					if (((UIPanel)owner.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled)
 					{
 						TweenAlpha.Begin(owner.multiplayerGameOver_panel, 0.2f, 0f);
 					}

@@ -156,12 +156,10 @@ public partial class mainSteering : LGC
 	/// </summary>
 	public virtual string PrzeliczCzas(float czas)
 	{
-		int num;
-		num = (int)(czas / 60);
-		czas -= num * 60;
-		int num2;
-		num2 = (int)czas;
-		return num.ToString() + "min :" + num2.ToString();
+		int minutes = (int)(czas / 60);
+		czas -= minutes * 60;
+		int seconds = (int)czas;
+		return minutes.ToString() + "min :" + seconds.ToString();
 	}
 
 	/// <summary>
@@ -419,8 +417,7 @@ public partial class mainSteering : LGC
 
 	public virtual void DezaktywujDzieci()
 	{
-		Transform[] array = bachory;
-		foreach (Transform child in array)
+		foreach (Transform child in bachory)
 		{
 			NGUITools.SetActiveChildren(child.gameObject, false);
 		}

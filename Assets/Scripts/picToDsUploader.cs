@@ -40,15 +40,14 @@ while (!encoder.isDone)
 yield return w;
 if (String.IsNullOrEmpty(w.error))
 	{
-	print ((System.Object)w.text);
-	json  obj = null;
-	string linkToImg = null as string;
-	obj = json.fromString(w.text);
+	print (w.text);
+	json reply = json.fromString(w.text);
+	string linkToImg = null;
 	// A transfer without error can still be refused by the server; only result "OK" carries a
 	// link.
-	if (((obj as json).getString("result")=="OK"))
+	if ((reply.getString("result")=="OK"))
 	{
-	linkToImg=((obj as json).getString("link") as string);
+	linkToImg=reply.getString("link");
 	statusLabel.text="Uploaded!";
 	// Real-clock wait, so the message stays visible even when Time.timeScale is zero.
 	yield return StartCoroutine_Auto(WaitInTimescaleZero(1f));
@@ -66,7 +65,7 @@ if (String.IsNullOrEmpty(w.error))
 	}
 	else
 	{
-	print ((System.Object)w.error);
+	print (w.error);
 	statusLabel.text="fail!";
 	yield return StartCoroutine_Auto(WaitInTimescaleZero(2f));
 	(panel_c.GetComponent(typeof(UIPanel)) as UIPanel).enabled=false;

@@ -103,11 +103,10 @@ isEnabled = true;
 json jsonArray = parsed.getArray("ids");
 int i = 0;
 // Size the array first so index assignment below is valid.
-randomIds.length = ((jsonArray as json).length());
-while ((i<(jsonArray as json).length()))
+randomIds.length = jsonArray.length();
+while ((i<jsonArray.length()))
 	{
-	json obj = (jsonArray as json).getObject(i);
-	randomIds[i]=(obj as json).getString("gplus_id");
+	randomIds[i]=jsonArray.getObject(i).getString("gplus_id");
 	i++;
 	}
 getNewTarget();

@@ -100,11 +100,9 @@ public class upgradesFramework : MonoBehaviour
 		}
 		else if (unitType == "sec")
 		{
-			float zm;
-			zm = default(float);
 			// Each level adds 0.4 s, e.g. level 5 shows "2.0 seconds".
-			zm = prefLevel * 0.4f;
-			info.text = info.text + ("lasts " + zm.ToString("f1") + " seconds longer");
+			float seconds = prefLevel * 0.4f;
+			info.text = info.text + ("lasts " + seconds.ToString("f1") + " seconds longer");
 		}
 	}
 }
