@@ -25,7 +25,6 @@ public class fasterGetWar : MonoBehaviour
   /// </summary>
   public virtual IEnumerator load()
   {
-    var isTrue = true;
     // This local hides the field of the same name; only the local is set here.
     var foundButDidNotStarted = false;
     if (!downloaded)
@@ -120,7 +119,7 @@ public class fasterGetWar : MonoBehaviour
                     NGUITools.SetActive(noWarObject, true);
                     // Keeps the countdown text when an upcoming war was found; otherwise it shows
                     // the armistice text.
-                    if (foundButDidNotStarted != isTrue)
+                    if (!foundButDidNotStarted)
                     {
                         noPWStatusLabel.text = "temporary armstice";
                     }

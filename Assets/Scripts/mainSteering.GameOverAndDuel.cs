@@ -441,16 +441,16 @@ public partial class mainSteering : LGC {
 	}
 
 	/// <summary>
-	/// Runs as a coroutine so the realtime-obstacle branch can wait before hiding the near-miss
-	/// panel.
-	/// </summary>
-	/// <summary>
 	/// Pickups by tag and the tutorial gates by name; the body is OnCollisionEnterIterator.
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnCollisionEnter(UnityEngine.Collision collision) {
 		return new OnCollisionEnterIterator(collision, this).GetEnumerator();
 	}
 
+	/// <summary>
+	/// Runs as a coroutine so the realtime-obstacle branch can wait before hiding the near-miss
+	/// panel.
+	/// </summary>
 	public virtual System.Collections.IEnumerator OnCollisionStay(UnityEngine.Collision collision) {
 		if (collision.gameObject.tag == "Obstacle" && playing == 1 && paused == 0) {
 			// A contact whose normal has an x component above 0.1 counts as a side scrape. It

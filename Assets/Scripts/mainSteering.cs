@@ -463,7 +463,6 @@ public partial class mainSteering : LGC
 	/// </summary>
 	public IEnumerator Start ()
 	{
-		bool xdd=true;
 		Debug.Log(System.DateTime.UtcNow);
 		checkOpenGL();
 		Localization.instance.currentLanguage = "English";
@@ -553,7 +552,7 @@ public partial class mainSteering : LGC
 		if(Input.GetJoystickNames().Length>0 && PlayerPrefs.GetInt("enableJoystickController")==1)
 			isConsole=true;
 		else isConsole=false;
-		if (PlayGameServices.isSignedIn()==xdd)
+		if (PlayGameServices.isSignedIn())
 			realtimeManager.SendMessage("leaveRoom");
 	}
 
@@ -643,7 +642,6 @@ public partial class mainSteering : LGC
 	{
 	    obecna_pozycja=myTransform.position;
 
-		bool xddd = true;
 		// A sensitivity below 0.05 is treated as unset and replaced with 0.75.
 		if(sensitivity<0.05f)
 			sensitivity=0.75f;
@@ -659,7 +657,7 @@ public partial class mainSteering : LGC
 			// gives 2, which doubles sideways response.
 			bonus_manuver	= (float)(fwd_speed / default_velocity);		// im bardziej przyspieszymy tym lepsze zakrety
 			accel=Input.acceleration;
-			if(isConsole==xddd)
+			if(isConsole)
 			accel.x=padController.getAnalog(ControllerAnalogs.LeftAnalogX);
 			// The tilt is negated and clamped to ±0.3. With a pad, the left stick X value replaces
 			// the accelerometer before the clamp.
@@ -739,7 +737,6 @@ public partial class mainSteering : LGC
 	/// </summary>
 	public void targeting()
 	{
-		bool xddd=true;
 		try
 		{
 		// Once score passes the target, the target is parked at 90000000 so this branch fires only
@@ -749,7 +746,7 @@ public partial class mainSteering : LGC
 		{
 			Debug.Log("setting new target for targeting module");
 			targetModuleScore=90000000;
-			if(Application.internetReachability!=NetworkReachability.NotReachable && targetWidget.isEnabled==xddd)
+			if(Application.internetReachability!=NetworkReachability.NotReachable && targetWidget.isEnabled)
 			{
 				StartCoroutine("playerPassedInfo");
 				targetWidget.getNewTarget();

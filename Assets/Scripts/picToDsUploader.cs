@@ -32,10 +32,10 @@ while (!encoder.isDone)
 	string url = null;
 	url = "http://uploads.example/store_picture.php";
 	WWWForm form = new WWWForm();
-	(form as WWWForm).AddField("bd", ciong);
-	(form as WWWForm).AddField("un", ((UnityEngine.Random.Range(0, 10000000)+"_")+SystemInfo.deviceUniqueIdentifier));
-	(form as WWWForm).AddField("e", "jpg");
-	(form as WWWForm).AddField("c", "UPLOAD_CLIENT_KEY");
+	form.AddField("bd", ciong);
+	form.AddField("un", ((UnityEngine.Random.Range(0, 10000000)+"_")+SystemInfo.deviceUniqueIdentifier));
+	form.AddField("e", "jpg");
+	form.AddField("c", "UPLOAD_CLIENT_KEY");
 	WWW w = new WWW(url, form);
 yield return w;
 if (String.IsNullOrEmpty(w.error))
