@@ -27,10 +27,8 @@ statusLabel.text="Uploading...";
 while (!encoder.isDone)
 	        yield return null;
 	byte[] bytes = encoder.GetBytes();
-	string ciong = null;
-	ciong = Convert.ToBase64String(bytes);
-	string url = null;
-	url = "http://uploads.example/store_picture.php";
+	string ciong = Convert.ToBase64String(bytes);
+	string url = "http://uploads.example/store_picture.php";
 	WWWForm form = new WWWForm();
 	form.AddField("bd", ciong);
 	form.AddField("un", ((UnityEngine.Random.Range(0, 10000000)+"_")+SystemInfo.deviceUniqueIdentifier));
